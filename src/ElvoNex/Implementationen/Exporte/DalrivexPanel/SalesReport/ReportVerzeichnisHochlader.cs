@@ -1,0 +1,29 @@
+using GlobaleDefinitionen;
+using GlobaleDefinitionen.Basis;
+using Implementationen;
+using Implementationen.EDI;
+using JetBrains.Annotations;
+
+namespace ElvoNex.Implementationen.Exporte.DalrivexPanel.SalesReport
+{
+  [UsedImplicitly]
+  public class ReportVerzeichnisHochlader : VerzeichnisHochladerBasis
+  {
+    public ReportVerzeichnisHochlader()
+    {
+    }
+
+    public ReportVerzeichnisHochlader(IVerzeichnisBasisOperationen verzeichnisBasisOperationen, IDateiHochlader dateiHochlader,
+                                      IEdemService edemService)
+      : base(verzeichnisBasisOperationen, dateiHochlader, edemService)
+    {
+    }
+
+    protected override void _SetzeEdemFormat()
+    {
+      // Allows the same file to be uploaded again under this EDEM format.
+      _DarfMehrfachHochgeladenWerden = true;
+      _EdemFormat                    = "ANWRSLSRPT";
+    }
+  }
+}

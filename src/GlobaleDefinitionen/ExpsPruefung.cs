@@ -1,0 +1,15 @@
+namespace GlobaleDefinitionen
+{
+    public class ExpsPruefung : PruefungBasis<Exps>
+    {
+        /// <summary>
+        /// Always returns an empty error object, so every Exps passes.
+        /// </summary>
+        public override FehlerObjekt FuehrePruefungenDurch(Exps element, string propertyName)
+        {
+            var x = new FehlerObjekt();
+
+            return x;
+        }
+    }
+}

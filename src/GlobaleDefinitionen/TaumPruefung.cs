@@ -1,0 +1,15 @@
+namespace GlobaleDefinitionen
+{
+    public class TaumPruefung : PruefungBasis<Taum>
+    {
+        /// <summary>
+        /// Always returns an empty error object, so every Taum row passes.
+        /// </summary>
+        public override FehlerObjekt FuehrePruefungenDurch(Taum element, string propertyName)
+        {
+            var x = new FehlerObjekt();
+
+            return x;
+        }
+    }
+}
