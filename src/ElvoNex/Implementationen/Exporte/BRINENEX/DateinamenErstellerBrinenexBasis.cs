@@ -5,7 +5,6 @@ using System.Linq;
 using ElvoNex.Datenzugriff;
 using ElvoNex.Implementationen.Edifact;
 using GlobaleDefinitionen;
-using GlobaleDefinitionen.Exporte.Edifact;
 using Implementationen;
 
 namespace ElvoNex.Implementationen.Exporte.BRINENEX

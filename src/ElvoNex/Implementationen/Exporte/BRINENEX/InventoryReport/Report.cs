@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using ElvoNex.Implementationen.Edifact;
-using GlobaleDefinitionen.Exporte.Edifact;
 
 namespace ElvoNex.Implementationen.Exporte.BRINENEX.InventoryReport
 {

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using ElvoNex.Implementationen.Edifact;
 using ElvoNex.Implementationen.Exporte;
 using GlobaleDefinitionen;
-using GlobaleDefinitionen.Exporte.Edifact;
 using Implementationen;
 
 namespace ElvoNex.Implementationen.Exporte.BRINENEX.InventoryUReport

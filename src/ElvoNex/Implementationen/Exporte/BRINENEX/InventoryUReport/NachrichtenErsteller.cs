@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using GlobaleDefinitionen;
-using GlobaleDefinitionen.Exporte.Edifact;
 
 namespace ElvoNex.Implementationen.Exporte.BRINENEX.InventoryUReport
 {

@@ -3,7 +3,6 @@ using System.Globalization;
 using System.Linq;
 using ElvoNex.Implementationen.Edifact;
 using GlobaleDefinitionen;
-using GlobaleDefinitionen.Exporte.Edifact;
 
 namespace ElvoNex.Implementationen.Exporte.BRINENEX.InventoryUReport
 {

@@ -1,0 +1,10 @@
+using System.Collections.Generic;
+
+namespace GlobaleDefinitionen
+{
+    public interface IFehlerObjekt
+    {
+        FehlerListe Fehlermeldungen { get; }
+        bool HatFehler();
+    }
+}
