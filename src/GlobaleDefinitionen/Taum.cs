@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Runtime.Serialization;
 using FileHelpers;
-using GlobaleDefinitionen.Interfaces;
 
 namespace GlobaleDefinitionen
 {

@@ -1,4 +1,3 @@
-using ElvoNex.Basis;
 using ElvoNex.Implementationen.Exporte;
 using GlobaleDefinitionen;
 using GlobaleDefinitionen.Extensions;

@@ -1,13 +1,10 @@
 using System;
 using ElvoNex.Implementationen.Edifact;
-using ElvoNex.Tools.DatumUndZeit;
 using GlobaleDefinitionen;
-using GlobaleDefinitionen.Backend.Fehlerbehandlung;
 using System.Collections.Generic;
 using System.Data;
 using System.Linq;
 using ElvoNex.Backend.Edi;
-using ElvoNex.Tools.Dezimalzahlen;
 using ElvoNex.Implementationen.Exporte;
 
 namespace ElvoNex.Datenzugriff

@@ -2,10 +2,7 @@
 
 using System;
 using System.Data;
-using ElvoNex.Datenzugriff.Basis;
-using ElvoNex.Datenzugriff.SqlHelfer;
 using GlobaleDefinitionen;
-using GlobaleDefinitionen.Basis;
 
 #endregion
 

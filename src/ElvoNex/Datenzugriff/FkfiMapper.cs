@@ -3,9 +3,7 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
-using ElvoNex.Datenzugriff.SqlHelfer;
 using GlobaleDefinitionen;
-using GlobaleDefinitionen.Basis;
 
 #endregion
 

@@ -2,7 +2,6 @@ using System;
 using System.Threading.Tasks;
 using Implementationen;
 
-using ElvoNex.Backend.Basis;
 
 using GlobaleDefinitionen;
 

@@ -3,12 +3,10 @@ using System.Collections.Generic;
 using System.Data;
 using System.Linq;
 using ElvoNex.Datenzugriff;
-using ElvoNex.Datenzugriff.Basis;
 using ElvoNex.Implementationen.Exporte.Abbildungen;
 using ElvoNex.Implementationen.Exporte.Interfaces;
 using ElvoNex.Resourcen;
 using GlobaleDefinitionen;
-using GlobaleDefinitionen.Basis;
 
 namespace ElvoNex.Implementationen.Exporte
 {

@@ -1,6 +1,5 @@
 using System;
 
-using ElvoNex.Backend.Basis;
 
 using GlobaleDefinitionen;
 

@@ -1,5 +1,5 @@
 using System;
-using GlobaleDefinitionen.Interfaces;
+using GlobaleDefinitionen;
 
 namespace ElvoNex.Implementationen.Exporte.Abbildungen
 {

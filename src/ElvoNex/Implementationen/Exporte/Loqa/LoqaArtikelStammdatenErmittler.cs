@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Implementationen;
-using ElvoNex.Implementationen.Basis;
 using ElvoNex.Resourcen;
 using GlobaleDefinitionen;
 using GlobaleDefinitionen.Extensions;

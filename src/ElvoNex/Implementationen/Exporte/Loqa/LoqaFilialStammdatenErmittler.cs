@@ -4,7 +4,6 @@ using System.Globalization;
 using System.Linq;
 using GlobaleDefinitionen;
 using GlobaleDefinitionen.Extensions;
-using ElvoNex.Implementationen.Basis;
 using ElvoNex.Resourcen;
 
 namespace ElvoNex.Implementationen.Exporte.Loqa

@@ -1,5 +1,4 @@
 using GlobaleDefinitionen;
-using GlobaleDefinitionen.Basis;
 using Implementationen;
 using Implementationen.EDI;
 using JetBrains.Annotations;

@@ -1,5 +1,4 @@
 using System.Globalization;
-using ElvoNex.Tools.LogProvider;
 using GlobaleDefinitionen;
 using ElvoNex.Tools.CsvExport;
 using System;

@@ -3,7 +3,6 @@ using System.Globalization;
 using System.IO;
 using ElvoNex.Implementationen.Edifact;
 using GlobaleDefinitionen;
-using GlobaleDefinitionen.Basis;
 using Implementationen;
 
 namespace ElvoNex.Implementationen.Exporte.Implementationen.DalrivexPanel

@@ -1,0 +1,130 @@
+-- Schema of the ERP tables this code reads and writes (T-SQL; batches end with GO).
+
+CREATE TABLE dbo.eccl (
+    eccl_gln varchar(20) NOT NULL PRIMARY KEY,
+    eccl_id varchar(35) NULL,
+    eccl_bez varchar(50) NULL)
+GO
+CREATE TABLE dbo.exli (
+    exli_key_exli int NOT NULL,
+    exli_mandant tinyint NOT NULL,
+    exli_empfaenger varchar(35) NULL,
+    exli_exporttyp varchar(20) NULL,
+    exli_exportgruppe varchar(20) NULL,
+    exli_aktiv bit NOT NULL,
+    exli_tage_vervollstaendigen bit NOT NULL,
+    exli_frequenz tinyint NOT NULL,
+    exli_uhrzeit datetime NULL,
+    exli_zeitraum smallint NOT NULL,
+    exli_tag tinyint NOT NULL,
+    PRIMARY KEY (exli_key_exli, exli_mandant))
+GO
+CREATE TABLE dbo.exps (
+    exps_mandant tinyint NOT NULL,
+    exps_lfdnr int NOT NULL,
+    exps_key_fili int NOT NULL,
+    exps_kasse tinyint NOT NULL,
+    exps_exportdatum datetime NULL,
+    exps_dateiname varchar(100) NULL,
+    PRIMARY KEY (exps_mandant, exps_lfdnr, exps_key_fili, exps_kasse))
+GO
+CREATE TABLE dbo.exzl (
+    exzl_mandant tinyint NOT NULL,
+    exzl_lieferant varchar(20) NOT NULL,
+    exzl_exportgruppe varchar(20) NOT NULL,
+    exzl_key_lief int NULL,
+    exzl_aktiv bit NOT NULL,
+    exzl_startdatum datetime NULL,
+    exzl_enddatum datetime NULL,
+    PRIMARY KEY (exzl_mandant, exzl_lieferant, exzl_exportgruppe))
+GO
+CREATE TABLE dbo.fifk (
+    fifk_mandant tinyint NOT NULL,
+    fifk_key_fili int NOT NULL,
+    fifk_kasse tinyint NOT NULL,
+    fifk_konto varchar(50) NULL,
+    fifk_kostenstelle varchar(50) NULL,
+    fifk_editor smallint NULL,
+    fifk_editdat datetime NULL,
+    fifk_anlagedatum datetime NULL,
+    PRIMARY KEY (fifk_mandant, fifk_key_fili, fifk_kasse))
+GO
+CREATE TABLE dbo.fiko (
+    fiko_mandant tinyint NOT NULL,
+    fiko_posart int NOT NULL,
+    fiko_mwstkz int NOT NULL,
+    fiko_mwst_land varchar(3) NOT NULL,
+    fiko_mwst_prozent decimal(5,2) NOT NULL,
+    fiko_bezeichnung varchar(30) NOT NULL,
+    fiko_schluessel int NULL,
+    fiko_konto varchar(50) NULL,
+    fiko_editor smallint NULL,
+    fiko_editdat datetime NULL,
+    PRIMARY KEY (fiko_mandant, fiko_posart, fiko_mwstkz, fiko_mwst_land, fiko_mwst_prozent, fiko_bezeichnung))
+GO
+CREATE TABLE dbo.fkfi (
+    fkfi_mandant tinyint NOT NULL,
+    fkfi_key_fili int NOT NULL,
+    fkfi_mandantennr int NULL,
+    fkfi_kostenstelle int NULL,
+    fkfi_konto int NULL,
+    fkfi_editor smallint NULL,
+    fkfi_editdat datetime NULL,
+    PRIMARY KEY (fkfi_mandant, fkfi_key_fili))
+GO
+CREATE TABLE dbo.taum (
+    taum_id int NOT NULL PRIMARY KEY,
+    taum_mandant tinyint NOT NULL,
+    taum_datum datetime NULL,
+    taum_key_fili int NULL,
+    taum_kasse tinyint NULL,
+    taum_wgru_warengrp varchar(6) NULL,
+    taum_bonnr varchar(50) NULL,
+    taum_key_pers int NULL,
+    taum_vk_ist decimal(18,2) NULL,
+    taum_ek_netto decimal(18,2) NULL,
+    taum_menge int NULL,
+    taum_key_agru int NULL,
+    taum_lianr varchar(50) NULL)
+GO
+CREATE TABLE dbo.opti (
+    opti_option int NOT NULL,
+    opti_pcname varchar(50) NOT NULL DEFAULT '',
+    opti_bezeichnung varchar(100) NULL,
+    opti_typ varchar(20) NULL,
+    opti_wert varchar(500) NULL,
+    opti_systemweit bit NULL,
+    opti_editdat datetime NULL,
+    PRIMARY KEY (opti_option, opti_pcname))
+GO
+CREATE TABLE dbo.fili (
+    fili_mandant tinyint NOT NULL,
+    fili_key_fili int NOT NULL,
+    fili_fili decimal(6,0) NOT NULL,
+    fili_ilnummer varchar(20) NULL,
+    fili_kurz varchar(20) NULL,
+    fili_land varchar(3) NULL,
+    fili_aktiv bit NULL,
+    fili_onlinefiliale bit NULL,
+    fili_ztlg bit NULL,
+    fili_kommissionslager bit NULL,
+    fili_memo varchar(500) NULL,
+    fili_leitwaer varchar(3) NULL,
+    fili_editdat datetime NULL,
+    PRIMARY KEY (fili_mandant, fili_key_fili))
+GO
+CREATE TABLE dbo.mans (
+    mans_mandant tinyint NOT NULL PRIMARY KEY,
+    mans_ilnummer varchar(20) NULL,
+    mans_hauswaer varchar(3) NULL)
+GO
+CREATE TABLE dbo.pers (
+    pers_mandant tinyint NOT NULL,
+    pers_key_pers int NOT NULL,
+    pers_pers decimal(6,0) NOT NULL,
+    pers_key_fili int NULL,
+    pers_deldat datetime NULL,
+    pers_austr_datum datetime NULL,
+    pers_editdat datetime NULL,
+    PRIMARY KEY (pers_mandant, pers_key_pers))
+GO

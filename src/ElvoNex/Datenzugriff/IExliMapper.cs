@@ -1,0 +1,11 @@
+using GlobaleDefinitionen;
+
+namespace ElvoNex.Datenzugriff
+{
+    /// <summary>
+    /// Mapper of the exli rows.
+    /// </summary>
+    public interface IExliMapper : IDatenMapper<Exli>
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace GlobaleDefinitionen
+{
+    /// <summary>
+    /// Service over the exli rows.
+    /// </summary>
+    public interface IExliService : IImplementation<Exli>
+    {
+    }
+}

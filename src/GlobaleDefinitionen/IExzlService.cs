@@ -1,0 +1,9 @@
+namespace GlobaleDefinitionen
+{
+    /// <summary>
+    /// Service over the exzl rows.
+    /// </summary>
+    public interface IExzlService : IImplementation<Exzl>
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace GlobaleDefinitionen
+{
+    /// <summary>
+    /// Service over the fifk rows.
+    /// </summary>
+    public interface IFifkService : IImplementation<Fifk>
+    {
+    }
+}
