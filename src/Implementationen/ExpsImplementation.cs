@@ -53,7 +53,7 @@ namespace Implementationen
         /// </summary>
         public void SpeichereNeuenExport(ServerParameter serverParameter, SimbaExportKasse exportKasse, string dateinameOhnePfad, System.DateTime exportDatum)
         {
-            var exps = new Exps { exps_lfdnr = exportKasse.LetzteLfdNr + 1, exps_key_fili = exportKasse.KeyFili, exps_kasse = exportKasse.Kasse, exps_dateiname = dateinameOhnePfad, exps_exportdatum = exportDatum, Status = ElementStatus.None };
+            var exps = new Exps { exps_mandant = serverParameter.Mandant, exps_lfdnr = exportKasse.LetzteLfdNr + 1, exps_key_fili = exportKasse.KeyFili, exps_kasse = exportKasse.Kasse, exps_dateiname = dateinameOhnePfad, exps_exportdatum = exportDatum, Status = ElementStatus.None };
 
             Mapper.Speichere(serverParameter, exps);
         }

@@ -20,7 +20,7 @@ namespace ElvoNex.Tests.Datenbank
         public EinstellungsServiceTests(DatenbankFixture db)
         {
             _Db = db;
-            _Db.Sql("DELETE FROM fifk; DELETE FROM fkfi; DELETE FROM taum; DELETE FROM opti; DELETE FROM fili; DELETE FROM mans; DELETE FROM pers");
+            _Db.Sql("DELETE FROM fifk; DELETE FROM fkfi; DELETE FROM taum; DELETE FROM opti; DELETE FROM fili; DELETE FROM mans; DELETE FROM pers; DELETE FROM exps");
         }
 
         [Fact]
@@ -81,6 +81,22 @@ namespace ElvoNex.Tests.Datenbank
 
             service.LoescheAltenTagesumsaetze(_Parameter);
             Assert.Equal(new[] { 1, 2, 4 }, service.HoleAlle(_Parameter).Select(x => x.taum_id).OrderBy(x => x));
+        }
+
+        [Fact]
+        public void Exps_liefert_den_letzten_Export_je_Kasse_und_speichert_die_naechste_Nummer()
+        {
+            var service = new ExpsImplementation();
+            var kasse = new ElvoNex.Implementationen.Exporte.SimbaExportKasse { KeyFili = 10, Kasse = 2, LetzteLfdNr = 41 };
+            service.SpeichereNeuenExport(_Parameter, kasse, "a.SCS", new DateTime(2026, 3, 8));
+            kasse.LetzteLfdNr = 42;
+            service.SpeichereNeuenExport(_Parameter, kasse, "b.SCS", new DateTime(2026, 3, 9));
+            service.SpeichereNeuenExport(_Parameter, new ElvoNex.Implementationen.Exporte.SimbaExportKasse { KeyFili = 11, Kasse = 1 }, "c.SCS", new DateTime(2026, 3, 9));
+
+            var letzte = service.HoleLetzteExporte(_Parameter).OrderBy(x => x.exps_key_fili).ToList();
+
+            Assert.Equal(new[] { 43, 1 }, letzte.Select(x => x.exps_lfdnr));
+            Assert.Equal(new[] { "a.SCS", "b.SCS" }, new ExpsImplementation().HoleAlleFuerFilter(_Parameter, Filterkriterium.FilterkriterienFuer(Filtertyp.Und, Operator.Gleich, "exps_kasse", 2)).OrderBy(x => x.exps_lfdnr).Select(x => x.exps_dateiname));
         }
 
         [Fact]

@@ -1,8 +1,8 @@
 using System;
 using System.Collections.Generic;
 
-using ElvoNex.GlobaleDefinitionen;
-using ElvoNex.GlobaleDefinitionen.Extensions;
+using GlobaleDefinitionen;
+using GlobaleDefinitionen.Extensions;
 
 namespace ElvoNex.Implementationen.Exporte
 {
