@@ -29,12 +29,6 @@ namespace GlobaleDefinitionen
         /// <summary>
         /// The key columns of the row with their values.
         /// </summary>
-        [IgnoreDataMember]
-        public Dictionary<string, object> ID
-        {
-            get { return _ErmittleID(); }
-        }
-
         protected virtual Dictionary<string, object> _ErmittleID()
         {
             return new Dictionary<string, object>();

@@ -32,7 +32,7 @@ namespace SqlServerStandIn
             sql = Regex.Replace(sql, @"IF\s+OBJECT_ID\s*\(\s*N?'[^']*'\s*\)\s+IS\s+NOT\s+NULL\s+DROP\s+TABLE\s+([\w.#]+)", "DROP TABLE IF EXISTS $1", _Optionen);
             sql = Regex.Replace(sql, @"IF\s+EXISTS\s*\(\s*SELECT\s+\*\s+FROM\s+sys\.objects\s+WHERE\s+(?:[^()]|\([^()]*(?:\([^()]*\))?[^()]*\))*\)\s*DROP\s+TABLE\s+([\w.#]+)", "DROP TABLE IF EXISTS $1", _Optionen);
             sql = Regex.Replace(sql, @"\bINTO\s+#(\w+)", "INTO TEMP $1", _Optionen);
-            sql = Regex.Replace(sql, @"(?<!IF EXISTS )#(\w+)", "$1");
+            sql = Regex.Replace(sql, @"#(\w+)", "$1");
             sql = Regex.Replace(sql, @"\bDROP\s+TABLE\s+(?:IF\s+EXISTS\s+)?([\w.]+)\s*;?", "; DROP TABLE IF EXISTS $1;", _Optionen);
             sql = Regex.Replace(sql, @"(SELECT\b(?:(?!;).)*?\bINTO\s+TEMP\s+(\w+))", "DROP TABLE IF EXISTS $2; $1", _Optionen | RegexOptions.Singleline);
             sql = Regex.Replace(sql, @"\bINSERT\s+(?!INTO\b)", "INSERT INTO ", _Optionen);

@@ -7,7 +7,7 @@ namespace ElvoNex.Datenzugriff
     /// </summary>
     public static class DatenzugriffFabrik
     {
-        public static Func<IDbZugriff> _DbZugriff = () => new DbZugriffSql();
+        internal static Func<IDbZugriff> _DbZugriff = () => new DbZugriffSql();
 
         public static T Erzeuge<T>()
         {
