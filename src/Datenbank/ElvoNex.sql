@@ -128,3 +128,39 @@ CREATE TABLE dbo.pers (
     pers_editdat datetime NULL,
     PRIMARY KEY (pers_mandant, pers_key_pers))
 GO
+CREATE TABLE dbo.exlo (
+    exlo_mandant tinyint NOT NULL,
+    exlo_exporttyp varchar(20) NOT NULL,
+    exlo_exportgruppe varchar(20) NOT NULL,
+    exlo_lieferant varchar(20) NOT NULL,
+    exlo_dateinr int NOT NULL,
+    exlo_empfaenger varchar(20) NULL,
+    exlo_nachrichtennr int NOT NULL,
+    exlo_bkor_nummer_bis int NOT NULL,
+    exlo_zeitraum_von datetime NULL,
+    exlo_zeitraum_bis datetime NULL,
+    exlo_sendedatum datetime NULL,
+    PRIMARY KEY (exlo_mandant, exlo_exporttyp, exlo_exportgruppe, exlo_lieferant, exlo_dateinr))
+GO
+CREATE TABLE dbo.edem (
+    edem_edem decimal(6,0) NOT NULL PRIMARY KEY,
+    edem_format varchar(20) NOT NULL,
+    edem_server1 varchar(100) NULL,
+    edem_port int NULL,
+    edem_benutzer varchar(50) NULL,
+    edem_passwort varchar(50) NULL,
+    edem_pfad varchar(200) NULL,
+    edem_pfad_bilder varchar(200) NULL)
+GO
+CREATE TABLE dbo.scri (
+    scri_mandant tinyint NOT NULL,
+    scri_script varchar(200) NOT NULL,
+    scri_frequenz tinyint NOT NULL,
+    scri_wochentag tinyint NULL,
+    scri_letzteausfuehrung datetime NULL,
+    scri_csvdateiname_mit_datum bit NOT NULL,
+    scri_ergebnis_mit_kopf bit NOT NULL,
+    scri_edem_edem decimal(6,0) NULL,
+    scri_autoscript bit NOT NULL,
+    PRIMARY KEY (scri_mandant, scri_script))
+GO

@@ -1,5 +1,4 @@
 using System;
-using GlobaleDefinitionen.Resourcen;
 using System.Runtime.CompilerServices;
 
 namespace GlobaleDefinitionen

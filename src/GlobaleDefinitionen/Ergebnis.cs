@@ -30,7 +30,12 @@ namespace GlobaleDefinitionen
 
         public static Ergebnis<T> Fehlschlag(FehlerObjekt fehler)
         {
-            return new Ergebnis<T> { Fehler = fehler };
+            return Fehlschlag(fehler, default(T));
+        }
+
+        public static Ergebnis<T> Fehlschlag(FehlerObjekt fehler, T inhalt)
+        {
+            return new Ergebnis<T> { Inhalt = inhalt, Fehler = fehler };
         }
 
         public static Ergebnis<T> UnerwarteterFehler(string fehlermeldung)

@@ -9,7 +9,6 @@ namespace GlobaleDefinitionen
     /// </summary>
     public class Exlo : AbbildungBasis
     {
-        public int exlo_key_exlo { get; set; }
         public byte exlo_mandant { get; set; }
         public string exlo_empfaenger { get; set; }
         public string exlo_exportgruppe { get; set; }
@@ -45,7 +44,7 @@ namespace GlobaleDefinitionen
 
         protected override Dictionary<string, object> _ErmittleID()
         {
-            return ErzeugeID("exlo_key_exlo", exlo_key_exlo);
+            return ErzeugeID("exlo_dateinr", exlo_dateinr);
         }
     }
 }

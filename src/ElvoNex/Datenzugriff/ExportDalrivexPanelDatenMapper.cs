@@ -4,7 +4,6 @@ using GlobaleDefinitionen;
 using System.Collections.Generic;
 using System.Data;
 using System.Linq;
-using ElvoNex.Backend.Edi;
 using ElvoNex.Implementationen.Exporte;
 
 namespace ElvoNex.Datenzugriff

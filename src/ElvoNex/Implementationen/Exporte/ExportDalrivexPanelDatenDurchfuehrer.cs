@@ -67,7 +67,7 @@ namespace ElvoNex.Implementationen.Exporte
 
         private bool _IstDalrivexPanelInventoryReport(Exli export)
         {
-            return export.exli_exporttyp != null && export.exli_exporttyp.Equals(ExportTypen.DalrivexInvRpt.ToString());
+            return export.exli_exporttyp != null && export.exli_exporttyp.Equals(ExportTypen.ANWRINVRPT.ToString());
         }
 
         private bool _IstErsterInventoryExport(Exlo startwerte)
@@ -78,7 +78,7 @@ namespace ElvoNex.Implementationen.Exporte
 
         private bool _IstDalrivexPanelSalesReport(Exli export)
         {
-            return export.exli_exporttyp != null && export.exli_exporttyp.Equals(ExportTypen.DalrivexSlsRpt.ToString());
+            return export.exli_exporttyp != null && export.exli_exporttyp.Equals(ExportTypen.ANWRSLSRPT.ToString());
         }
 
         private void _PruefeParameterFuerSalesReport(ServerParameter parameter, Exlo startwerte)

@@ -1,7 +1,7 @@
 using System;
 using System.Globalization;
 
-using ElvoNex.GlobaleDefinitionen;
+using GlobaleDefinitionen;
 
 namespace ElvoNex.Implementationen.Exporte
 {

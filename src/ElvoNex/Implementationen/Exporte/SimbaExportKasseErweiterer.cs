@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
-using ElvoNex.GlobaleDefinitionen;
+using GlobaleDefinitionen;
 using System.IO;
 using Implementationen;
 

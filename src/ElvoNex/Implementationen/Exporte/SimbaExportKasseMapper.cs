@@ -3,7 +3,7 @@ using System.Data;
 using System.Linq;
 
 using ElvoNex.Datenzugriff;
-using ElvoNex.GlobaleDefinitionen;
+using GlobaleDefinitionen;
 
 namespace ElvoNex.Implementationen.Exporte
 {

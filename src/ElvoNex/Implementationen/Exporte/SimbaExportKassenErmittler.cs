@@ -2,8 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 
-using ElvoNex.GlobaleDefinitionen;
-using ElvoNex.GlobaleDefinitionen.Extensions;
+using GlobaleDefinitionen;
+using GlobaleDefinitionen.Extensions;
 using Implementationen;
 
 namespace ElvoNex.Implementationen.Exporte

@@ -2,10 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using Datenzugriff;
 using ElvoNex.Datenzugriff;
 using GlobaleDefinitionen;
-using GlobaleDefinitionen.Backend;
 using Implementationen;
 
 namespace ElvoNex.Implementationen.Exporte

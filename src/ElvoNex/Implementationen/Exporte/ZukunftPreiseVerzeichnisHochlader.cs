@@ -1,4 +1,3 @@
-using ElvoNex.Implementationen.EDI;
 
 using Implementationen;
 using Implementationen.EDI;

@@ -37,7 +37,7 @@ namespace ElvoNex.Implementationen.Exporte.BRINENEX.InventoryReport
         {
             // The given filter is passed on; the export group argument is ignored in favour of the
             // stored export.
-            return _ExportdatenErmittler.ErmittleInventoryReportDatenFuer(parameter, filter, _Export);
+            return _DatenErmittler.ErmittleInventoryReportDatenFuer(parameter, filter, _Export);
         }
     }
 }

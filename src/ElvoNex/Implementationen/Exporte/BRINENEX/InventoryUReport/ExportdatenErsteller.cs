@@ -34,7 +34,7 @@ namespace ElvoNex.Implementationen.Exporte.BRINENEX.InventoryUReport
 
         protected override IList<ExportAuswertungsdaten> _ErmittleDatenFuer(ServerParameter parameter, List<Filterkriterium> filter, string exliExportgruppe)
         {
-            return _ExportdatenErmittler.ErmittleInventoryUmlagerungReportDatenFuer(parameter, filter, _Export);
+            return _DatenErmittler.ErmittleInventoryUmlagerungReportDatenFuer(parameter, filter, _Export);
         }
     }
 }

@@ -1,6 +1,6 @@
 using ElvoNex.Implementationen.Edifact;
 using GlobaleDefinitionen;
-using GlobaleDefinitionen.Fabriken;
+using static GlobaleDefinitionen.Fabriken;
 using Implementationen;
 
 namespace ElvoNex.Implementationen.Exporte.BRINENEX.SalesReport

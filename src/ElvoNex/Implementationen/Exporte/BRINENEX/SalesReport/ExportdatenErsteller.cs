@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using ElvoNex.Datenzugriff;
 using GlobaleDefinitionen;
-using GlobaleDefinitionen.Fabriken;
+using static GlobaleDefinitionen.Fabriken;
 
 namespace ElvoNex.Implementationen.Exporte.BRINENEX.SalesReport
 {
@@ -12,7 +12,7 @@ namespace ElvoNex.Implementationen.Exporte.BRINENEX.SalesReport
 		private Exlo _Startwerte;
 
 		public ExportdatenErsteller()
-			: this(new ExportAuswertungsdatenErmittler(), ExportFabrik.Invoke().Erzeuge<IExportdatenFilterErsteller<ExportAuswertungsdaten>>("SlsRpt"))
+			: this(new ExportAuswertungsdatenErmittler(), Fabriken.ExportFabrik().Erzeuge<IExportdatenFilterErsteller<ExportAuswertungsdaten>>("SlsRpt"))
 		{
 		}
 

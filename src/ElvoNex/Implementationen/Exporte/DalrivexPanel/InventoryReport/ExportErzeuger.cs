@@ -1,7 +1,7 @@
+using ElvoNex.Implementationen.Exporte.Implementationen.DalrivexPanel;
 using GlobaleDefinitionen;
-using GlobaleDefinitionen.Fabriken;
+using static GlobaleDefinitionen.Fabriken;
 using ElvoNex.Implementationen.Edifact;
-using ElvoNex.Implementationen.Export;
 using global::Implementationen;
 
 namespace ElvoNex.Implementationen.Exporte.DalrivexPanel.InventoryReport
@@ -15,8 +15,8 @@ namespace ElvoNex.Implementationen.Exporte.DalrivexPanel.InventoryReport
 		/// Erzeuge eine Instanz vom Typ ExportErzeuger. 
 		/// </summary>
 		public ExportErzeuger()
-			: this(new MansImplementation(), new ExloImplementation(), BasisFabrik.Instanz.Erzeuge<IDateiSchreiber>(), new DalrivexPanelArtikelCsvWandler(), ExportFabrik.Instanz.Erzeuge<ICsvDateiErsteller<DalrivexPanelArtikelCsv>>(), 
-                   new ExportNummernErmittler(), new DateinamenErsteller(), BasisFabrik.Instanz.Erzeuge<IDateiZipper>())
+			: this(new MansImplementation(), new ExloImplementation(), Fabriken.BasisFabrik().Erzeuge<IDateiSchreiber>(), new DalrivexPanelExportWandler(), Fabriken.ExportFabrik().Erzeuge<ICsvDateiErsteller<DalrivexPanelArtikelCsv>>(), 
+                   new ExportNummernErmittler(), new DateinamenErsteller(), Fabriken.BasisFabrik().Erzeuge<IDateiZipper>())
 		{
 		}
 

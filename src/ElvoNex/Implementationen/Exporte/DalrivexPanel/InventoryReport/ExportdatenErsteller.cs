@@ -1,14 +1,14 @@
 using System.Collections.Generic;
 using ElvoNex.Implementationen.Exporte.Implementationen;
 using GlobaleDefinitionen;
-using GlobaleDefinitionen.Fabriken;
+using static GlobaleDefinitionen.Fabriken;
 
 namespace ElvoNex.Implementationen.Exporte.DalrivexPanel.InventoryReport
 {
   public class ExportdatenErsteller : ExportdatenErstellerBasis<DalrivexPanelDaten>
   {
     public ExportdatenErsteller() : this(new ExportDalrivexPanelDatenErmittler(),
-                                         ExportFabrik.Invoke().Erzeuge<IExportdatenFilterErsteller<DalrivexPanelDaten>>("InvRpt"))
+                                         Fabriken.ExportFabrik().Erzeuge<IExportdatenFilterErsteller<DalrivexPanelDaten>>("InvRpt"))
     {
     }
 

@@ -1,5 +1,6 @@
+using ElvoNex.Implementationen.Exporte.Implementationen.DalrivexPanel;
 using GlobaleDefinitionen;
-using GlobaleDefinitionen.Fabriken;
+using static GlobaleDefinitionen.Fabriken;
 using Implementationen;
 using ElvoNex.Implementationen.Edifact;
 
@@ -14,8 +15,8 @@ namespace ElvoNex.Implementationen.Exporte.DalrivexPanel.SalesReport
       : this(new MansImplementation(),
              new ExloImplementation(),
              BasisFabrik.Invoke().Erzeuge<IDateiSchreiber>(),
-             new DalrivexPanelArtikelCsvWandler(),
-             ExportFabrik.Invoke().Erzeuge<ICsvDateiErsteller<DalrivexPanelArtikelCsv>>(),
+             new DalrivexPanelExportWandler(),
+             Fabriken.ExportFabrik().Erzeuge<ICsvDateiErsteller<DalrivexPanelArtikelCsv>>(),
              new ExportNummernErmittler(),
              new DateinamenErsteller(),
              BasisFabrik.Invoke().Erzeuge<IDateiZipper>())

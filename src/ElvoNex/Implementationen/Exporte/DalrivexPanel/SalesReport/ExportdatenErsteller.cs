@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using ElvoNex.Tools;
 using GlobaleDefinitionen;
-using GlobaleDefinitionen.Fabriken;
+using static GlobaleDefinitionen.Fabriken;
 using Implementationen;
 using OptiImplementation = Implementationen.OptiImplementation;
 
@@ -24,7 +24,7 @@ namespace ElvoNex.Implementationen.Exporte.DalrivexPanel.SalesReport
 
     public ExportdatenErsteller()
       : this(new ExportDalrivexPanelDatenErmittler(),
-             ExportFabrik.Invoke().Erzeuge<IExportdatenFilterErsteller<DalrivexPanelDaten>>("SlsRpt"),
+             Fabriken.ExportFabrik().Erzeuge<IExportdatenFilterErsteller<DalrivexPanelDaten>>("SlsRpt"),
              new OptiImplementation())
     {
     }

@@ -5,7 +5,7 @@ using System;
 
 namespace ElvoNex.Implementationen.Exporte.Implementationen.DalrivexPanel
 {
-    public class DalrivexPanelExportWandler : CsvWandlerBasis<DalrivexPanelDaten, DalrivexPanelArtikelCsv>
+    public class DalrivexPanelExportWandler : CsvWandlerBasis<DalrivexPanelDaten, DalrivexPanelArtikelCsv>, IDalrivexPanelArtikelCsvWandler
     {
         private const string _PosVersion = "1.9";
 

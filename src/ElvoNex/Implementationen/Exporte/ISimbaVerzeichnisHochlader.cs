@@ -1,0 +1,8 @@
+using GlobaleDefinitionen;
+
+namespace ElvoNex.Implementationen.Exporte
+{
+    public interface ISimbaVerzeichnisHochlader : IVerzeichnisHochlader
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace ElvoNex.Resourcen
+{
+    public interface IWinWaResourcenManager
+    {
+        string this[string schluessel] { get; }
+
+        void SetzeKulturAusSprache(string sprache);
+    }
+}

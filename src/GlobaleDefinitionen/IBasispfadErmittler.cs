@@ -1,0 +1,7 @@
+namespace GlobaleDefinitionen
+{
+    public interface IBasispfadErmittler
+    {
+        string ErmittleBasisPfad(ServerParameter serverParameter);
+    }
+}

@@ -1,0 +1,7 @@
+namespace GlobaleDefinitionen
+{
+    public interface IBilderExportierer
+    {
+        IFehlerObjekt Exportiere(ServerParameter serverParameter, Task task);
+    }
+}

@@ -1,0 +1,7 @@
+namespace GlobaleDefinitionen
+{
+    public interface IDateinamenErsteller
+    {
+        string Erstelle(ServerParameter serverParameter, string mandant, string lieferant, int dateiNr);
+    }
+}

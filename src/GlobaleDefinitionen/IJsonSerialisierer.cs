@@ -1,0 +1,7 @@
+namespace GlobaleDefinitionen
+{
+    public interface IJsonSerialisierer
+    {
+        string Serialisiere(object objekt);
+    }
+}

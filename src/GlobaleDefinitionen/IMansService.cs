@@ -1,0 +1,9 @@
+using System.Collections.ObjectModel;
+
+namespace GlobaleDefinitionen
+{
+    public interface IMansService
+    {
+        ObservableCollection<Mans> HoleAlle(ServerParameter serverParameter);
+    }
+}

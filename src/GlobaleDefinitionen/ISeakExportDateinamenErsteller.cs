@@ -1,0 +1,7 @@
+namespace GlobaleDefinitionen
+{
+    public interface ISeakExportDateinamenErsteller
+    {
+        string Erstelle(ServerParameter parameter);
+    }
+}

@@ -1,0 +1,9 @@
+using System;
+
+namespace GlobaleDefinitionen
+{
+    public interface ISeakExportierer
+    {
+        string Exportiere(ServerParameter parameter, DateTime? letzteAusfuehrung);
+    }
+}

@@ -1,0 +1,6 @@
+namespace GlobaleDefinitionen
+{
+    public interface ISeakVerzeichnisHochlader : IVerzeichnisHochlader
+    {
+    }
+}

@@ -1,0 +1,9 @@
+using System.Collections.Generic;
+
+namespace GlobaleDefinitionen
+{
+    public interface ISlsRptDalrivexPanelDatenFilterErsteller : IExportdatenFilterErsteller<DalrivexPanelDaten>
+    {
+        List<Filterkriterium> ErstelleFilterInklVollstaendigerFurnituren(ServerParameter parameter, int bkorNummer);
+    }
+}

@@ -1,0 +1,7 @@
+namespace GlobaleDefinitionen
+{
+    public interface ISqlSkriptAusfuehrer
+    {
+        string Starte(ServerParameter parameter);
+    }
+}

@@ -1,0 +1,7 @@
+namespace GlobaleDefinitionen
+{
+    public interface ISqlSkriptVerzeichnisHochlader : IVerzeichnisHochlader
+    {
+        new void LadeVerzeichnisHoch(ServerParameter serverParameter, string verzeichnis, decimal exportNr);
+    }
+}

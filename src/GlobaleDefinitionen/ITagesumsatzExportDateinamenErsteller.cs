@@ -1,0 +1,7 @@
+namespace GlobaleDefinitionen
+{
+    public interface ITagesumsatzExportDateinamenErsteller
+    {
+        string Erstelle(ServerParameter parameter);
+    }
+}

@@ -1,0 +1,9 @@
+using System;
+
+namespace GlobaleDefinitionen
+{
+    public interface ITagesumsatzExportierer
+    {
+        string Exportiere(ServerParameter parameter, DateTime? letzteAusfuehrung);
+    }
+}

@@ -1,0 +1,7 @@
+namespace GlobaleDefinitionen
+{
+    public interface ITaskAusfuehrer
+    {
+        void FuehreAus(Task task, ServerParameter parameter);
+    }
+}

@@ -1,0 +1,7 @@
+namespace GlobaleDefinitionen
+{
+    public interface ITransferPfadErmittlerBasis
+    {
+        string ErmittleTransferPfad(ServerParameter serverParameter);
+    }
+}

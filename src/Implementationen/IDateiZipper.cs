@@ -1,0 +1,7 @@
+namespace Implementationen
+{
+    public interface IDateiZipper
+    {
+        void Zippe(string datei, string zipDatei);
+    }
+}
