@@ -15,6 +15,11 @@ namespace ElvoNex.Tests.Datenbank
     {
         public const string Server = "Host=127.0.0.1;Port=5433;Username=postgres;Pooling=true";
 
+        /// <summary>
+        /// Root folder of the FTP server of tests/ftp.sh (127.0.0.1:2121, user elvonex).
+        /// </summary>
+        public const string FtpOrdner = "/tmp/elvonex-ftp";
+
         public DatenbankFixture()
         {
             using (var verbindung = new NpgsqlConnection(Server + ";Database=postgres"))
@@ -38,6 +43,17 @@ namespace ElvoNex.Tests.Datenbank
                 verbindung.Open();
                 new NpgsqlCommand(sql, verbindung).ExecuteNonQuery();
             }
+        }
+
+        /// <summary>
+        /// An upload target of the format on the test FTP server, into a new folder of its own;
+        /// returns that folder.
+        /// </summary>
+        public string Ziel(int edem, string format)
+        {
+            var ordner = format + "-" + Guid.NewGuid().ToString("N");
+            Sql($"INSERT INTO edem VALUES ({edem}, '{format}', '127.0.0.1', 2121, 'elvonex', 'elvonex', '/{ordner}', '/{ordner}/bilder')");
+            return Path.Combine(FtpOrdner, ordner);
         }
 
         private static string _Schema()
