@@ -164,3 +164,89 @@ CREATE TABLE dbo.scri (
     scri_autoscript bit NOT NULL,
     PRIMARY KEY (scri_mandant, scri_script))
 GO
+CREATE TABLE dbo.bkor (
+    bkor_nummer int NOT NULL,
+    bkor_mandant tinyint NOT NULL,
+    bkor_buchart tinyint NOT NULL,
+    bkor_bestandsart char(1) NOT NULL,
+    bkor_budat datetime NOT NULL,
+    bkor_key_fili int NULL,
+    bkor_key_fili2 int NULL,
+    bkor_key_lief int NULL,
+    bkor_key_agru int NULL,
+    bkor_key_aaus int NULL,
+    bkor_pos_ref tinyint NULL,
+    bkor_key_saison_agru int NULL,
+    bkor_trademark int NULL,
+    bkor_farbe varchar(20) NULL,
+    bkor_gg int NULL,
+    bkor_warengrp varchar(6) NULL,
+    bkor_menge decimal(18,3) NULL,
+    bkor_ek_netto decimal(18,2) NULL,
+    bkor_ek_brutto decimal(18,2) NULL,
+    bkor_vk_soll_netto decimal(18,2) NULL,
+    bkor_vk_soll_brutto decimal(18,2) NULL,
+    bkor_vk_soll_charge_brutto decimal(18,2) NULL,
+    bkor_vk_akt_brutto decimal(18,2) NULL,
+    bkor_vk_ist_netto decimal(18,2) NULL,
+    bkor_vk_ist_brutto decimal(18,2) NULL,
+    bkor_vk_auswert_netto decimal(18,2) NULL,
+    bkor_vk_auswert_brutto decimal(18,2) NULL,
+    bkor_referenz varchar(50) NULL,
+    bkor_kasse tinyint NULL,
+    bkor_key_kast int NULL,
+    bkor_bonnr int NULL,
+    bkor_key_pers int NULL,
+    PRIMARY KEY (bkor_mandant, bkor_nummer))
+GO
+CREATE TABLE dbo.aaus (
+    aaus_mandant tinyint NOT NULL,
+    aaus_key_agru int NOT NULL,
+    aaus_key_aaus int NOT NULL,
+    aaus_lianr varchar(50) NULL,
+    aaus_farbe varchar(20) NULL,
+    aaus_eigenschaft1 varchar(50) NULL,
+    aaus_nos_aktiv bit NULL,
+    aaus_matr int NULL,
+    aaus_editdat datetime NULL,
+    PRIMARY KEY (aaus_mandant, aaus_key_agru, aaus_key_aaus))
+GO
+CREATE TABLE dbo.aean (
+    aean_mandant tinyint NOT NULL,
+    aean_key_agru int NOT NULL,
+    aean_key_aaus int NOT NULL,
+    aean_pos_ref tinyint NOT NULL,
+    aean_key_lief int NULL,
+    aean_ean13 varchar(13) NULL,
+    aean_originalgroesse varchar(20) NULL)
+GO
+CREATE TABLE dbo.grps (
+    grps_mandant tinyint NOT NULL,
+    grps_gg int NOT NULL,
+    grps_pos_ref tinyint NOT NULL,
+    grps_groesse varchar(20) NULL,
+    grps_druck varchar(20) NULL,
+    grps_originalgroesse varchar(20) NULL,
+    PRIMARY KEY (grps_mandant, grps_gg, grps_pos_ref))
+GO
+CREATE TABLE dbo.attr (
+    attr_mandant tinyint NOT NULL,
+    attr_key_agru int NOT NULL,
+    attr_key_aaus int NOT NULL,
+    attr_farb_id varchar(20) NULL,
+    attr_farb_bez varchar(50) NULL,
+    attr_bild_id decimal(18,0) NULL,
+    attr_vedes_lieferantenanr varchar(50) NULL,
+    attr_editdat datetime NULL)
+GO
+CREATE TABLE dbo.abes (
+    abes_mandant tinyint NOT NULL,
+    abes_key_agru int NOT NULL,
+    abes_key_aaus int NOT NULL,
+    abes_pos_ref tinyint NOT NULL,
+    abes_key_fili int NOT NULL,
+    abes_m_bestand decimal(18,3) NULL,
+    abes_m_leihgabe decimal(18,3) NULL,
+    abes_m_transfer decimal(18,3) NULL,
+    abes_editdat_bestand datetime NULL)
+GO

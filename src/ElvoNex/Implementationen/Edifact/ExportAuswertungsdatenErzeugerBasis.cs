@@ -54,7 +54,7 @@ namespace ElvoNex.Implementationen.Edifact
             var segmente = _Report.Erstelle(parameter, reportParameter).Select(x => x.ToString()).ToList();
             var dateiname = _DateinamenErsteller.Erstelle(parameter, mans.mans_ilnummer, lieferant, reportParameter.DateiNr);
             Verzeichnis = Path.Combine(transferpfad, export.exli_exportgruppe, export.exli_exporttyp);
-            _DateiSchreiber.Schreibe(segmente, Path.Combine(Verzeichnis, dateiname), Encoding.UTF8);
+            _DateiSchreiber.Schreibe(segmente, Path.Combine(Verzeichnis, dateiname), new UTF8Encoding(false));
             _SchreibeExportLog(parameter, export, reportParameter);
         }
 
