@@ -5,6 +5,9 @@ using Npgsql;
 using SqlServerStandIn;
 using Xunit;
 
+// The clocks of the code are static, so tests that set them must not run beside others.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 namespace ElvoNex.Tests.Datenbank
 {
     /// <summary>

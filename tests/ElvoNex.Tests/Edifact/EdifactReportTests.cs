@@ -11,7 +11,7 @@ namespace ElvoNex.Tests.Edifact
     /// Builds each report through its Report class, as the export creator does, and reads the
     /// segment texts.
     /// </summary>
-    public class EdifactReportTests
+    public class EdifactReportTests : IDisposable
     {
         private static readonly DateTime _Jetzt = new DateTime(2026, 3, 10, 14, 5, 0);
         private static readonly DateTime _Tag1 = new DateTime(2026, 3, 8, 10, 30, 0);
@@ -24,6 +24,15 @@ namespace ElvoNex.Tests.Edifact
             Implementationen.Exporte.BRINENEX.SalesReport.UnbSegment.AktuellesDatum = () => _Jetzt;
             Implementationen.Exporte.BRINENEX.InventoryUReport.UnbSegment._AktuellesDatum = () => _Jetzt;
             Implementationen.Exporte.TELVINIA.SalesReport.UnbSegment.AktuellesDatum = () => _Jetzt;
+        }
+
+        public void Dispose()
+        {
+            SlsRptNachrichtenErstellerBasis.AktuellesDatum = () => DateTime.Now;
+            InvRptNachrichtenErstellerBasis.AktuellesDatum = () => DateTime.Now;
+            Implementationen.Exporte.BRINENEX.SalesReport.UnbSegment.AktuellesDatum = () => DateTime.Now;
+            Implementationen.Exporte.BRINENEX.InventoryUReport.UnbSegment._AktuellesDatum = () => DateTime.Now;
+            Implementationen.Exporte.TELVINIA.SalesReport.UnbSegment.AktuellesDatum = () => DateTime.Now;
         }
 
         private static ExportAuswertungsdaten _Buchung(int bkor, string filiale, DateTime tag, string ean, int menge, string filiale2 = null)

@@ -10,8 +10,8 @@ using Xunit;
 namespace ElvoNex.Tests.Exporte
 {
     /// <summary>
-    /// The export run of the BRINENEX reports through ExportDurchfuehrer, against PostgreSQL and
-    /// the FTP server.
+    /// The export run of the BRINENEX, TELVINIA and BTE reports through ExportDurchfuehrer, against
+    /// PostgreSQL and the FTP server.
     /// </summary>
     [Collection("Datenbank")]
     public class BrinenexExportTests
@@ -27,16 +27,16 @@ namespace ElvoNex.Tests.Exporte
             _Db.Sql($"INSERT INTO opti (opti_option, opti_pcname, opti_wert) VALUES (5002, '', '{_Transfer}')");
             _Db.Sql("INSERT INTO mans VALUES (1, '4300000000001', 'EUR')");
             _Db.Sql("INSERT INTO fili (fili_mandant, fili_key_fili, fili_fili, fili_ilnummer) VALUES (1, 10, 7, '4300000000010'), (1, 11, 8, '4300000000011')");
-            _Db.Sql("INSERT INTO exzl VALUES (1, '4000000000001', 'Brinenex', 5, true, NULL, NULL), (1, '4000000000002', 'Brinenex', 6, true, NULL, NULL)");
+            _Db.Sql("INSERT INTO exzl VALUES (1, '4000000000001', 'Brinenex', 5, true, NULL, NULL), (1, '4000000000002', 'Brinenex', 6, true, NULL, NULL), (1, '4000000000001', 'Telvinia', 5, true, NULL, NULL), (1, '4000000000001', 'BTE', 5, true, NULL, NULL)");
             _Db.Sql("INSERT INTO eccl VALUES ('4000000000001', '77', 'A'), ('4000000000002', '78', 'B')");
             _Db.Sql("INSERT INTO aaus (aaus_mandant, aaus_key_agru, aaus_key_aaus, aaus_lianr, aaus_farbe) VALUES (1, 100, 1, 'LIA-1', 'rot'), (1, 200, 1, 'LIB-1', 'blau')");
             _Db.Sql("INSERT INTO aean VALUES (1, 100, 1, 1, 5, '4001234567890', NULL), (1, 200, 1, 1, 6, '4009876543210', NULL)");
             _Db.Sql("INSERT INTO grps (grps_mandant, grps_gg, grps_pos_ref, grps_groesse) VALUES (1, 1, 1, '42')");
         }
 
-        private void _Export(int key, string typ)
+        private void _Export(int key, string typ, string gruppe = "Brinenex")
         {
-            _Db.Sql($"INSERT INTO exli VALUES ({key}, 1, '4000000000009', '{typ}', 'Brinenex', true, false, 1, '1900-01-01', 0, 0)");
+            _Db.Sql($"INSERT INTO exli VALUES ({key}, 1, '4000000000009', '{typ}', '{gruppe}', true, false, 1, '1900-01-01', 0, 0)");
         }
 
         private void _Buchung(int nummer, int buchart, int agru, int lief, int menge, string tag, int fili = 10, int? fili2 = null, string bestandsart = "B")
@@ -157,6 +157,50 @@ namespace ElvoNex.Tests.Exporte
             {
                 DatumsHelper.Jetzt = alt;
             }
+        }
+    
+        [Fact]
+        public void Telvinia_Verkaufs_und_Bestandsbericht_werden_an_den_Lieferanten_geschrieben()
+        {
+            _Export(1, "DCCSLSRPT", "Telvinia");
+            _Export(2, "DCCINVRPT", "Telvinia");
+            var ftpVerkauf = _Db.Ziel(1, "DCCSLSRPT");
+            var ftpBestand = _Db.Ziel(2, "DCCINVRPT");
+            _Db.Sql("INSERT INTO abes VALUES (1, 100, 1, 1, 10, 4, 0, 0, NULL)");
+            _Buchung(1, 1, 100, 5, 5, "CURRENT_DATE - 2");
+            _Buchung(2, 9, 100, 5, -2, "CURRENT_DATE - 1");
+
+            new ExportDurchfuehrer().Erstelle(_Parameter);
+
+            var verkauf = _Zeilen(ftpVerkauf, "4300000000001_4000000000001_000001_SLSRPT_*.EDI");
+            Assert.StartsWith("UNB+UNOA:3+4300000000001:14+4000000000001:14+", verkauf[1]);
+            Assert.Contains(verkauf, x => x.StartsWith("UNH+") && x.Contains("EAN007"));
+            Assert.Contains("PIA+5+LIA-1:SA::91'", verkauf);
+            Assert.Contains("IMD+C+35+rot::91'", verkauf);
+            Assert.Contains("QTY+153:2:PCE'", verkauf);
+            var bestand = _Zeilen(ftpBestand, "4300000000001_4000000000001_000001_INVRPT_*.EDI");
+            Assert.Contains("QTY+145:3:PCE'", bestand);
+        }
+
+        [Fact]
+        public void Bte_Berichte_werden_wie_Brinenex_unter_eigenem_Namen_und_Ziel_geschrieben()
+        {
+            _Export(1, "BTESLSRPT", "BTE");
+            _Export(2, "BTEINVRPT", "BTE");
+            _Export(3, "BTEINVURPT", "BTE");
+            var ftpVerkauf = _Db.Ziel(1, "BTESLSRPT");
+            var ftpBestand = _Db.Ziel(2, "BTEINVRPT");
+            var ftpUmlagerung = _Db.Ziel(3, "BTEINVURPT");
+            _Db.Sql("INSERT INTO abes VALUES (1, 100, 1, 1, 10, 4, 0, 0, NULL)");
+            _Buchung(1, 1, 100, 5, 5, "CURRENT_DATE - 2");
+            _Buchung(2, 9, 100, 5, -2, "CURRENT_DATE - 1");
+            _Buchung(3, 160, 100, 5, 1, "CURRENT_DATE - 1", 10, 11, "T");
+
+            new ExportDurchfuehrer().Erstelle(_Parameter);
+
+            Assert.Contains("QTY+153:2:PCE'", _Zeilen(ftpVerkauf, "BTE_4300000000001_00077_000001_SLSRPT_*.EDI"));
+            Assert.Contains("QTY+146:4:PCE'", _Zeilen(ftpBestand, "BTE_4300000000001_00077_000001_INVRPT_*.EDI"));
+            Assert.Contains("QTY+156:1:PCE'", _Zeilen(ftpUmlagerung, "BTE_4300000000001_00077_000001_INVRPTU_*.EDI"));
         }
     }
 }
