@@ -111,6 +111,7 @@ CREATE TABLE dbo.fili (
     fili_memo varchar(500) NULL,
     fili_leitwaer varchar(3) NULL,
     fili_editdat datetime NULL,
+    fili_deldat datetime NULL,
     PRIMARY KEY (fili_mandant, fili_key_fili))
 GO
 CREATE TABLE dbo.mans (
@@ -179,7 +180,7 @@ CREATE TABLE dbo.bkor (
     bkor_key_saison_agru int NULL,
     bkor_trademark int NULL,
     bkor_farbe varchar(20) NULL,
-    bkor_gg int NULL,
+    bkor_gg varchar(10) NULL,
     bkor_warengrp varchar(6) NULL,
     bkor_menge decimal(18,3) NULL,
     bkor_ek_netto decimal(18,2) NULL,
@@ -222,7 +223,7 @@ CREATE TABLE dbo.aean (
 GO
 CREATE TABLE dbo.grps (
     grps_mandant tinyint NOT NULL,
-    grps_gg int NOT NULL,
+    grps_gg varchar(10) NOT NULL,
     grps_pos_ref tinyint NOT NULL,
     grps_groesse varchar(20) NULL,
     grps_druck varchar(20) NULL,
@@ -249,4 +250,86 @@ CREATE TABLE dbo.abes (
     abes_m_leihgabe decimal(18,3) NULL,
     abes_m_transfer decimal(18,3) NULL,
     abes_editdat_bestand datetime NULL)
+GO
+CREATE TABLE dbo.agru (
+    agru_mandant tinyint NOT NULL,
+    agru_key_agru int NOT NULL,
+    agru_matchcode int NULL,
+    agru_anr varchar(20) NULL,
+    agru_bez varchar(50) NULL,
+    agru_libez varchar(50) NULL,
+    agru_warengrp varchar(6) NULL,
+    agru_fedas varchar(6) NULL,
+    agru_gg varchar(10) NULL,
+    agru_trademark int NULL,
+    agru_key_lief int NULL,
+    agru_key_saison int NULL,
+    agru_key_mwkz int NULL,
+    agru_key_gebe int NULL,
+    agru_fkat int NULL,
+    agru_ferl int NULL,
+    agru_fhpt int NULL,
+    agru_funt int NULL,
+    agru_editdat datetime NULL,
+    agru_deldat datetime NULL,
+    PRIMARY KEY (agru_mandant, agru_key_agru))
+GO
+CREATE TABLE dbo.lief (
+    lief_mandant tinyint NOT NULL,
+    lief_key_lief int NOT NULL,
+    lief_lief decimal(6,0) NOT NULL,
+    lief_kurz varchar(20) NULL,
+    lief_ilnummer varchar(20) NULL,
+    lief_key_adre int NULL,
+    lief_deldat datetime NULL,
+    PRIMARY KEY (lief_mandant, lief_key_lief))
+GO
+CREATE TABLE dbo.furn (
+    furn_mandant tinyint NOT NULL,
+    furn_furnitur int NOT NULL,
+    furn_bez varchar(50) NULL,
+    furn_key_mwkz int NULL,
+    PRIMARY KEY (furn_mandant, furn_furnitur))
+GO
+CREATE TABLE dbo.farb (
+    farb_mandant tinyint NOT NULL,
+    farb_farbe varchar(20) NOT NULL,
+    farb_bez varchar(50) NULL)
+GO
+CREATE TABLE dbo.trmk (
+    trmk_mandant tinyint NOT NULL,
+    trmk_trademark int NOT NULL,
+    trmk_bez varchar(50) NULL)
+GO
+CREATE TABLE dbo.sais (
+    sais_mandant tinyint NOT NULL,
+    sais_key_saison int NOT NULL,
+    sais_bez varchar(50) NULL,
+    sais_jzkz tinyint NULL,
+    sais_von datetime NULL)
+GO
+CREATE TABLE dbo.mwst (
+    mwst_mandant tinyint NOT NULL,
+    mwst_key_mwkz int NOT NULL,
+    mwst_land varchar(3) NOT NULL,
+    mwst_ab datetime NOT NULL,
+    mwst_proz decimal(5,2) NULL)
+GO
+CREATE TABLE dbo.wgru (
+    wgru_mandant tinyint NOT NULL,
+    wgru_warengrp varchar(6) NOT NULL,
+    wgru_bez varchar(50) NULL)
+GO
+CREATE TABLE dbo.ftext (
+    ftext_mandant tinyint NOT NULL,
+    ftext_fkat int NULL,
+    ftext_ferl int NULL,
+    ftext_fhpt int NULL,
+    ftext_funt int NULL,
+    ftext_bez varchar(50) NULL)
+GO
+CREATE TABLE dbo.gebe (
+    gebe_mandant tinyint NOT NULL,
+    gebe_key_gebe int NOT NULL,
+    gebe_fedas bit NULL)
 GO
