@@ -333,3 +333,15 @@ CREATE TABLE dbo.gebe (
     gebe_key_gebe int NOT NULL,
     gebe_fedas bit NULL)
 GO
+CREATE TABLE dbo.arvk (
+    arvk_mandant tinyint NOT NULL,
+    arvk_key_agru int NOT NULL,
+    arvk_key_aaus int NOT NULL,
+    arvk_pos_ref tinyint NOT NULL,
+    arvk_key_fili int NOT NULL,
+    arvk_ab datetime NOT NULL,
+    arvk_vk_soll decimal(18,2) NULL,
+    arvk_vk_akt decimal(18,2) NULL,
+    arvk_vk_redu decimal(18,2) NULL,
+    arvk_mond decimal(18,2) NULL)
+GO
