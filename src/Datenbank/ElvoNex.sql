@@ -345,3 +345,40 @@ CREATE TABLE dbo.arvk (
     arvk_vk_redu decimal(18,2) NULL,
     arvk_mond decimal(18,2) NULL)
 GO
+CREATE TABLE dbo.kass (
+    kass_mandant tinyint NOT NULL,
+    kass_key_fili int NOT NULL,
+    kass_kasse tinyint NOT NULL,
+    kass_bez varchar(30) NULL,
+    kass_aktiv bit NOT NULL,
+    kass_schnittstelle bit NOT NULL,
+    PRIMARY KEY (kass_mandant, kass_key_fili, kass_kasse))
+GO
+CREATE TABLE dbo.kabk (
+    kabk_mandant tinyint NOT NULL,
+    kabk_key_fili int NOT NULL,
+    kabk_kasse tinyint NOT NULL,
+    kabk_key_kast int NOT NULL,
+    kabk_bonnr int NOT NULL,
+    kabk_schulungsmodus bit NOT NULL,
+    PRIMARY KEY (kabk_mandant, kabk_key_fili, kabk_kasse, kabk_key_kast, kabk_bonnr))
+GO
+CREATE TABLE dbo.kabp (
+    kabp_mandant tinyint NOT NULL,
+    kabp_key_fili int NOT NULL,
+    kabp_kasse tinyint NOT NULL,
+    kabp_key_kast int NOT NULL,
+    kabp_bonnr int NOT NULL,
+    kabp_posart int NOT NULL,
+    kabp_mwstkz int NOT NULL,
+    kabp_betrag decimal(18,2) NOT NULL,
+    kabp_editdat datetime NOT NULL)
+GO
+CREATE TABLE dbo.kabz (
+    kabz_mandant tinyint NOT NULL,
+    kabz_key_fili int NOT NULL,
+    kabz_kasse tinyint NOT NULL,
+    kabz_key_kast int NOT NULL,
+    kabz_bonnr int NOT NULL,
+    kabz_editdat datetime NOT NULL)
+GO
