@@ -280,7 +280,6 @@ CREATE TABLE dbo.lief (
     lief_lief decimal(6,0) NOT NULL,
     lief_kurz varchar(20) NULL,
     lief_ilnummer varchar(20) NULL,
-    lief_key_adre int NULL,
     lief_deldat datetime NULL,
     PRIMARY KEY (lief_mandant, lief_key_lief))
 GO
@@ -381,4 +380,33 @@ CREATE TABLE dbo.kabz (
     kabz_key_kast int NOT NULL,
     kabz_bonnr int NOT NULL,
     kabz_editdat datetime NOT NULL)
+GO
+CREATE TABLE dbo.adre (
+    adre_mandant tinyint NOT NULL,
+    adre_key_adre int NOT NULL,
+    adre_typ tinyint NOT NULL,
+    adre_ansart tinyint NOT NULL,
+    adre_anre int NULL,
+    adre_name1 varchar(50) NULL,
+    adre_name2 varchar(50) NULL,
+    adre_initials varchar(10) NULL,
+    adre_land varchar(3) NULL,
+    adre_ort varchar(50) NULL,
+    adre_plz varchar(10) NULL,
+    adre_strasse varchar(50) NULL,
+    adre_hausnummer varchar(10) NULL,
+    adre_telefon varchar(30) NULL,
+    adre_email varchar(100) NULL,
+    adre_memo varchar(500) NULL,
+    adre_editdat datetime NULL)
+GO
+CREATE TABLE dbo.anre (
+    anre_mandant tinyint NOT NULL,
+    anre_anre int NOT NULL,
+    anre_kurz varchar(20) NULL)
+GO
+CREATE TABLE dbo.matr (
+    matr_mandant tinyint NOT NULL,
+    matr_matr int NOT NULL,
+    matr_bez varchar(50) NULL)
 GO

@@ -59,9 +59,12 @@ namespace ElvoNex.Datenzugriff
         {
         }
 
+        /// <summary>
+        /// Null here: a mapper either builds its row in this method or in _AktualisiereDatenobjektAus.
+        /// </summary>
         public virtual T ErzeugeDatenObjektAus(IDataRecord datensatz)
         {
-            throw new NotSupportedException(GetType().Name);
+            return default(T);
         }
 
         protected virtual T _AktualisiereDatenobjektAus(IDataRecord datensatz, T element)

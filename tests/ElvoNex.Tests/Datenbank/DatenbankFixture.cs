@@ -49,6 +49,18 @@ namespace ElvoNex.Tests.Datenbank
         }
 
         /// <summary>
+        /// The number that a plain SQL count returns.
+        /// </summary>
+        public long Anzahl(string sql)
+        {
+            using (var verbindung = new NpgsqlConnection(DbZugriffSql.Verbindungszeichenfolge + ";SearchPath=dbo,public"))
+            {
+                verbindung.Open();
+                return (long)new NpgsqlCommand(sql, verbindung).ExecuteScalar();
+            }
+        }
+
+        /// <summary>
         /// An upload target of the format on the test FTP server, into a new folder of its own;
         /// returns that folder.
         /// </summary>

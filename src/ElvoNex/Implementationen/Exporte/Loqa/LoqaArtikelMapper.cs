@@ -75,7 +75,7 @@ WHERE agru_mandant = @Mandant
       }
 
       /// <summary>
-      /// Returns one string per deleted article, taken from each mapped object's ToString.
+      /// Returns one string per deleted article: its article id.
       /// </summary>
       public IList<string> ErmittleGeloeschteArtikel(ServerParameter serverparameter, DateTime letzteAusfuehrung)
       {
@@ -88,7 +88,7 @@ WHERE agru_mandant = @Mandant
 
       private IList<string> _WandleArtikelIdsInString(IEnumerable<LoqaArtikel> artikelListe)
       {
-         return artikelListe.Select(artikel => artikel.ToString()).ToList();
+         return artikelListe.Select(artikel => artikel.articleId.ToString()).ToList();
       }
 
       /// <summary>
