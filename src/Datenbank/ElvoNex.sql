@@ -410,3 +410,75 @@ CREATE TABLE dbo.matr (
     matr_matr int NOT NULL,
     matr_bez varchar(50) NULL)
 GO
+CREATE TABLE dbo.kasb (
+    kasb_mandant tinyint NOT NULL,
+    kasb_key_fili int NOT NULL,
+    kasb_kasse tinyint NOT NULL,
+    kasb_key_kast int NOT NULL,
+    kasb_kasse_id varchar(20) NULL,
+    kasb_fuer_tag datetime NULL,
+    kasb_fili_kurz varchar(20) NULL,
+    kasb_von datetime NULL,
+    kasb_bis datetime NULL,
+    kasb_waer varchar(3) NULL,
+    kasb_anlagedatum datetime NULL,
+    PRIMARY KEY (kasb_mandant, kasb_key_fili, kasb_kasse, kasb_key_kast))
+GO
+CREATE TABLE dbo.kast (
+    kast_mandant tinyint NOT NULL,
+    kast_key_fili int NOT NULL,
+    kast_kasse tinyint NOT NULL,
+    kast_key_kast int NOT NULL,
+    kast_datum_bis datetime NULL,
+    PRIMARY KEY (kast_mandant, kast_key_fili, kast_kasse, kast_key_kast))
+GO
+CREATE TABLE dbo.kalu (
+    kalu_mandant tinyint NOT NULL,
+    kalu_key_fili int NOT NULL,
+    kalu_kasse tinyint NOT NULL,
+    kalu_key_kast int NOT NULL,
+    kalu_posart int NOT NULL,
+    kalu_mwstkz int NOT NULL,
+    kalu_prozent decimal(5,2) NULL,
+    kalu_bezeichnung varchar(30) NULL,
+    kalu_betrag decimal(18,2) NULL)
+GO
+CREATE TABLE dbo.kalv (
+    kalv_mandant tinyint NOT NULL,
+    kalv_key_fili int NOT NULL,
+    kalv_kasse tinyint NOT NULL,
+    kalv_key_kast int NOT NULL,
+    kalv_posart tinyint NOT NULL,
+    kalv_bezeichnung varchar(30) NULL,
+    kalv_betrag decimal(18,2) NULL)
+GO
+CREATE TABLE dbo.zaar (
+    zaar_mandant tinyint NOT NULL,
+    zaar_zahlungsart tinyint NOT NULL,
+    zaar_bez varchar(50) NULL)
+GO
+CREATE PROCEDURE dbo.SWR_FibuCsvExport @Mandant tinyint, @KeyFili int, @Kasse tinyint, @ListeKeyKast varchar(4000) AS
+SELECT kalu_betrag AS UmsatzBrutto, fiko_konto AS Konto, fifk_konto AS Gegenkonto, kasb_fuer_tag AS Datum1, kasb_fuer_tag AS Datum2,
+       kasb_anlagedatum AS Anlage, fifk_kostenstelle AS Kostenstelle, CONVERT(INT, fili_fili) AS Filiale, kasb_kasse AS Kasse,
+       kalu_bezeichnung AS Buchungstext, CONVERT(VARCHAR(10), kalu_prozent) AS MwstSatz,
+       ROUND(kalu_betrag * kalu_prozent / (100 + kalu_prozent), 2) AS Mwst, kasb_waer AS Waehrung, kasb_mandant AS Mandant
+  FROM dbo.kasb
+  JOIN dbo.kalu ON kalu_mandant = kasb_mandant AND kalu_key_fili = kasb_key_fili AND kalu_kasse = kasb_kasse AND kalu_key_kast = kasb_key_kast
+  JOIN dbo.fili ON fili_mandant = kasb_mandant AND fili_key_fili = kasb_key_fili
+  LEFT JOIN dbo.fifk ON fifk_mandant = kasb_mandant AND fifk_key_fili = kasb_key_fili AND fifk_kasse = kasb_kasse
+  LEFT JOIN dbo.fiko ON fiko_mandant = kalu_mandant AND fiko_posart = kalu_posart AND fiko_mwstkz = kalu_mwstkz AND fiko_mwst_land = fili_land
+                    AND fiko_mwst_prozent = kalu_prozent AND (kalu_posart IN (6, 7) OR fiko_bezeichnung = kalu_bezeichnung)
+ WHERE kasb_mandant = @Mandant AND kasb_key_fili = @KeyFili AND kasb_kasse = @Kasse AND kalu_posart <> 5
+   AND ', ' + @ListeKeyKast + ', ' LIKE '%, ' + CONVERT(VARCHAR(10), kasb_key_kast) + ', %'
+UNION ALL
+SELECT kalv_betrag, fiko_konto, fifk_konto, kasb_fuer_tag, kasb_fuer_tag, kasb_anlagedatum, fifk_kostenstelle, CONVERT(INT, fili_fili), kasb_kasse,
+       kalv_bezeichnung, NULL, NULL, kasb_waer, kasb_mandant
+  FROM dbo.kasb
+  JOIN dbo.kalv ON kalv_mandant = kasb_mandant AND kalv_key_fili = kasb_key_fili AND kalv_kasse = kasb_kasse AND kalv_key_kast = kasb_key_kast
+  JOIN dbo.fili ON fili_mandant = kasb_mandant AND fili_key_fili = kasb_key_fili
+  LEFT JOIN dbo.fifk ON fifk_mandant = kasb_mandant AND fifk_key_fili = kasb_key_fili AND fifk_kasse = kasb_kasse
+  LEFT JOIN dbo.fiko ON fiko_mandant = kalv_mandant AND fiko_posart = kalv_posart AND fiko_mwstkz = CASE kalv_posart WHEN 4 THEN 5 WHEN 60 THEN 7 END
+                    AND fiko_mwst_land = fili_land AND fiko_bezeichnung = CASE kalv_posart WHEN 60 THEN LEFT(kalv_bezeichnung, 2) ELSE kalv_bezeichnung END
+ WHERE kasb_mandant = @Mandant AND kasb_key_fili = @KeyFili AND kasb_kasse = @Kasse AND kalv_posart IN (4, 60)
+   AND ', ' + @ListeKeyKast + ', ' LIKE '%, ' + CONVERT(VARCHAR(10), kasb_key_kast) + ', %'
+GO

@@ -1,6 +1,8 @@
+using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using ElvoNex.Datenzugriff;
+using ElvoNex.Resourcen;
 using GlobaleDefinitionen;
 
 namespace Implementationen
@@ -54,6 +56,25 @@ namespace Implementationen
         public void LoescheFuerFilter(ServerParameter serverParameter, IList<Filterkriterium> filter)
         {
             Mapper.LoescheFuerFilter(serverParameter, filter);
+        }
+
+        /// <summary>
+        /// The resource text of the key in the user's language.
+        /// </summary>
+        protected string _Uebersetze(string sprache, string schluessel)
+        {
+            var resourcen = new WinWaResourcenManager();
+            resourcen.SetzeKulturAusSprache(sprache);
+            return resourcen[schluessel];
+        }
+
+        /// <summary>
+        /// Logs an unexpected exception and answers with the failed-operation text.
+        /// </summary>
+        protected Ergebnis<R> _BehandleTypedException<R>(ServerParameter serverParameter, Exception ausnahme)
+        {
+            ElvoNex.LogSchreiber.SchreibeException(ausnahme, serverParameter.UserId, GetType().Name);
+            return Ergebnis<R>.UnerwarteterFehler(_Uebersetze(serverParameter.Sprache, "VorgangFehlgeschlagen"));
         }
     }
 }

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Data;
 using System.Linq;
+using System.Reflection;
 using GlobaleDefinitionen;
 
 namespace ElvoNex.Datenzugriff
@@ -60,11 +61,20 @@ namespace ElvoNex.Datenzugriff
         }
 
         /// <summary>
-        /// Null here: a mapper either builds its row in this method or in _AktualisiereDatenobjektAus.
+        /// A new row whose public properties are filled from the columns of the same name.
         /// </summary>
         public virtual T ErzeugeDatenObjektAus(IDataRecord datensatz)
         {
-            return default(T);
+            var element = (T)Activator.CreateInstance(typeof(T));
+            for (var i = 0; i < datensatz.FieldCount; i++)
+            {
+                var eigenschaft = typeof(T).GetProperty(datensatz.GetName(i), BindingFlags.Public | BindingFlags.Instance | BindingFlags.IgnoreCase);
+                if (eigenschaft != null && eigenschaft.CanWrite && !datensatz.IsDBNull(i))
+                {
+                    eigenschaft.SetValue(element, _Wandle(datensatz.GetValue(i), eigenschaft.PropertyType));
+                }
+            }
+            return element;
         }
 
         protected virtual T _AktualisiereDatenobjektAus(IDataRecord datensatz, T element)
@@ -169,17 +179,20 @@ namespace ElvoNex.Datenzugriff
                 return default(R);
             }
 
-            var wert = datensatz.GetValue(index);
+            return (R)_Wandle(datensatz.GetValue(index), typeof(R));
+        }
+
+        private static object _Wandle(object wert, Type typ)
+        {
             if (wert is DateOnly datum)
             {
                 wert = datum.ToDateTime(TimeOnly.MinValue);
             }
-            if (wert is R passend)
+            if (typ.IsInstanceOfType(wert))
             {
-                return passend;
+                return wert;
             }
-            var zieltyp = Nullable.GetUnderlyingType(typeof(R)) ?? typeof(R);
-            return (R)Convert.ChangeType(wert, zieltyp, System.Globalization.CultureInfo.InvariantCulture);
+            return Convert.ChangeType(wert, Nullable.GetUnderlyingType(typ) ?? typ, System.Globalization.CultureInfo.InvariantCulture);
         }
 
         #endregion

@@ -1,0 +1,10 @@
+using System.Collections.Generic;
+using GlobaleDefinitionen;
+
+namespace ElvoNex.Implementationen.Exporte.Interfaces
+{
+    public interface IFibuCsvExportMapper
+    {
+        Ergebnis<string> HoleTagesberichtExport(ServerParameter serverParameter, IList<Tagesbericht> listeTagesberichte);
+    }
+}

@@ -1,0 +1,7 @@
+namespace GlobaleDefinitionen
+{
+    public interface IFibuCsvExportDateinamenErsteller
+    {
+        string Erstelle(ServerParameter parameter);
+    }
+}
