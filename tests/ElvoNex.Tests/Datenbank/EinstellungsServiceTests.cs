@@ -20,7 +20,7 @@ namespace ElvoNex.Tests.Datenbank
         public EinstellungsServiceTests(DatenbankFixture db)
         {
             _Db = db;
-            _Db.Sql("DELETE FROM fifk; DELETE FROM fkfi; DELETE FROM taum; DELETE FROM opti; DELETE FROM fili; DELETE FROM mans; DELETE FROM pers; DELETE FROM exps");
+            _Db.Sql("DELETE FROM fifk; DELETE FROM fkfi; DELETE FROM taum; DELETE FROM opti; DELETE FROM fili; DELETE FROM mans; DELETE FROM pers; DELETE FROM exps; DELETE FROM exli; DELETE FROM exzl; DELETE FROM eccl");
         }
 
         [Fact]
@@ -111,6 +111,27 @@ namespace ElvoNex.Tests.Datenbank
             Assert.False(fehler.HatFehler());
             Assert.Equal(1, service.HoleIntWertMitDefault(_Parameter, 5151, 7));
             Assert.Equal(new[] { 5151 }, service.HoleOptionenMitKeyListeFuer(_Parameter, "7000,5151").Select(x => x.opti_option));
+        }
+    
+        [Fact]
+        public void Exportlisten_Zuordnungen_und_Lieferantennummern_werden_gespeichert_gelesen_und_geloescht()
+        {
+            var exli = new ExliImplementation();
+            exli.Speichere(_Parameter, new Exli { exli_key_exli = 1, exli_mandant = 1, exli_exporttyp = "ECCSLSRPT", exli_exportgruppe = "Brinenex", exli_aktiv = true, exli_frequenz = 2, exli_tag = 3, exli_uhrzeit = new DateTime(1900, 1, 1, 6, 0, 0), Status = ElementStatus.Neu });
+            var exzl = new ExzlImplementation();
+            exzl.Speichere(_Parameter, new Exzl { exzl_mandant = 1, exzl_lieferant = "4000000000001", exzl_exportgruppe = "Brinenex", exzl_aktiv = true, exzl_startdatum = new DateTime(2026, 1, 1), exzl_enddatum = new DateTime(2026, 12, 31), Status = ElementStatus.Neu });
+            var eccl = new EcclImplementation();
+            eccl.Speichere(_Parameter, new Eccl { eccl_gln = "4000000000001", eccl_id = "77", eccl_bez = "A", Status = ElementStatus.Neu });
+
+            var export = exli.HoleAlleFuerFilter(_Parameter, Filterkriterium.FilterkriterienFuer(Filtertyp.Und, Operator.Gleich, "exli_aktiv", 1)).Single();
+            Assert.Equal(new object[] { "ECCSLSRPT", (byte)2, (byte)3, 6 }, new object[] { export.exli_exporttyp, export.exli_frequenz, export.exli_tag, export.exli_uhrzeit.Hour });
+            Assert.Equal(new DateTime(2026, 12, 31), exzl.HoleAlle(_Parameter).Single().exzl_enddatum);
+            Assert.Equal("77", eccl.HoleAlleFuerFilter(_Parameter, Filterkriterium.FilterkriterienFuer(Filtertyp.Und, Operator.Gleich, "eccl_gln", "4000000000001")).Single().eccl_id);
+
+            exli.Loesche(_Parameter, export);
+            eccl.Loesche(_Parameter, new Eccl { eccl_gln = "4000000000001" });
+            Assert.Empty(exli.HoleAlle(_Parameter));
+            Assert.Empty(eccl.HoleAlle(_Parameter));
         }
     }
 }

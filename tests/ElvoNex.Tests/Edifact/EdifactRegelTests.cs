@@ -55,7 +55,7 @@ namespace ElvoNex.Tests.Edifact
 
             var texte = new Implementationen.Exporte.BRINENEX.SalesReport.Report().Erstelle(new ServerParameter(), parameter).Select(x => x.ToString()).ToList();
 
-            Assert.Single(texte.Where(x => x.StartsWith("UNH")));
+            Assert.Single(texte, x => x.StartsWith("UNH"));
             Assert.Contains("UNH+1+SLSRPT:D:96A:UN:EAN004'", texte);
             Assert.Equal(2, parameter.NachrichtenNr);
         }
