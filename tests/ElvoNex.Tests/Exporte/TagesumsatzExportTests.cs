@@ -52,12 +52,14 @@ namespace ElvoNex.Tests.Exporte
         }
 
         [Fact]
-        public void Ohne_Umsaetze_endet_der_Export_mit_Meldung_ohne_Datei()
+        public void Ohne_Umsaetze_endet_der_Export_mit_Meldung_ohne_Datei_und_loescht_nur_einmal_am_Tag()
         {
             _Option(5002, _Transfer);
+            _Db.Sql("INSERT INTO taum VALUES (2, 1, CURRENT_DATE - 400, 10, 2, 'WG1', 'B-0', 3, 5, 2, 1, NULL, 'L-0')");
 
             Assert.Equal("Keine Umsatzdaten vorhanden.", new TagesumsatzExportierer().Exportiere(_Parameter, DatumsHelper.Jetzt()));
             Assert.False(Directory.Exists(_Transfer));
+            Assert.Single(new global::Implementationen.TaumImplementation().HoleAlle(_Parameter));
         }
 
         [Fact]
