@@ -13,17 +13,14 @@ namespace ElvoNex.Tests.Exporte
     /// FTP server.
     /// </summary>
     [Collection("Datenbank")]
-    public class BilderHochladenTests
+    public class BilderHochladenTests : ExportTestBasis
     {
-        private readonly DatenbankFixture _Db;
-        private readonly ServerParameter _Parameter = new ServerParameter { Mandant = 1, UserId = "test" };
         private readonly string _Bilder = Path.Combine(Path.GetTempPath(), "elvonex-bilder-" + Guid.NewGuid().ToString("N"));
 
         public BilderHochladenTests(DatenbankFixture db)
+            : base(db, "opti edem")
         {
-            _Db = db;
-            _Db.Sql("DELETE FROM opti; DELETE FROM edem");
-            _Db.Sql($"INSERT INTO opti (opti_option, opti_pcname, opti_wert) VALUES (5000, '', '{_Bilder}')");
+            _Option(5000, _Bilder);
             Directory.CreateDirectory(_Bilder);
             foreach (var (name, tage) in new[] { ("alt.jpg", -10), ("neu1.jpg", -2), ("neu2.jpg", 0) })
             {

@@ -14,17 +14,13 @@ namespace ElvoNex.Tests.Exporte
     /// PostgreSQL and the FTP server.
     /// </summary>
     [Collection("Datenbank")]
-    public class BrinenexExportTests
+    public class BrinenexExportTests : ExportTestBasis
     {
-        private readonly DatenbankFixture _Db;
-        private readonly ServerParameter _Parameter = new ServerParameter { Mandant = 1, UserId = "test" };
-        private readonly string _Transfer = Path.Combine(Path.GetTempPath(), "elvonex-transfer-" + Guid.NewGuid().ToString("N"));
 
         public BrinenexExportTests(DatenbankFixture db)
+            : base(db, "opti edem exli exlo exzl eccl mans fili bkor aaus aean grps attr abes")
         {
-            _Db = db;
-            _Db.Sql("DELETE FROM opti; DELETE FROM edem; DELETE FROM exli; DELETE FROM exlo; DELETE FROM exzl; DELETE FROM eccl; DELETE FROM mans; DELETE FROM fili; DELETE FROM bkor; DELETE FROM aaus; DELETE FROM aean; DELETE FROM grps; DELETE FROM attr; DELETE FROM abes");
-            _Db.Sql($"INSERT INTO opti (opti_option, opti_pcname, opti_wert) VALUES (5002, '', '{_Transfer}')");
+            _Option(5002, _Transfer);
             _Db.Sql("INSERT INTO mans VALUES (1, '4300000000001', 'EUR')");
             _Db.Sql("INSERT INTO fili (fili_mandant, fili_key_fili, fili_fili, fili_ilnummer) VALUES (1, 10, 7, '4300000000010'), (1, 11, 8, '4300000000011')");
             _Db.Sql("INSERT INTO exzl VALUES (1, '4000000000001', 'Brinenex', 5, true, NULL, NULL), (1, '4000000000002', 'Brinenex', 6, true, NULL, NULL), (1, '4000000000001', 'Telvinia', 5, true, NULL, NULL), (1, '4000000000001', 'BTE', 5, true, NULL, NULL)");

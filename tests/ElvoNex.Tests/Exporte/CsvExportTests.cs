@@ -13,17 +13,13 @@ namespace ElvoNex.Tests.Exporte
     /// PostgreSQL and the FTP server.
     /// </summary>
     [Collection("Datenbank")]
-    public class CsvExportTests
+    public class CsvExportTests : ExportTestBasis
     {
-        private readonly DatenbankFixture _Db;
-        private readonly ServerParameter _Parameter = new ServerParameter { Mandant = 1, UserId = "test" };
-        private readonly string _Transfer = Path.Combine(Path.GetTempPath(), "elvonex-transfer-" + Guid.NewGuid().ToString("N"));
 
         public CsvExportTests(DatenbankFixture db)
+            : base(db, "opti edem fili pers bkor arvk agru aaus")
         {
-            _Db = db;
-            _Db.Sql("DELETE FROM opti; DELETE FROM edem; DELETE FROM fili; DELETE FROM pers; DELETE FROM bkor; DELETE FROM arvk; DELETE FROM agru; DELETE FROM aaus");
-            _Db.Sql($"INSERT INTO opti (opti_option, opti_pcname, opti_wert) VALUES (5002, '', '{_Transfer}')");
+            _Option(5002, _Transfer);
             _Db.Sql("INSERT INTO fili (fili_mandant, fili_key_fili, fili_fili) VALUES (1, 10, 7); INSERT INTO pers (pers_mandant, pers_key_pers, pers_pers) VALUES (1, 3, 42)");
         }
 

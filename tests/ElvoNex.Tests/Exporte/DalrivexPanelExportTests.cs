@@ -13,17 +13,14 @@ namespace ElvoNex.Tests.Exporte
     /// The Dalrivex panel reports of the export run, against PostgreSQL and the FTP server.
     /// </summary>
     [Collection("Datenbank")]
-    public class DalrivexPanelExportTests
+    public class DalrivexPanelExportTests : ExportTestBasis
     {
-        private readonly DatenbankFixture _Db;
-        private readonly ServerParameter _Parameter = new ServerParameter { Mandant = 1, UserId = "test" };
-        private readonly string _Transfer = Path.Combine(Path.GetTempPath(), "elvonex-transfer-" + Guid.NewGuid().ToString("N"));
 
         public DalrivexPanelExportTests(DatenbankFixture db)
+            : base(db, "opti edem exli exlo mans fili bkor aaus aean grps attr abes agru lief furn mwst")
         {
-            _Db = db;
-            _Db.Sql("DELETE FROM opti; DELETE FROM edem; DELETE FROM exli; DELETE FROM exlo; DELETE FROM mans; DELETE FROM fili; DELETE FROM bkor; DELETE FROM aaus; DELETE FROM aean; DELETE FROM grps; DELETE FROM attr; DELETE FROM abes; DELETE FROM agru; DELETE FROM lief; DELETE FROM furn; DELETE FROM mwst");
-            _Db.Sql($"INSERT INTO opti (opti_option, opti_pcname, opti_wert) VALUES (5002, '', '{_Transfer}'), (5150, '', '01.01.2020')");
+            _Option(5002, _Transfer);
+            _Option(5150, "01.01.2020");
             _Db.Sql("INSERT INTO mans VALUES (1, '4300000000001', 'EUR')");
             _Db.Sql("INSERT INTO fili (fili_mandant, fili_key_fili, fili_fili, fili_ilnummer, fili_kurz, fili_land) VALUES (1, 10, 7, '4300000000010', 'Mitte', 'D'), (1, 11, 8, '4300000000011', 'Nord', 'D')");
             _Db.Sql("INSERT INTO agru (agru_mandant, agru_key_agru, agru_anr, agru_bez, agru_gg, agru_key_mwkz) VALUES (1, 100, 'A-100', 'Jacke', 'GG1', 1)");

@@ -16,21 +16,17 @@ namespace ElvoNex.Tests.Exporte
     /// The FiBu services as the ERP client calls them, against PostgreSQL.
     /// </summary>
     [Collection("Datenbank")]
-    public class FibuTests
+    public class FibuTests : ExportTestBasis
     {
-        private readonly DatenbankFixture _Db;
-        private readonly ServerParameter _Parameter = new ServerParameter { Mandant = 1, UserId = "test", Sprache = "de-DE" };
-        private readonly string _Transfer = Path.Combine(Path.GetTempPath(), "elvonex-transfer-" + Guid.NewGuid().ToString("N"));
         private readonly IList<Tagesabschluss> _Abschluesse = new List<Tagesabschluss>
         {
             new Tagesabschluss { Keyfili = 10, Kasse = 2, KeyKast = 100 }, new Tagesabschluss { Keyfili = 10, Kasse = 2, KeyKast = 101 }
         };
 
         public FibuTests(DatenbankFixture db)
+            : base(db, "opti fili kass kasb kast kalu kalv zaar fiko fifk")
         {
-            _Db = db;
-            _Db.Sql("DELETE FROM opti; DELETE FROM fili; DELETE FROM kass; DELETE FROM kasb; DELETE FROM kast; DELETE FROM kalu; DELETE FROM kalv; DELETE FROM zaar; DELETE FROM fiko; DELETE FROM fifk");
-            _Db.Sql($"INSERT INTO opti (opti_option, opti_pcname, opti_wert) VALUES (5002, '', '{_Transfer}')");
+            _Option(5002, _Transfer);
             _Db.Sql("INSERT INTO fili (fili_mandant, fili_key_fili, fili_fili, fili_kurz, fili_land) VALUES (1, 10, 7, 'Mitte', 'D')");
             _Db.Sql("INSERT INTO kass VALUES (1, 10, 2, 'Kasse 2', true, true)");
             _Db.Sql("INSERT INTO kasb VALUES (1, 10, 2, 99, 'K2', CURRENT_DATE - 3, 'Mitte', NULL, NULL, 'EUR', CURRENT_DATE), (1, 10, 2, 100, 'K2', CURRENT_DATE - 2, 'Mitte', NULL, NULL, 'EUR', CURRENT_DATE), (1, 10, 2, 101, 'K2', CURRENT_DATE - 1 + TIME '20:00', 'Mitte', NULL, NULL, 'EUR', CURRENT_DATE)");

@@ -14,20 +14,18 @@ namespace ElvoNex.Tests.Exporte
     /// stand-in of tests/loqa.sh (127.0.0.1:8181, token "geheim", folder /tmp/elvonex-loqa).
     /// </summary>
     [Collection("Datenbank")]
-    public class LoqaDatenexportTests
+    public class LoqaDatenexportTests : ExportTestBasis
     {
         private const string _Empfang = "/tmp/elvonex-loqa";
-        private readonly DatenbankFixture _Db;
-        private readonly ServerParameter _Parameter = new ServerParameter { Mandant = 1, UserId = "test" };
 
         public LoqaDatenexportTests(DatenbankFixture db)
+            : base(db, "opti agru aaus aean grps lief abes arvk fili adre anre pers wgru attr")
         {
-            _Db = db;
-            _Db.Sql("DELETE FROM opti; DELETE FROM agru; DELETE FROM aaus; DELETE FROM aean; DELETE FROM grps; DELETE FROM lief; DELETE FROM abes; DELETE FROM arvk; DELETE FROM fili; DELETE FROM adre; DELETE FROM anre; DELETE FROM pers; DELETE FROM wgru; DELETE FROM attr");
             _Db.Sql("DROP TABLE IF EXISTS dbo._temploqaartikel");
             foreach (var ordner in Directory.Exists(_Empfang) ? Directory.GetDirectories(_Empfang) : new string[0])
                 Directory.Delete(ordner, true);
-            _Db.Sql("INSERT INTO opti (opti_option, opti_pcname, opti_wert) VALUES (7000, '', 'R1'), (7002, '', 'http://127.0.0.1:8181')");
+            _Option(7000, "R1");
+            _Option(7002, "http://127.0.0.1:8181");
         }
 
         private void _Daten()
@@ -54,7 +52,7 @@ namespace ElvoNex.Tests.Exporte
         [Fact]
         public void Alle_Datenarten_werden_gesendet_und_Geloeschtes_geloescht()
         {
-            _Db.Sql("INSERT INTO opti (opti_option, opti_pcname, opti_wert) VALUES (7001, '', 'geheim')");
+            _Option(7001, "geheim");
             _Daten();
 
             var ausfuehrer = new LoqaDatenexportTaskAusfuehrer();
@@ -87,7 +85,7 @@ namespace ElvoNex.Tests.Exporte
         [Fact]
         public void Ohne_geaenderte_Daten_gilt_der_Export_als_erfolgreich()
         {
-            _Db.Sql("INSERT INTO opti (opti_option, opti_pcname, opti_wert) VALUES (7001, '', 'geheim')");
+            _Option(7001, "geheim");
 
             var ausfuehrer = new LoqaDatenexportTaskAusfuehrer();
             ausfuehrer.FuehreAus(new Task { task_letzteausfuehrung = DateTime.Today }, _Parameter);
@@ -99,7 +97,7 @@ namespace ElvoNex.Tests.Exporte
         [Fact]
         public void Falscher_Token_je_Datenart_gesammelt_und_Json_in_Bloecken_zu_500()
         {
-            _Db.Sql("INSERT INTO opti (opti_option, opti_pcname, opti_wert) VALUES (7001, '', 'falsch')");
+            _Option(7001, "falsch");
             _Daten();
             _Db.Sql("INSERT INTO wgru SELECT 1, CAST(g AS varchar(6)), 'G' FROM generate_series(100, 1100) g");
 

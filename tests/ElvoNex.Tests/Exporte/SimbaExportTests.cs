@@ -14,17 +14,14 @@ namespace ElvoNex.Tests.Exporte
     /// server.
     /// </summary>
     [Collection("Datenbank")]
-    public class SimbaExportTests
+    public class SimbaExportTests : ExportTestBasis
     {
-        private readonly DatenbankFixture _Db;
-        private readonly ServerParameter _Parameter = new ServerParameter { Mandant = 1, UserId = "test" };
-        private readonly string _Transfer = Path.Combine(Path.GetTempPath(), "elvonex-transfer-" + Guid.NewGuid().ToString("N"));
 
         public SimbaExportTests(DatenbankFixture db)
+            : base(db, "opti edem fili mans fkfi fiko exps kass kabk kabp kabz")
         {
-            _Db = db;
-            _Db.Sql("DELETE FROM opti; DELETE FROM edem; DELETE FROM fili; DELETE FROM mans; DELETE FROM fkfi; DELETE FROM fiko; DELETE FROM exps; DELETE FROM kass; DELETE FROM kabk; DELETE FROM kabp; DELETE FROM kabz");
-            _Db.Sql($"INSERT INTO opti (opti_option, opti_pcname, opti_wert) VALUES (5002, '', '{_Transfer}'), (5400, '', '01.12.2026')");
+            _Option(5002, _Transfer);
+            _Option(5400, "01.12.2026");
             _Db.Sql("INSERT INTO mans VALUES (1, '4300000000001', 'EUR')");
             _Db.Sql("INSERT INTO fili (fili_mandant, fili_key_fili, fili_fili) VALUES (1, 10, 7), (1, 11, 8)");
             _Db.Sql("INSERT INTO fkfi VALUES (1, 10, 55, 100, 1600, NULL, NULL)");

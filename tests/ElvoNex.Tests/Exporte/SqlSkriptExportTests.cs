@@ -13,19 +13,16 @@ namespace ElvoNex.Tests.Exporte
     /// The SQL script export through SqlSkriptTaskAusfuehrer, against PostgreSQL and the FTP server.
     /// </summary>
     [Collection("Datenbank")]
-    public class SqlSkriptExportTests
+    public class SqlSkriptExportTests : ExportTestBasis
     {
-        private readonly DatenbankFixture _Db;
-        private readonly ServerParameter _Parameter = new ServerParameter { Mandant = 1, UserId = "test" };
-        private readonly string _Transfer = Path.Combine(Path.GetTempPath(), "elvonex-transfer-" + Guid.NewGuid().ToString("N"));
         private readonly string _Basis = Path.Combine(Path.GetTempPath(), "elvonex-basis-" + Guid.NewGuid().ToString("N"));
         private readonly int _Heute = (int)DateTime.Today.DayOfWeek;
 
         public SqlSkriptExportTests(DatenbankFixture db)
+            : base(db, "opti edem scri fili")
         {
-            _Db = db;
-            _Db.Sql("DELETE FROM opti; DELETE FROM edem; DELETE FROM scri; DELETE FROM fili");
-            _Db.Sql($"INSERT INTO opti (opti_option, opti_pcname, opti_wert) VALUES (5002, '', '{_Transfer}'), (5001, '', '{_Basis}')");
+            _Option(5002, _Transfer);
+            _Option(5001, _Basis);
             _Db.Sql("INSERT INTO fili (fili_mandant, fili_key_fili, fili_fili, fili_kurz, fili_memo) VALUES (1, 10, 7, 'Mitte', NULL), (1, 11, 8, 'Nord ', 'x')");
             Directory.CreateDirectory(Path.Combine(_Basis, "other"));
             File.WriteAllText(Path.Combine(_Basis, "other", "filialen.sql"), "SELECT fili_fili, fili_kurz, fili_memo FROM dbo.fili ORDER BY fili_fili");

@@ -13,22 +13,13 @@ namespace ElvoNex.Tests.Exporte
     /// The daily sales export as the start program runs it, against PostgreSQL and the FTP server.
     /// </summary>
     [Collection("Datenbank")]
-    public class TagesumsatzExportTests
+    public class TagesumsatzExportTests : ExportTestBasis
     {
-        private readonly DatenbankFixture _Db;
-        private readonly ServerParameter _Parameter = new ServerParameter { Mandant = 1, UserId = "test" };
-        private readonly string _Transfer = Path.Combine(Path.GetTempPath(), "elvonex-transfer-" + Guid.NewGuid().ToString("N"));
 
         public TagesumsatzExportTests(DatenbankFixture db)
+            : base(db, "taum opti fili pers edem")
         {
-            _Db = db;
-            _Db.Sql("DELETE FROM taum; DELETE FROM opti; DELETE FROM fili; DELETE FROM pers; DELETE FROM edem");
             _Db.Sql($"INSERT INTO fili (fili_mandant, fili_key_fili, fili_fili) VALUES (1, 10, 7); INSERT INTO pers (pers_mandant, pers_key_pers, pers_pers) VALUES (1, 3, 42)");
-        }
-
-        private void _Option(int option, string wert)
-        {
-            _Db.Sql($"INSERT INTO opti (opti_option, opti_pcname, opti_wert) VALUES ({option}, '', '{wert}')");
         }
 
         [Fact]

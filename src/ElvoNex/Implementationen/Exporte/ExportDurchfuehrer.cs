@@ -1,9 +1,9 @@
-using GlobaleDefinitionen;
-using static GlobaleDefinitionen.Fabriken;
 using System;
 using System.Collections.Generic;
 using ElvoNex.Datenzugriff;
 using ElvoNex.Implementationen.Edifact;
+using GlobaleDefinitionen;
+using static GlobaleDefinitionen.Fabriken;
 using Implementationen;
 
 namespace ElvoNex.Implementationen.Exporte
