@@ -48,8 +48,8 @@ namespace GlobaleDefinitionen
         }
 
         /// <summary>
-        /// Sets the field when the value differs, marks a loaded row as changed and tells the
-        /// listeners.
+        /// Sets the field when the value differs, marks a row that stands in the database as changed
+        /// and tells the listeners.
         /// </summary>
         protected void CheckPropertyChanged<T>(string name, ref T feld, ref T wert)
         {
@@ -59,7 +59,7 @@ namespace GlobaleDefinitionen
             }
 
             feld = wert;
-            if (Status == ElementStatus.Unveraendert || Status == ElementStatus.Geladen)
+            if (Status == ElementStatus.Unveraendert || Status == ElementStatus.Geladen || Status == ElementStatus.ImServerGespeichert)
             {
                 Status = ElementStatus.Geaendert;
             }

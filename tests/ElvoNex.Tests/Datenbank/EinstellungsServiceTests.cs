@@ -37,10 +37,11 @@ namespace ElvoNex.Tests.Datenbank
             geladen.fifk_konto = "4001";
             Assert.Equal(ElementStatus.Geaendert, geladen.Status);
             service.Speichere(_Parameter, geladen);
-            geladen.fifk_konto = "nicht gespeichert";
+            geladen.fifk_konto = "4002";
+            service.Speichere(_Parameter, geladen);
             service.Speichere(_Parameter, new Fifk { fifk_mandant = 1, fifk_key_fili = 11, fifk_kasse = 2, fifk_konto = "ungeladen", Status = ElementStatus.Unveraendert });
 
-            Assert.Equal(new[] { "4001", "4100" }, service.HoleAlle(_Parameter).OrderBy(x => x.fifk_key_fili).Select(x => x.fifk_konto));
+            Assert.Equal(new[] { "4002", "4100" }, service.HoleAlle(_Parameter).OrderBy(x => x.fifk_key_fili).Select(x => x.fifk_konto));
 
             service.Loesche(_Parameter, new Fifk { fifk_mandant = 1, fifk_key_fili = 10, fifk_kasse = 1 });
             Assert.Equal(new[] { 11 }, service.HoleAlle(_Parameter).Select(x => x.fifk_key_fili));
@@ -125,7 +126,12 @@ namespace ElvoNex.Tests.Datenbank
 
             var export = exli.HoleAlleFuerFilter(_Parameter, Filterkriterium.FilterkriterienFuer(Filtertyp.Und, Operator.Gleich, "exli_aktiv", 1)).Single();
             Assert.Equal(new object[] { "ECCSLSRPT", (byte)2, (byte)3, 6 }, new object[] { export.exli_exporttyp, export.exli_frequenz, export.exli_tag, export.exli_uhrzeit.Hour });
-            Assert.Equal(new DateTime(2026, 12, 31), exzl.HoleAlle(_Parameter).Single().exzl_enddatum);
+            var zuordnung = exzl.HoleAlle(_Parameter).Single();
+            Assert.Equal(new DateTime(2026, 12, 31), zuordnung.exzl_enddatum);
+            zuordnung.exzl_aktiv = false;
+            zuordnung.exzl_enddatum = new DateTime(2026, 6, 30);
+            exzl.Speichere(_Parameter, zuordnung);
+            Assert.Equal((false, new DateTime(2026, 6, 30)), exzl.HoleAlle(_Parameter).Select(x => (x.exzl_aktiv, x.exzl_enddatum)).Single());
             Assert.Equal("77", eccl.HoleAlleFuerFilter(_Parameter, Filterkriterium.FilterkriterienFuer(Filtertyp.Und, Operator.Gleich, "eccl_gln", "4000000000001")).Single().eccl_id);
 
             exli.Loesche(_Parameter, export);
