@@ -9,8 +9,9 @@ using GlobaleDefinitionen;
 namespace ElvoNex.Implementationen.Exporte
 {
     /// <summary>
-    /// Reads the receipt totals of a till for its days, one row per receipt, day and accounting
-    /// position (counter account from fiko), and writes them into the till's file.
+    /// Reads the receipt totals of a till for its days, from its last recorded export on, one row
+    /// per receipt, day and accounting position (counter account from fiko for the branch's
+    /// country), and writes them into the till's file.
     /// </summary>
     public class SimbaExportMapper : DatenMapper<SimbaExport>, ISimbaExportMapper
     {
@@ -30,10 +31,12 @@ namespace ElvoNex.Implementationen.Exporte
         {
             _SqlSelectAlle = @"
 SELECT kabp_bonnr, DATEADD(dd, DATEDIFF(dd, 0, kabp_editdat), 0) tag, SUM(kabp_betrag) betrag,
-       (SELECT MAX(fiko_konto) FROM dbo.fiko WHERE fiko_mandant = kabp_mandant AND fiko_posart = kabp_posart AND fiko_mwstkz = kabp_mwstkz) gegenkonto
+       (SELECT MAX(fiko_konto) FROM dbo.fiko JOIN dbo.fili ON fili_mandant = fiko_mandant AND fili_key_fili = @KeyFili AND fili_land = fiko_mwst_land
+         WHERE fiko_mandant = kabp_mandant AND fiko_posart = kabp_posart AND fiko_mwstkz = kabp_mwstkz) gegenkonto
   FROM dbo.kabp
   JOIN kabk on kabk_mandant = kabp_mandant and kabk_key_fili = kabp_key_fili and kabk_kasse = kabp_kasse AND kabk_key_kast = kabp_key_kast and kabk_bonnr = kabp_bonnr AND kabk_schulungsmodus = 0
  WHERE kabp_mandant = @Mandant AND kabp_key_fili = @KeyFili AND kabp_kasse = @Kasse AND kabp_editdat >= @Von AND kabp_editdat < @Bis
+   AND kabp_editdat >= ISNULL((SELECT max(exps_exportdatum) FROM dbo.exps WHERE exps_mandant = @Mandant AND exps_key_fili = @KeyFili AND exps_kasse = @Kasse), @Von)
  GROUP BY kabp_mandant, kabp_bonnr, DATEADD(dd, DATEDIFF(dd, 0, kabp_editdat), 0), kabp_posart, kabp_mwstkz
  ORDER BY tag, kabp_bonnr";
         }
