@@ -135,7 +135,7 @@ CREATE TABLE dbo.exlo (
     exlo_exportgruppe varchar(20) NOT NULL,
     exlo_lieferant varchar(20) NOT NULL,
     exlo_dateinr int NOT NULL,
-    exlo_empfaenger varchar(20) NULL,
+    exlo_empfaenger varchar(35) NULL,
     exlo_nachrichtennr int NOT NULL,
     exlo_bkor_nummer_bis int NOT NULL,
     exlo_zeitraum_von datetime NULL,

@@ -129,8 +129,8 @@ namespace ElvoNex.Datenzugriff
 
         /// <summary>
         /// Builds Und( Oder(original filter), Oder(late-day filter) ), so rows match either the
-        /// regular range or the days that were booked late. If there are no late days, the original
-        /// filter is returned unchanged.
+        /// regular range or the days that were booked late; both parts carry the export group. If
+        /// there are no late days, the original filter is returned unchanged.
         /// </summary>
         private IList<Filterkriterium> _ErweitereFilterFuerZurueckliegendeTage(ServerParameter serverParameter, IList<Filterkriterium> filter)
         {
@@ -139,6 +139,7 @@ namespace ElvoNex.Datenzugriff
             {
                 return filter;
             }
+            _ErweitereFilterUmGruppenFilter(filterFuerZurueckliegendeTage, _Export.exli_exportgruppe);
 
             var erweiterterFilter = new List<Filterkriterium>
                                         { 

@@ -74,7 +74,7 @@ namespace Implementationen.EDI
             }
             catch (Exception ex)
             {
-                Fehler.Add($"Die Datei {Path.GetFileName(datei)} konnte nicht hochgeladen werden: {ex.Message}", ex);
+                Fehler.Add($"Die Datei {Path.GetFileName(datei)} konnte nicht hochgeladen werden", ex);
             }
             return false;
         }

@@ -50,7 +50,7 @@ namespace ElvoNex.Tests.Exporte
 
             var fehler = new BilderFtpExportierer().Exportiere(_Parameter, new Task());
 
-            Assert.True(fehler.HatFehler());
+            Assert.Equal("Die Datei neu2.jpg konnte nicht hochgeladen werden: Code: 530 Message: Authentication failed.", fehler.Fehlermeldungen.Single().Fehlermeldung);
             Assert.False(Directory.Exists(ziel2));
 
             _Db.Sql("DELETE FROM edem WHERE edem_edem = 1");

@@ -32,7 +32,7 @@ namespace ElvoNex.Tests.Exporte
 
         private void _Export(int key, string typ, string gruppe = "Brinenex")
         {
-            _Db.Sql($"INSERT INTO exli VALUES ({key}, 1, '4000000000009', '{typ}', '{gruppe}', true, false, 1, '1900-01-01', 0, 0)");
+            _Db.Sql($"INSERT INTO exli VALUES ({key}, 1, '4000000000009-ZENTRALE-01', '{typ}', '{gruppe}', true, false, 1, '1900-01-01', 0, 0)");
         }
 
         private void _Buchung(int nummer, int buchart, int agru, int lief, int menge, string tag, int fili = 10, int? fili2 = null, string bestandsart = "B")
@@ -64,6 +64,8 @@ namespace ElvoNex.Tests.Exporte
             var exlo = new ExloImplementation().ErmittleExportStartwerte(_Parameter, "ECCSLSRPT", "Brinenex");
             Assert.Equal(2, exlo.exlo_dateinr);
             Assert.Equal(2, exlo.exlo_bkor_nummer_bis);
+            Assert.Equal("UNH+2+SLSRPT:D:96A:UN:EAN004'", zeilenB.Last(x => x.StartsWith("UNH")));
+            Assert.Equal(2, exlo.exlo_nachrichtennr);
 
             Assert.Equal(string.Empty, new ExportDurchfuehrer().Erstelle(_Parameter));
             Assert.Equal(2, Directory.GetFiles(ftp).Length);
@@ -76,13 +78,25 @@ namespace ElvoNex.Tests.Exporte
             _Export(2, "ECCINVURPT");
             var ftpBestand = _Db.Ziel(1, "ECCINVRPT");
             var ftpUmlagerung = _Db.Ziel(2, "ECCINVURPT");
-            _Db.Sql("INSERT INTO abes VALUES (1, 100, 1, 1, 10, 4, 0, 0, NULL)");
+            _Db.Sql("INSERT INTO abes VALUES (1, 100, 1, 1, 10, 4, 0, 0, NULL), (1, 200, 1, 1, 10, 7, 0, 0, NULL)");
             _Buchung(1, 1, 100, 5, 5, "CURRENT_DATE - 3");
             _Buchung(2, 9, 100, 5, -1, "CURRENT_DATE - 2");
             _Buchung(3, 160, 100, 5, 2, "CURRENT_DATE - 1", 10, 11, "T");
             _Buchung(4, 160, 100, 5, -3, "CURRENT_DATE - 1", 10, 11, "T");
+            _Buchung(5, 1, 200, 6, 7, "CURRENT_DATE - 3");
+            _Buchung(6, 160, 200, 6, 5, "CURRENT_DATE - 1", 10, 11, "T");
 
             new ExportDurchfuehrer().Erstelle(_Parameter);
+
+            var bestandB = _Zeilen(ftpBestand, "4300000000001_00078_000002_INVRPT_*.EDI");
+            Assert.Equal(new[] { "QTY+146:12:PCE'" }, bestandB.Where(x => x.StartsWith("QTY")));
+            var umlagerungB = _Zeilen(ftpUmlagerung, "4300000000001_00078_000002_INVRPTU_*.EDI");
+            Assert.Equal(new[] { "QTY+156:5:PCE'" }, umlagerungB.Where(x => x.StartsWith("QTY")));
+            foreach (var (typ, zeilen) in new[] { ("ECCINVRPT", bestandB), ("ECCINVURPT", umlagerungB) })
+            {
+                var exlo = new ExloImplementation().HoleAlle(_Parameter).Single(x => x.exlo_exporttyp == typ && x.exlo_lieferant == "4000000000002");
+                Assert.Equal(exlo.exlo_nachrichtennr.ToString(), zeilen.Last(x => x.StartsWith("UNH")).Split('+')[1]);
+            }
 
             var bestand = _Zeilen(ftpBestand, "4300000000001_00077_000001_INVRPT_*.EDI");
             Assert.Contains("LIN+1+4+4001234567890:EN'", bestand);
@@ -90,23 +104,25 @@ namespace ElvoNex.Tests.Exporte
             var umlagerung = string.Join("\n", _Zeilen(ftpUmlagerung, "4300000000001_00077_000001_INVRPTU_*.EDI"));
             Assert.Contains("NAD+SF+4300000000011::9'\nNAD+ST+4300000000010::9'\nLIN+1+4+4001234567890:EN'\nQTY+156:2:PCE'", umlagerung);
             Assert.Contains("NAD+SF+4300000000010::9'\nNAD+ST+4300000000011::9'\nLIN+1+4+4001234567890:EN'\nQTY+156:3:PCE'", umlagerung);
-            Assert.Equal(4, new ExloImplementation().ErmittleExportStartwerte(_Parameter, "ECCINVURPT", "Brinenex").exlo_bkor_nummer_bis);
+            Assert.Equal(6, new ExloImplementation().ErmittleExportStartwerte(_Parameter, "ECCINVURPT", "Brinenex").exlo_bkor_nummer_bis);
         }
     
         [Fact]
         public void Nummern_und_Buchungen_laufen_nach_dem_letzten_Exportlog_weiter()
         {
             _Export(1, "ECCSLSRPT");
+            _Db.Sql("UPDATE exli SET exli_tage_vervollstaendigen = true");
             var ftp = _Db.Ziel(1, "ECCSLSRPT");
             _Db.Sql("INSERT INTO exlo VALUES (1, 'ECCSLSRPT', 'Brinenex', '4000000000001', 5, '4000000000009', 9, 1, CURRENT_DATE - 5, CURRENT_DATE - 5, CURRENT_DATE - 5)");
-            _Buchung(1, 9, 100, 5, -2, "CURRENT_DATE - 1");
+            _Buchung(1, 9, 100, 5, -2, "CURRENT_DATE - 5");
             _Buchung(2, 9, 100, 5, -4, "CURRENT_DATE - 1");
+            _Buchung(3, 9, 100, 5, -3, "CURRENT_DATE - 5");
 
             new ExportDurchfuehrer().Erstelle(_Parameter);
 
             var zeilen = _Zeilen(ftp, "4300000000001_00077_000006_SLSRPT_*.EDI");
             Assert.Contains("UNH+10+SLSRPT:D:96A:UN:EAN004'", zeilen);
-            Assert.Equal(new[] { "QTY+153:4:PCE'" }, zeilen.Where(x => x.StartsWith("QTY")));
+            Assert.Equal(new[] { "QTY+153:2:PCE'", "QTY+153:3:PCE'", "QTY+153:4:PCE'" }, zeilen.Where(x => x.StartsWith("QTY")));
         }
 
         [Fact]

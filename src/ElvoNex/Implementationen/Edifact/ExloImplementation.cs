@@ -19,11 +19,13 @@ namespace ElvoNex.Implementationen.Edifact
         }
 
         /// <summary>
-        /// An empty log when the type has never been exported.
+        /// Only the rows of the supplier when one is given. An empty log when the type has never
+        /// been exported.
         /// </summary>
-        public Exlo ErmittleExportStartwerte(ServerParameter parameter, string exporttyp, string exportgruppe)
+        public Exlo ErmittleExportStartwerte(ServerParameter parameter, string exporttyp, string exportgruppe, string lieferantenGln = null)
         {
-            return ErmittleDateiUndNachrichtenNrFuerExportTyp(parameter, exporttyp, exportgruppe) ?? new Exlo { exlo_exporttyp = exporttyp, exlo_exportgruppe = exportgruppe };
+            var zeilen = _HoleFuer(parameter, "exlo_exporttyp", exporttyp, exportgruppe).Where(x => lieferantenGln == null || x.exlo_lieferant == lieferantenGln).ToList();
+            return _Fasse(zeilen) ?? new Exlo { exlo_exporttyp = exporttyp, exlo_exportgruppe = exportgruppe };
         }
 
         public Exlo ErmittleDateiUndNachrichtenNrFuerExportTyp(ServerParameter parameter, string exporttyp, string exportgruppe)

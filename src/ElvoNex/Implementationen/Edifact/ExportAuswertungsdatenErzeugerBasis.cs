@@ -46,7 +46,7 @@ namespace ElvoNex.Implementationen.Edifact
                 Lieferant = lieferant,
                 EmpfaengerGln = export.exli_empfaenger,
                 Export = export,
-                ExportLog = _ExloService.ErmittleExportStartwerte(parameter, export.exli_exporttyp, export.exli_exportgruppe),
+                ExportLog = _ExloService.ErmittleExportStartwerte(parameter, export.exli_exporttyp, export.exli_exportgruppe, lieferant),
                 Exportdaten = daten,
                 DateiNr = _ExportNummernErmittler.ErmittleNaechsteDateiNrFuerExportTyp(parameter, export.exli_exporttyp, export.exli_exportgruppe),
                 NachrichtenNr = _ExportNummernErmittler.ErmittleLetzteNachrichtenNrFuerExportTyp(parameter, export.exli_exporttyp, export.exli_exportgruppe)

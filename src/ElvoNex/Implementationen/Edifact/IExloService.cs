@@ -7,7 +7,7 @@ namespace ElvoNex.Implementationen.Edifact
     /// </summary>
     public interface IExloService
     {
-        Exlo ErmittleExportStartwerte(ServerParameter parameter, string exporttyp, string exportgruppe);
+        Exlo ErmittleExportStartwerte(ServerParameter parameter, string exporttyp, string exportgruppe, string lieferantenGln = null);
 
         Exlo ErmittleDateiUndNachrichtenNrFuerExportTyp(ServerParameter parameter, string exporttyp, string exportgruppe);
 
