@@ -13,25 +13,41 @@ namespace GlobaleDefinitionen
         /// <summary>
         /// The export filters call Equals on this value without a null check.
         /// </summary>
+        [DataMember]
         public string GlnFiliale { get; set; }
+        [DataMember]
         public string GlnFiliale2 { get; set; }
+        [DataMember]
         public string GlnHersteller { get; set; }
+        [DataMember]
         public string Ean { get; set; }
+        [DataMember]
         public int BkorNummer { get; set; }
+        [DataMember]
         public string BonNummer { get; set; }
         /// <summary>
         /// Only the date part is used for grouping by day. Equals and GetHashCode compare the full
         /// time stamp.
         /// </summary>
+        [DataMember]
         public DateTime BuchungsDatum { get; set; }
+        [DataMember]
         public int Menge { get; set; }
+        [DataMember]
         public decimal EkNetto { get; set; }
+        [DataMember]
         public decimal VkSollNetto { get; set; }
+        [DataMember]
         public decimal VkSollBrutto { get; set; }
+        [DataMember]
         public decimal VkIstNetto { get; set; }
+        [DataMember]
         public decimal VkIstBrutto { get; set; }
+        [DataMember]
         public string Farbe { get; set; }
+        [DataMember]
         public string Groesse { get; set; }
+        [DataMember]
         public string HerstellerArtikelNr { get; set; }
 
         public override string ToString()
@@ -54,6 +70,7 @@ namespace GlobaleDefinitionen
         public override IComparable Kennzeichen => null;
         public override object Schluessel => string.Empty;
         public override string Bezeichnung => string.Empty;
+        [DataMember]
         public byte Mandant { get; set; }
 
         #region IEquatable

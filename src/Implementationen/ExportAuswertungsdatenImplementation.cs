@@ -39,8 +39,8 @@ namespace Implementationen
 		}
 
 		/// <summary>
-		/// On any exception the error is logged for the user and an empty list is returned, so
-		/// callers cannot tell a failure from a period with no bookings.
+		/// On any exception the error is logged for the user and rethrown, so callers can tell a
+		/// failure from a period with no bookings.
 		/// </summary>
 		private IList<ExportAuswertungsdaten> _HoleDatenFuerSalesReport(ServerParameter parameter, IList<Filterkriterium> filter, Exli export, Exlo startwerte)
 		{
@@ -51,13 +51,12 @@ namespace Implementationen
 			catch (System.Exception exception)
 			{
 				ElvoNex.LogSchreiber.SchreibeException(exception, parameter.UserId, "IPOS");
+				throw;
 			}
-			return new List<ExportAuswertungsdaten>();
 		}
 
 		/// <summary>
-		/// Same rule as the sales report: errors are logged and an empty list comes back instead of
-		/// an exception.
+		/// Same rule as the sales report: errors are logged and rethrown.
 		/// </summary>
 		private IList<ExportAuswertungsdaten> _HoleDatenFuerInventroyReport(ServerParameter parameter, IList<Filterkriterium> filter, Exli export)
 		{
@@ -68,12 +67,12 @@ namespace Implementationen
 			catch (System.Exception exception)
 			{
 				ElvoNex.LogSchreiber.SchreibeException(exception, parameter.UserId, "IPOS");
+				throw;
 			}
-			return new List<ExportAuswertungsdaten>();
 		}
 
 		/// <summary>
-		/// Same rule for transfer data: errors never reach the caller, they only show in the log.
+		/// Same rule for transfer data: errors are logged and reach the caller.
 		/// </summary>
 		private IList<ExportAuswertungsdaten> _HoleDatenFuerInventroyUmlagerungReport(ServerParameter parameter, IList<Filterkriterium> filter, Exli export)
 		{
@@ -84,8 +83,8 @@ namespace Implementationen
 			catch (System.Exception exception)
 			{
 				ElvoNex.LogSchreiber.SchreibeException(exception, parameter.UserId, "IPOS");
+				throw;
 			}
-			return new List<ExportAuswertungsdaten>();
 		}
 	}
 }

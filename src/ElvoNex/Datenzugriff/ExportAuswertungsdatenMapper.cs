@@ -41,13 +41,14 @@ namespace ElvoNex.Datenzugriff
         }
 
         /// <summary>
-        /// This overload passes the database access to the base class and does not set an option
+        /// This overload passes the database access to the base class and uses the default option
         /// service.
         /// </summary>
         public ExportAuswertungsdatenMapper(IDbZugriff dbZugriff, IExportdatenFilterErsteller<ExportAuswertungsdaten> salesReportFilterErsteller, IFabrik exportFabrik)
             : base(dbZugriff)
         {
             _SalesReportFilterErsteller = salesReportFilterErsteller;
+            _OptiService = new global::Implementationen.OptiImplementation();
             _ExportFabrik = exportFabrik;
         }
 

@@ -31,10 +31,7 @@ namespace ElvoNex.Datenzugriff
         /// </summary>
         public ObservableCollection<Exps> HoleLetzteExporte(ServerParameter serverParameter, System.Collections.Generic.IList<Filterkriterium> filter)
         {
-            // This overwrites the select-all statement for the rest of this instance's life, so
-            // later HoleAlleFuerFilter calls on the same mapper also return only the latest runs.
-            _SqlSelectAlle = _SqlSelectletztenExport;
-            return this.HoleAlleFuerFilter(serverParameter, new System.Collections.Generic.List<Filterkriterium>());
+            return new ObservableCollection<Exps>(_HoleAlleFuerFilter(serverParameter, new System.Collections.Generic.List<Filterkriterium>(), _SqlSelectletztenExport));
         }
 
         protected override void _DefiniereGenerierteSqlStatements()

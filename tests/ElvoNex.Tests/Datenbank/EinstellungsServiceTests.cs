@@ -97,7 +97,7 @@ namespace ElvoNex.Tests.Datenbank
             var letzte = service.HoleLetzteExporte(_Parameter).OrderBy(x => x.exps_key_fili).ToList();
 
             Assert.Equal(new[] { 43, 1 }, letzte.Select(x => x.exps_lfdnr));
-            Assert.Equal(new[] { "a.SCS", "b.SCS" }, new ExpsImplementation().HoleAlleFuerFilter(_Parameter, Filterkriterium.FilterkriterienFuer(Filtertyp.Und, Operator.Gleich, "exps_kasse", 2)).OrderBy(x => x.exps_lfdnr).Select(x => x.exps_dateiname));
+            Assert.Equal(new[] { "a.SCS", "b.SCS" }, service.HoleAlleFuerFilter(_Parameter, Filterkriterium.FilterkriterienFuer(Filtertyp.Und, Operator.Gleich, "exps_kasse", 2)).OrderBy(x => x.exps_lfdnr).Select(x => x.exps_dateiname));
         }
 
         [Fact]

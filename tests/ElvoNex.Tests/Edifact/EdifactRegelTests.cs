@@ -1,7 +1,9 @@
 using System;
 using System.Collections.Generic;
 using System.Globalization;
+using System.IO;
 using System.Linq;
+using System.Runtime.Serialization;
 using System.Threading;
 using ElvoNex.Implementationen.Exporte;
 using GlobaleDefinitionen;
@@ -58,6 +60,32 @@ namespace ElvoNex.Tests.Edifact
             Assert.Single(texte, x => x.StartsWith("UNH"));
             Assert.Contains("UNH+1+SLSRPT:D:96A:UN:EAN004'", texte);
             Assert.Equal(2, parameter.NachrichtenNr);
+        }
+
+        [Fact]
+        public void Reportparameter_mit_gleichen_Daten_sind_gleich_und_gleich_gehasht_auch_ohne_Daten()
+        {
+            var buchung = new ExportAuswertungsdaten { BkorNummer = 1, GlnHersteller = "H" };
+            ReportParameter<ExportAuswertungsdaten> Parameter(params ExportAuswertungsdaten[] daten) =>
+                new ReportParameter<ExportAuswertungsdaten> { DateiNr = 1, Exportdaten = daten.Length == 0 ? null : daten.ToList() };
+
+            Assert.Single(new HashSet<ReportParameter<ExportAuswertungsdaten>> { Parameter(buchung), Parameter(buchung, buchung) });
+            Assert.True(Parameter() == Parameter());
+            Assert.False(Parameter() == Parameter(buchung));
+            Assert.False(Parameter(buchung).Equals(Parameter()));
+        }
+
+        [Fact]
+        public void Buchungszeile_kommt_ueber_den_DataContractSerializer_vollstaendig_an()
+        {
+            var buchung = new ExportAuswertungsdaten { GlnFiliale = "F1", GlnHersteller = "H", Ean = "4001234567890", BkorNummer = 7, BuchungsDatum = new DateTime(2026, 3, 8), Menge = 2, VkIstBrutto = 19.95m, Mandant = 1 };
+            var serializer = new DataContractSerializer(typeof(ExportAuswertungsdaten));
+            using (var strom = new MemoryStream())
+            {
+                serializer.WriteObject(strom, buchung);
+                strom.Position = 0;
+                Assert.Equal(buchung, serializer.ReadObject(strom));
+            }
         }
     }
 }

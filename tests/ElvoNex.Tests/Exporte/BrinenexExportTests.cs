@@ -1,6 +1,9 @@
 using System;
+using System.Collections.Generic;
+using System.Data.Common;
 using System.IO;
 using System.Linq;
+using ElvoNex.Datenzugriff;
 using ElvoNex.Implementationen.Edifact;
 using ElvoNex.Implementationen.Exporte;
 using ElvoNex.Tests.Datenbank;
@@ -213,6 +216,39 @@ namespace ElvoNex.Tests.Exporte
             Assert.Contains("QTY+153:2:PCE'", _Zeilen(ftpVerkauf, "BTE_4300000000001_00077_000001_SLSRPT_*.EDI"));
             Assert.Contains("QTY+146:4:PCE'", _Zeilen(ftpBestand, "BTE_4300000000001_00077_000001_INVRPT_*.EDI"));
             Assert.Contains("QTY+156:1:PCE'", _Zeilen(ftpUmlagerung, "BTE_4300000000001_00077_000001_INVRPTU_*.EDI"));
+        }
+
+        [Fact]
+        public void Nummern_je_Lieferant_kommen_aus_dem_Log_seiner_Exportgruppe()
+        {
+            _Db.Sql("INSERT INTO exlo VALUES (1, 'ECCSLSRPT', 'Brinenex', '4000000000001', 5, '4000000000009', 9, 1, CURRENT_DATE, CURRENT_DATE, CURRENT_DATE), (1, 'DCCSLSRPT', 'Telvinia', '4000000000001', 2, '4000000000009', 4, 1, CURRENT_DATE, CURRENT_DATE, CURRENT_DATE)");
+            var ermittler = new ExportNummernErmittlerBasis(new ExloImplementation());
+
+            Assert.Equal(6, ermittler.ErmittleNaechsteDateiNrFuerGln(_Parameter, "4000000000001", "Brinenex"));
+            Assert.Equal(3, ermittler.ErmittleNaechsteDateiNrFuerGln(_Parameter, "4000000000001", "Telvinia"));
+            Assert.Equal(4, ermittler.ErmittleLetzteNachrichtenNrFuerGln(_Parameter, "4000000000001", "Telvinia"));
+        }
+
+        /// <summary>
+        /// A database that cannot be reached.
+        /// </summary>
+        private class AusgefalleneDatenbank : IDbZugriff
+        {
+            public int CommandTimeout => 30;
+            public DbConnection ErzeugeVerbindung() => throw new InvalidOperationException("Datenbank nicht erreichbar");
+            public DbParameter ErzeugeParameter(string name, object wert) => new DbZugriffSql().ErzeugeParameter(name, wert);
+            public void SetzeCommandTimeout(int sekunden) { }
+        }
+
+        [Fact]
+        public void Datenbankfehler_beim_Lesen_der_Berichtsdaten_erreicht_den_Aufrufer()
+        {
+            var ermittler = new ExportAuswertungsdatenErmittler(new global::Implementationen.ExportAuswertungsdatenImplementation(
+                new ExportAuswertungsdatenMapper(new AusgefalleneDatenbank(), new SlsRptExportdatenFilterErsteller(), new ExportFabrik())));
+            var export = new Exli { exli_exporttyp = "ECCSLSRPT", exli_exportgruppe = "Brinenex" };
+
+            Assert.Throws<InvalidOperationException>(() => ermittler.ErmittleSalesReportDatenFuer(_Parameter, new List<Filterkriterium>(), export, new Exlo()));
+            Assert.Throws<InvalidOperationException>(() => ermittler.ErmittleInventoryReportDatenFuer(_Parameter, new List<Filterkriterium>(), export));
         }
     }
 }

@@ -81,6 +81,18 @@ namespace ElvoNex.Tests.Exporte
         }
 
         [Fact]
+        public void Vollstaendiger_Export_gilt_erst_nach_fehlerfreiem_Schreiben_als_erledigt()
+        {
+            _Db.Sql("INSERT INTO exli VALUES (1, 1, '4000000000009', 'ANWRSLSRPT', 'DalrivexPanel', true, false, 1, '1900-01-01', 0, 0)");
+            _Db.Sql("DELETE FROM mans");
+            _Buchung(1, 9, "B", 100, -2, "CURRENT_DATE - 1 + TIME '10:00'");
+
+            new ExportDurchfuehrer().Erstelle(_Parameter);
+
+            Assert.Null(new global::Implementationen.OptiImplementation().HoleStringWert(_Parameter, 5151));
+        }
+
+        [Fact]
         public void Erster_Bestandsbericht_reicht_bis_zum_Datum_der_Option_5150()
         {
             _Db.Sql("INSERT INTO exli VALUES (1, 1, '4000000000009', 'ANWRINVRPT', 'DalrivexPanel', true, false, 1, '1900-01-01', 0, 0)");

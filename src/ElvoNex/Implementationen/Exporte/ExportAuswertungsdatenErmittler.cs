@@ -9,8 +9,8 @@ using Implementationen;
 namespace ElvoNex.Implementationen.Exporte
 {
     /// <summary>
-    /// Reads report data for generic exports. Data access errors are logged and an empty list is
-    /// returned, so callers cannot tell a failure from a report with no rows.
+    /// Reads report data for generic exports. Data access errors are logged and passed on to the
+    /// caller.
     /// </summary>
     public class ExportAuswertungsdatenErmittler : ExportdatenErmittlerBasis<ExportAuswertungsdaten>,IExportAuswertungsdatenErmittler
     {
@@ -39,7 +39,7 @@ namespace ElvoNex.Implementationen.Exporte
 
         /// <summary>
         /// Throws on invalid arguments through the base class check. Errors from the data service
-        /// are not rethrown; they become an empty list.
+        /// are logged and rethrown.
         /// </summary>
         public IList<ExportAuswertungsdaten> ErmittleSalesReportDatenFuer(ServerParameter serverParameter,
             IList<Filterkriterium> filter, Exli export, Exlo startwerte)
@@ -66,16 +66,15 @@ namespace ElvoNex.Implementationen.Exporte
             catch (System.Exception ex)
             {
                 LogSchreiber.SchreibeException(ex, parameter.UserId, "IPOS");
+                throw;
             }
-
-            return new List<ExportAuswertungsdaten>();
         }
 
         #endregion Public Methoden
         #region Protected Methoden
         /// <summary>
-        /// Base class hook for the inventory report. Errors are logged and become an empty list,
-        /// the same as in the sales report.
+        /// Base class hook for the inventory report. Errors are logged and rethrown, the same as in
+        /// the sales report.
         /// </summary>
         protected override IList<ExportAuswertungsdaten> _ErmittleInventroryReportDaten(ServerParameter parameter, IList<Filterkriterium> filter, Exli export)
         {
@@ -86,14 +85,14 @@ namespace ElvoNex.Implementationen.Exporte
             catch (System.Exception ex)
             {
                 LogSchreiber.SchreibeException(ex, parameter.UserId, "IPOS");
+                throw;
             }
-            return new List<ExportAuswertungsdaten>();
         }
 
 
         /// <summary>
         /// Base class hook for the inventory transfer report. It follows the same error rule as the
-        /// other hooks: log and return an empty list.
+        /// other hooks: log and rethrow.
         /// </summary>
         protected override IList<ExportAuswertungsdaten> _ErmittleInventroryUmlagerungReportDaten(ServerParameter parameter, IList<Filterkriterium> filter, Exli export)
         {
@@ -104,8 +103,8 @@ namespace ElvoNex.Implementationen.Exporte
             catch (System.Exception ex)
             {
                 LogSchreiber.SchreibeException(ex, parameter.UserId, "IPOS");
+                throw;
             }
-            return new List<ExportAuswertungsdaten>();
         }
 
         #endregion Protected Methoden

@@ -71,7 +71,7 @@ namespace ElvoNex.Implementationen.Exporte
 
     private bool _IstDieRichtigeExloSchonVorhanden(string lieferantenGln)
     {
-      return _IstDieRichtigeExloSchonVorhanden() && string.Equals(_Exlo.exlo_lieferant, lieferantenGln);
+      return _IstDieRichtigeExloSchonVorhanden() && string.Equals(_Exlo.exlo_lieferant, lieferantenGln) && string.Equals(_Exlo.exlo_exportgruppe, _Exportgruppe);
     }
 
     private bool _IstDieRichtigeExloSchonVorhanden()
@@ -107,8 +107,8 @@ namespace ElvoNex.Implementationen.Exporte
 
     private void _ErmittleExportLogFuerGln(ServerParameter serverParameter, string lieferantenGln)
     {
-      // The cached log is reused only while the supplier GLN matches, so a different GLN triggers
-      // a fresh lookup.
+      // The cached log is reused only while the supplier GLN and the export group match, so a
+      // different GLN or group triggers a fresh lookup.
       if (_IstDieRichtigeExloSchonVorhanden(lieferantenGln)) return;
 
       // A missing log becomes an empty Exlo, so the cache is never null after this and the lookup

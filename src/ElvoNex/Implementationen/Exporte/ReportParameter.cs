@@ -81,11 +81,13 @@ namespace ElvoNex.Implementationen.Exporte
 				return true;
 			}
 			// Export data counts as equal when each list holds the other's elements in any order,
-			// so duplicates are ignored. Both lists must be non-null, or this throws.
+			// so duplicates are ignored; two missing lists are equal too.
 			return DateiNr == other.DateiNr &&
 			       Equals(Export, other.Export) &&
-			       Exportdaten.All(other.Exportdaten.Contains) &&
-			       other.Exportdaten.All(Exportdaten.Contains) &&
+			       (ReferenceEquals(Exportdaten, other.Exportdaten) ||
+			        Exportdaten != null && other.Exportdaten != null &&
+			        Exportdaten.All(other.Exportdaten.Contains) &&
+			        other.Exportdaten.All(Exportdaten.Contains)) &&
 			       Equals(ExportLog, other.ExportLog) &&
 			       string.Equals(Hauswaehrung, other.Hauswaehrung) &&
 			       string.Equals(Lieferant, other.Lieferant) &&
@@ -118,9 +120,8 @@ namespace ElvoNex.Implementationen.Exporte
 			{
 				var hashCode = DateiNr;
 				hashCode = (hashCode * 397) ^ (Export != null ? Export.GetHashCode() : 0);
-				// Hashes the list reference rather than its contents, so two parameters that
-				// Equals treats as equal can still get different hashes.
-				hashCode = (hashCode * 397) ^ (Exportdaten != null ? Exportdaten.GetHashCode() : 0);
+				// Hashes the distinct elements in any order, as Equals compares them.
+				hashCode = (hashCode * 397) ^ (Exportdaten != null ? Exportdaten.Distinct().Aggregate(0, (h, x) => h ^ x.GetHashCode()) : 0);
 				hashCode = (hashCode * 397) ^ (ExportLog != null ? ExportLog.GetHashCode() : 0);
 				hashCode = (hashCode * 397) ^ (Hauswaehrung != null ? Hauswaehrung.GetHashCode() : 0);
 				hashCode = (hashCode * 397) ^ (Lieferant != null ? Lieferant.GetHashCode() : 0);

@@ -143,13 +143,13 @@ namespace ElvoNex.Implementationen.Exporte
                 return filterAnd;
             }
 
-            // Every pair group is wrapped in a single outer criterion of type Datenbank.
+            // Every pair group is wrapped in a single outer grouping.
             return new List<Filterkriterium>
             {
                 new Filterkriterium
                 {
                     FilterListe = filterAnd,
-                    Filtertyp = Filtertyp.Datenbank
+                    Filtertyp = Filtertyp.Gruppierung
                 }
             };
         }

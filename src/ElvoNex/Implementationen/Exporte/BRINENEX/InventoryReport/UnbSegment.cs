@@ -13,8 +13,8 @@ namespace ElvoNex.Implementationen.Exporte.BRINENEX.InventoryReport
 		private readonly int _DateiNr;
 
 		/// <summary>
-		/// Can be replaced in tests to pin the clock. It is called twice below, so the date and
-		/// time can come from different instants across midnight.
+		/// Can be replaced in tests to pin the clock. It is read once, so date and time come from
+		/// the same instant.
 		/// </summary>
 		protected internal static Func<DateTime> _AktuellesDatum = () => DateTime.Now;
 
@@ -29,11 +29,12 @@ namespace ElvoNex.Implementationen.Exporte.BRINENEX.InventoryReport
 		{
 			// Example: at 14:05 on 3 March 2024 this writes "240303:1405". The file number is
 			// culture-invariant so it never contains group separators.
+			var jetzt = _AktuellesDatum();
 			return string.Format("UNB+UNOA:2+{0}:14+{1}:14+{2}:{3}+{4}'", 
 				_SenderGln, 
 				_EmpfaengerGln, 
-				_AktuellesDatum().ToString("yyMMdd"),
-				_AktuellesDatum().ToString("HHmm"),
+				jetzt.ToString("yyMMdd"),
+				jetzt.ToString("HHmm"),
 				_DateiNr.ToString(CultureInfo.InvariantCulture)
 				);
 		}

@@ -4,8 +4,8 @@ using System.Globalization;
 namespace ElvoNex.Implementationen.Exporte.BRINENEX.InventoryUReport
 {
     /// <summary>
-    /// The clock is a replaceable delegate so the time can be fixed. It is read twice, so date and
-    /// time can straddle midnight.
+    /// The clock is a replaceable delegate so the time can be fixed. It is read once, so date and
+    /// time come from the same instant.
     /// </summary>
     public class UnbSegment : Segment
     {
@@ -23,7 +23,8 @@ namespace ElvoNex.Implementationen.Exporte.BRINENEX.InventoryUReport
 
         public override string ToString()
         {
-            return string.Format("UNB+UNOC:2+{0}:14+{1}:14+{2}:{3}+{4}'", _SenderGln, _EmpfaengerGln, _AktuellesDatum().ToString("yyMMdd"), _AktuellesDatum().ToString("HHmm"), _DateiNr.ToString(CultureInfo.InvariantCulture));
+            var jetzt = _AktuellesDatum();
+            return string.Format("UNB+UNOC:2+{0}:14+{1}:14+{2}:{3}+{4}'", _SenderGln, _EmpfaengerGln, jetzt.ToString("yyMMdd"), jetzt.ToString("HHmm"), _DateiNr.ToString(CultureInfo.InvariantCulture));
         }
     }
 }

@@ -24,12 +24,12 @@ namespace ElvoNex.Implementationen.Exporte.BRINENEX.SalesReport
         }
 
         /// <summary>
-        /// The clock is called twice, so a call right at a minute boundary can join the date and
-        /// time of different minutes.
+        /// The clock is read once, so date and time come from the same instant.
         /// </summary>
         public override string ToString()
         {
-            return $"UNB+UNOA:2+{_SenderGln}:14+{_EmpfaengerGln}:14+{AktuellesDatum():yyMMdd}:{AktuellesDatum():HHmm}+{_DateiNr.ToString(CultureInfo.InvariantCulture)}'";
+            var jetzt = AktuellesDatum();
+            return $"UNB+UNOA:2+{_SenderGln}:14+{_EmpfaengerGln}:14+{jetzt:yyMMdd}:{jetzt:HHmm}+{_DateiNr.ToString(CultureInfo.InvariantCulture)}'";
         }
     }
 }

@@ -75,10 +75,6 @@ namespace ElvoNex.Implementationen.Exporte.DalrivexPanel.SalesReport
       var moeglicherDalrivexSlsRptFilter = _ExportdatenFilterErsteller as ISlsRptDalrivexPanelDatenFilterErsteller;
       if (moeglicherDalrivexSlsRptFilter == null) throw new InvalidCastException();
 
-      // The option is saved while building the filter, before any data is written, so a failed
-      // export still counts as a completed full export.
-      _SetzeOptionVollstaendigerExport(parameter);
-
       return moeglicherDalrivexSlsRptFilter.ErstelleFilterInklVollstaendigerFurnituren(parameter, startwerte.exlo_bkor_nummer_bis);
     }
 
@@ -161,7 +157,15 @@ namespace ElvoNex.Implementationen.Exporte.DalrivexPanel.SalesReport
     {
       List<Filterkriterium> filter = _ErstelleFilterFuer(parameter, startwerte);
 
-      return _ErmittleUndSchreibeDatenFuer(parameter, filter, export, transferPfad);
+      var fehler = _ErmittleUndSchreibeDatenFuer(parameter, filter, export, transferPfad);
+
+      // The full export is only remembered once its data has been written without error.
+      if (!fehler.HatFehler() && !_FurniturenBereitsVollstaendigExportiert(parameter))
+      {
+        _SetzeOptionVollstaendigerExport(parameter);
+      }
+
+      return fehler;
     }
 
     private FehlerObjekt _ErmittleUndSchreibeDatenFuer(ServerParameter parameter, List<Filterkriterium> filter, Exli export,

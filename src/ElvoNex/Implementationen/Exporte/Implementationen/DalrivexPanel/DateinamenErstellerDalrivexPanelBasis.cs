@@ -13,11 +13,12 @@ namespace ElvoNex.Implementationen.Exporte.Implementationen.DalrivexPanel
     {
       // Store ID padded to 13 digits and file number to 6, e.g. store 4012345 and file 42 give
       // 0000004012345_000042_<date>_<time>.csv.
+      var jetzt = DatumsBereitsteller.Jetzt();
       _Dateiname = string.Format(_Format,
                                  _Mandant.PadLeft(13, '0'),
                                  _DateiNr.ToString(CultureInfo.InvariantCulture).PadLeft(6, '0'),
-                                 DatumsBereitsteller.Jetzt().ToString("yyyyMMdd"),
-                                 DatumsBereitsteller.Jetzt().ToString("HHmmss"));
+                                 jetzt.ToString("yyyyMMdd"),
+                                 jetzt.ToString("HHmmss"));
     }
 
     protected override void _PruefeParameter(ServerParameter serverParameter, string mandant, string lieferant, int dateiNr)

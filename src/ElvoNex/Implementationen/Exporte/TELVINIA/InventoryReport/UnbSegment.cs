@@ -17,8 +17,8 @@ namespace ElvoNex.Implementationen.Exporte.TELVINIA.InventoryReport
         }
 
         /// <summary>
-        /// Public and replaceable so tests can fix the clock. It is called twice, so a minute
-        /// rollover between calls can mix date and time.
+        /// Public and replaceable so tests can fix the clock. It is read once, so date and time
+        /// come from the same instant.
         /// </summary>
         public static Func<DateTime> _AktuellesDatum = () => DateTime.Now;
 
@@ -26,7 +26,8 @@ namespace ElvoNex.Implementationen.Exporte.TELVINIA.InventoryReport
         {
             // Sender and recipient GLNs are inserted unescaped and tagged with qualifier 14; the
             // file number is the interchange reference that UNZ repeats.
-            return String.Format("UNB+UNOA:3+{0}:14+{1}:14+{2}:{3}+{4}'", _SenderGln, _EmpfaengerGln, _AktuellesDatum().ToString("yyMMdd"), _AktuellesDatum().ToString("HHmm"), _DateiNr.ToString(CultureInfo.InvariantCulture));
+            var jetzt = _AktuellesDatum();
+            return String.Format("UNB+UNOA:3+{0}:14+{1}:14+{2}:{3}+{4}'", _SenderGln, _EmpfaengerGln, jetzt.ToString("yyMMdd"), jetzt.ToString("HHmm"), _DateiNr.ToString(CultureInfo.InvariantCulture));
         }
     }
 }

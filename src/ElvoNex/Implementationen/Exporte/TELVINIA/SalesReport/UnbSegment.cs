@@ -17,14 +17,15 @@ namespace ElvoNex.Implementationen.Exporte.TELVINIA.SalesReport
         }
 
         /// <summary>
-        /// Replaceable so tests can fix the clock. It is read twice, so a minute boundary between
-        /// the date and time calls can produce mismatched values.
+        /// Replaceable so tests can fix the clock. It is read once, so date and time come from the
+        /// same instant.
         /// </summary>
         public static Func<DateTime> AktuellesDatum = () => DateTime.Now;
 
         public override string ToString()
         {
-            return String.Format("UNB+UNOA:3+{0}:14+{1}:14+{2}:{3}+{4}'", _SenderGln, _EmpfaengerGln, AktuellesDatum().ToString("yyMMdd"), AktuellesDatum().ToString("HHmm"), _DateiNr.ToString(CultureInfo.InvariantCulture));
+            var jetzt = AktuellesDatum();
+            return String.Format("UNB+UNOA:3+{0}:14+{1}:14+{2}:{3}+{4}'", _SenderGln, _EmpfaengerGln, jetzt.ToString("yyMMdd"), jetzt.ToString("HHmm"), _DateiNr.ToString(CultureInfo.InvariantCulture));
         }
     }
 }
