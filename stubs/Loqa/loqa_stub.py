@@ -21,6 +21,8 @@ LOCK = threading.Lock()
 
 
 class Handler(BaseHTTPRequestHandler):
+    protocol_version = "HTTP/1.1"
+
     def _parse(self):
         url = urlsplit(self.path)
         parts = [p for p in url.path.split("/") if p]

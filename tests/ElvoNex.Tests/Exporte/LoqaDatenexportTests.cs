@@ -72,6 +72,44 @@ namespace ElvoNex.Tests.Exporte
         }
     
         [Fact]
+        public void Nur_Geaendertes_des_eigenen_Mandanten_mit_Nullbestand_und_Austritten_wird_gesendet()
+        {
+            _Option(7001, "geheim");
+            _Daten();
+            _Db.Sql("INSERT INTO aaus (aaus_mandant, aaus_key_agru, aaus_key_aaus, aaus_editdat) VALUES (1, 101, 1, CURRENT_DATE), (2, 100, 1, CURRENT_DATE)");
+            _Db.Sql("INSERT INTO aean VALUES (1, 101, 1, 1, 5, '4001111111111', NULL), (2, 100, 1, 1, 5, '4002222222222', NULL)");
+            _Db.Sql("INSERT INTO agru (agru_mandant, agru_key_agru, agru_matchcode, agru_gg, agru_key_lief, agru_editdat) VALUES (2, 100, 9000, '1', 5, CURRENT_DATE)");
+            _Db.Sql("INSERT INTO arvk VALUES (2, 100, 1, 1, 10, CURRENT_DATE - 10, 99.95, 89.95, 0, 99.95)");
+            _Db.Sql("INSERT INTO abes VALUES (1, 100, 1, 2, 10, 0, 0, 0, CURRENT_DATE)");
+            _Db.Sql("INSERT INTO adre (adre_mandant, adre_key_adre, adre_typ, adre_ansart, adre_anre, adre_name1, adre_name2, adre_initials, adre_editdat) VALUES (1, 4, 4, 1, 1, 'Alt', 'Ute', 'UA', CURRENT_DATE)");
+            _Db.Sql("INSERT INTO pers (pers_mandant, pers_key_pers, pers_pers, pers_key_fili, pers_austr_datum, pers_editdat) VALUES (1, 4, 43, 10, CURRENT_DATE, CURRENT_DATE)");
+
+            new LoqaDatenexportTaskAusfuehrer().FuehreAus(new Task { task_letzteausfuehrung = DateTime.Today.AddDays(-1) }, _Parameter);
+
+            Assert.DoesNotContain("\"articleId\":5001", _Json("articleData"));
+            Assert.DoesNotContain("\"articleId\":9000", _Json("articleData"));
+            Assert.DoesNotContain("99.95", _Json("priceData"));
+            Assert.Contains("\"customerSizeId\":10002,\"realQuantity\":0", _Json("retailerStock"));
+            var personal = _Json("assistantData");
+            Assert.StartsWith("{\"reset\":0,", personal);
+            Assert.Contains("\"initials\":\"MM\",\"active\":1", personal);
+            Assert.Contains("\"initials\":\"UA\",\"active\":0", personal);
+        }
+
+        [Fact]
+        public void Mitarbeiter_die_sich_nur_in_Schreibweise_oder_fehlenden_Initialen_unterscheiden_sind_gleich()
+        {
+            var mitarbeiter = new[]
+            {
+                new ElvoNex.Implementationen.Exporte.Loqa.LoqaPersonal { assistantId = 42, firstName = "Max", lastName = "Muster", initials = "" },
+                new ElvoNex.Implementationen.Exporte.Loqa.LoqaPersonal { assistantId = 42, firstName = "MAX", lastName = "muster", initials = "" },
+                new ElvoNex.Implementationen.Exporte.Loqa.LoqaPersonal { assistantId = 42, firstName = "Max", lastName = "Muster", initials = "MM" }
+            };
+
+            Assert.Single(mitarbeiter.Distinct());
+        }
+
+        [Fact]
         public void Ohne_Token_wird_nichts_gesendet_und_die_Hilfstabelle_bleibt_nicht_zurueck()
         {
             _Daten();

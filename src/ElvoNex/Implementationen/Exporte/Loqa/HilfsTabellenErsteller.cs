@@ -49,7 +49,7 @@ Into #TmpArtikel
 	   LEFT JOIN dbo.abes ON abes_mandant = agru_mandant AND abes_key_agru = agru_key_agru AND abes_key_aaus = aaus_key_aaus
  WHERE agru_mandant = @Mandant
    AND agru_deldat IS NULL    
-   AND (agru_editdat > @DatumLetzteAusfuehrung) OR (aaus_editdat > @DatumLetzteAusfuehrung) OR (attr_editdat IS NOT NULL AND (attr_editdat > @DatumLetzteAusfuehrung) OR abes_editdat_bestand > @DatumLetzteAusfuehrung)
+   AND ((agru_editdat > @DatumLetzteAusfuehrung) OR (aaus_editdat > @DatumLetzteAusfuehrung) OR (attr_editdat IS NOT NULL AND (attr_editdat > @DatumLetzteAusfuehrung) OR abes_editdat_bestand > @DatumLetzteAusfuehrung))
     
  IF EXISTS (SELECT * FROM sys.objects WHERE name = '{0}')
   DROP TABLE dbo.{0} 

@@ -23,9 +23,8 @@ namespace ElvoNex.Implementationen.Exporte.Loqa
         protected override void _DefiniereZusaetzlicheSqlStatements()
         {
             // Rows come back ordered by article, store and position so the grouping in
-            // _LiesDatenInListeAus receives each article's rows together. Only rows with stock
-            // above zero are read, so sizes whose stock dropped to zero are not part of the
-            // result.
+            // _LiesDatenInListeAus receives each article's rows together. Rows with zero stock are
+            // read too, so a size whose stock dropped to zero is sent with quantity 0.
             _SqlStatementErmittleLoqaArtikelBestandsliste =
             @"
 SELECT DISTINCT agru_matchcode, fili_fili, 
@@ -34,12 +33,12 @@ abes_m_bestand, abes_pos_ref
   FROM dbo.agru 	   
        LEFT JOIN dbo.aaus ON aaus_mandant = agru_mandant AND aaus_key_agru = agru_key_agru 
        LEFT JOIN dbo.attr ON attr_mandant = agru_mandant AND attr_key_agru = agru_key_agru AND attr_key_aaus = aaus_key_aaus 
-	   LEFT JOIN dbo.abes ON abes_mandant = agru_mandant AND abes_key_agru = agru_key_agru AND abes_key_aaus = aaus_key_aaus AND abes_m_bestand IS NOT NULL AND abes_m_bestand > 0
+	   LEFT JOIN dbo.abes ON abes_mandant = agru_mandant AND abes_key_agru = agru_key_agru AND abes_key_aaus = aaus_key_aaus AND abes_m_bestand IS NOT NULL AND abes_m_bestand >= 0
 	   JOIN dbo.fili ON fili_mandant = agru_mandant AND fili_key_fili = abes_key_fili
  WHERE agru_mandant = @Mandant
    AND agru_deldat IS NULL 
    AND abes_m_bestand IS NOT NULL 
-   AND abes_m_bestand > 0
+   AND abes_m_bestand >= 0
    AND ((agru_editdat > @DatumLetzteAusfuehrung) OR (aaus_editdat > @DatumLetzteAusfuehrung) OR (attr_editdat IS NOT NULL AND (attr_editdat > @DatumLetzteAusfuehrung) OR abes_editdat_bestand > @DatumLetzteAusfuehrung))   
 order by agru_matchcode, fili_fili, abes_pos_ref";
         }

@@ -25,7 +25,7 @@ farb_bez, trmk_bez, matr_bez, aaus_farbe, agru_warengrp, agru_Fedas, sais_bez, s
 RIGHT('000000' + CONVERT(VARCHAR(10), agru_key_agru), 6) + RIGHT('00' + CONVERT(VARCHAR(2), PosRef), 2) AS IposBarcode, 
 grps_groesse, grps_druck, aean_ean13
 FROM dbo.{{0}} WITH (NOLOCK)
-JOIN dbo.agru WITH (NOLOCK) ON agru_mandant = agru_mandant AND agru_key_agru = KeyAgru 
+JOIN dbo.agru WITH (NOLOCK) ON agru_mandant = @Mandant AND agru_key_agru = KeyAgru 
 LEFT JOIN dbo.aean WITH (NOLOCK) ON aean_mandant = agru_mandant AND agru_key_agru = aean_key_agru AND aean_key_aaus = KeyAaus AND aean_pos_ref = PosRef AND aean_key_lief is not null
 LEFT JOIN dbo.aaus WITH (NOLOCK) ON aaus_mandant = agru_mandant AND aaus_key_agru = agru_key_agru AND aaus_key_aaus = KeyAaus
 LEFT JOIN dbo.trmk WITH (NOLOCK) ON trmk_Mandant = agru_mandant AND trmk_Trademark = agru_Trademark 

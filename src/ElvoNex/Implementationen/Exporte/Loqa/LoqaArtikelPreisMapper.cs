@@ -30,7 +30,7 @@ SELECT DISTINCT agru_matchcode, PosRef,
 RIGHT('000000' + CONVERT(VARCHAR(10), agru_key_agru), 6) + RIGHT('00' + CONVERT(VARCHAR(2), PosRef), 2) AS IposBarcode, 
 fili_fili, arvk_vk_akt, arvk_vk_soll, arvk_mond
 FROM dbo.{0}  WITH (NOLOCK)
-JOIN dbo.agru WITH (NOLOCK) ON agru_mandant = agru_mandant AND agru_key_agru = KeyAgru 
+JOIN dbo.agru WITH (NOLOCK) ON agru_mandant = @Mandant AND agru_key_agru = KeyAgru 
 LEFT JOIN dbo.aean WITH (NOLOCK) ON aean_mandant = agru_mandant AND agru_key_agru = aean_key_agru AND aean_key_aaus = KeyAaus AND aean_pos_ref = PosRef AND aean_key_lief is not null
 LEFT JOIN dbo.aaus WITH (NOLOCK) ON aaus_mandant = agru_mandant AND aaus_key_agru = agru_key_agru AND aaus_key_aaus = KeyAaus
 JOIN dbo.arvk WITH (NOLOCK) ON arvk_mandant  = agru_mandant AND arvk_key_agru = agru_key_agru  AND arvk_key_aaus = aaus_key_aaus  

@@ -44,7 +44,8 @@ namespace ElvoNex.Implementationen.Exporte.Loqa
         }
 
         /// <summary>
-        /// Names and initials go into the hash as they are, with case left as is.
+        /// Names go into the hash ignoring case, with null as empty, as Equals compares them;
+        /// initials are left out, since Equals may skip them.
         /// </summary>
         public override int GetHashCode()
         {
@@ -52,9 +53,8 @@ namespace ElvoNex.Implementationen.Exporte.Loqa
             {
                 int hashCode = assistantId;
                 hashCode = (hashCode * 397) ^ storeNumber;
-                hashCode = (hashCode * 397) ^ (firstName != null ? firstName.GetHashCode() : 0);
-                hashCode = (hashCode * 397) ^ (lastName != null ? lastName.GetHashCode() : 0);
-                hashCode = (hashCode * 397) ^ (initials != null ? initials.GetHashCode() : 0);
+                hashCode = (hashCode * 397) ^ StringComparer.OrdinalIgnoreCase.GetHashCode(firstName ?? string.Empty);
+                hashCode = (hashCode * 397) ^ StringComparer.OrdinalIgnoreCase.GetHashCode(lastName ?? string.Empty);
                 hashCode = (hashCode * 397) ^ active;
                 return hashCode;
             }

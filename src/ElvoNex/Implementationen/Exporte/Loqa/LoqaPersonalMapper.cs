@@ -18,7 +18,7 @@ namespace ElvoNex.Implementationen.Exporte.Loqa
         {
             // The joins use only the address of type 4 and kind 1 and require a matching
             // salutation and branch; staff without these rows are left out.
-            _SqlStatementErmittleLoqaPersonalStammdatenListe =@"SELECT pers_pers, pers_key_fili, adre_name2, adre_name1, adre_anre, anre_Kurz, adre_Initials
+            _SqlStatementErmittleLoqaPersonalStammdatenListe =@"SELECT pers_pers, pers_key_fili, pers_austr_datum, adre_name2, adre_name1, adre_anre, anre_Kurz, adre_Initials
                                                                     FROM dbo.pers
                                                                          JOIN dbo.adre ON pers_mandant = adre_mandant AND pers_key_pers = adre_key_adre AND adre_typ = 4 AND adre_ansart = 1
                                                                          JOIN dbo.Anre ON adre_mandant = anre_mandant AND adre_anre = anre_Anre

@@ -40,12 +40,12 @@ namespace ElvoNex.Implementationen.Exporte.Loqa
                 }
 
 
-                // reset = 1 asks the receiver to replace its staff list, so each run sends only
-                // the changed staff under that flag.
+                // reset = 0 asks the receiver to update its staff list with the changed staff and
+                // keep the others.
                 var personalRoot = new LoqaPersonalRoot
                 {
                     assistants = _PersonalStammdatenListe,
-                    reset = 1
+                    reset = 0
                 };
 
                 var serializedJson = _JsonSerialisierer.Serialisiere(personalRoot);

@@ -23,7 +23,7 @@ namespace ElvoNex.Implementationen.Exporte.Loqa
         /// Returned unformatted; the caller fills retailer id, record id and token.
         /// </summary>
         private const string _TeilUrlArtikeldatenLoeschen = "/articleData/{0}/{1}?token={2}";
-        private const string _TeilUrlArtikeldatenLoeschenAlle = " /articleData/{0}/full";
+        private const string _TeilUrlArtikeldatenLoeschenAlle = "/articleData/{0}/full";
 
         private const string _TeilUrlFilialdatenLesen = "/storeData/{0}";
         private const string _TeilUrlFilialdatenSenden = "/storeData/{0}";
