@@ -102,8 +102,8 @@ namespace GlobaleDefinitionen
         /// <returns>Schlüssel-/Wert-Liste der ID</returns>
         protected override Dictionary<string, object> _ErmittleID()
         {
-            // The ID holds only the branch key, not the full three-part unique index.
-            return ErzeugeID("fkfi_key_fili", fkfi_key_fili);
+            // The ID holds the full three-part unique index.
+            return ErzeugeID("fkfi_mandant", fkfi_mandant, "fkfi_key_fili", fkfi_key_fili, "fkfi_mandantennr", fkfi_mandantennr);
         }
 
         /// <summary>

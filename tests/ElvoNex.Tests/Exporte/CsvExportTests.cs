@@ -45,7 +45,7 @@ namespace ElvoNex.Tests.Exporte
         {
             var ftp = _Db.Ziel(1, "ZPREISEXP");
             _Db.Sql("INSERT INTO agru (agru_mandant, agru_key_agru) VALUES (1, 42); INSERT INTO aaus (aaus_mandant, aaus_key_agru, aaus_key_aaus) VALUES (1, 42, 1)");
-            _Db.Sql("INSERT INTO arvk VALUES (1, 42, 1, 3, 10, CURRENT_DATE + 5, 29.95, 0, 0, 39.95), (1, 42, 1, 3, 10, CURRENT_DATE + 20, 19.95, 0, 14.95, 39.95), (1, 42, 1, 3, 10, CURRENT_DATE - 100, 49.95, 0, 0, 39.95)");
+            _Db.Sql("INSERT INTO arvk VALUES (1, 42, 1, 3, 10, CURRENT_DATE + 5, 29.95, 0, 0, 39.95), (1, 42, 1, 3, 10, CURRENT_DATE + 20, 19.95, 0, 14.95, 39.95), (1, 42, 1, 3, 10, CURRENT_DATE - 100, 49.95, 0, 0, 39.95), (2, 42, 1, 3, 10, CURRENT_DATE + 10, 9.95, 0, 0, 9.95)");
 
             new ZukunftPreiseTaskAusfuehrer().FuehreAus(new Task(), _Parameter);
 

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using ElvoNex.Implementationen.Exporte;
@@ -92,17 +93,26 @@ namespace ElvoNex.Tests.Exporte
         {
             _Db.Sql("INSERT INTO fifk VALUES (1, 10, 2, '1000', '70', NULL, NULL, NULL)");
             var berichte = new FibuTagesberichtMapper().HoleTagesberichteFuer(_Parameter, new List<Filterkriterium>()).Where(x => x.kasb_key_kast >= 100).ToList();
-
-            var ergebnis = new FibuCsvExportMapper().HoleTagesberichtExport(_Parameter, berichte);
+            var kultur = CultureInfo.CurrentCulture;
+            CultureInfo.CurrentCulture = new CultureInfo("en-US");
+            Ergebnis<string> ergebnis;
+            try
+            {
+                ergebnis = new FibuCsvExportMapper().HoleTagesberichtExport(_Parameter, berichte);
+            }
+            finally
+            {
+                CultureInfo.CurrentCulture = kultur;
+            }
 
             Assert.True(ergebnis.Erfolgreich());
             Assert.Equal(Path.Combine(_Transfer, "FIBUEXP"), Path.GetDirectoryName(ergebnis.Inhalt));
             var zeilen = File.ReadAllLines(ergebnis.Inhalt);
             Assert.Equal(4, zeilen.Length);
             Assert.Equal("\"Umsatz brutto\";\"Frei\";\"Konto\";\"Datum\";\"Frei\";\"Datum\";\"Gegenkonto\";\"Kostenstelle\";\"Frei\";\"Filiale_Kasse\";\"Buchungstext\";\"MwSt-Satz\";\"MwSt\";\"Währung\"", zeilen[0]);
-            var tag = DateTime.Today.AddDays(-1).ToShortDateString();
-            Assert.Contains($"{238m:n2};;8400;{tag};;{tag};1000;70;;7_2;Umsatz 19;19.00;38.00;EUR", zeilen);
-            Assert.Contains($"{50m:n2};;;{tag};;{tag};1000;70;;7_2;Visa;;;EUR", zeilen);
+            var tag = DateTime.Today.AddDays(-1).ToString("d", new CultureInfo("en-US"));
+            Assert.Contains($"238,00;;8400;{tag};;{tag};1000;70;;7_2;Umsatz 19;19.00;38,00;EUR", zeilen);
+            Assert.Contains($"50,00;;;{tag};;{tag};1000;70;;7_2;Visa;;;EUR", zeilen);
             Assert.Throws<ArgumentNullException>(() => new FibuCsvExportMapper().HoleTagesberichtExport(_Parameter, new List<Tagesbericht>()));
         }
     }

@@ -43,6 +43,9 @@ namespace ElvoNex.Tests.Exporte
             _Bon(10, 2, 2, 5.10m, "CURRENT_DATE - 1 + TIME '11:00'");
             _Bon(10, 2, 4, 3.00m, "CURRENT_DATE + TIME '09:00'");
             _Bon(11, 1, 3, 7.00m, "CURRENT_DATE - 1 + TIME '12:00'");
+            _Db.Sql("INSERT INTO kass VALUES (1, 10, 3, 'Kasse 3', false, true), (1, 10, 4, 'Kasse 4', true, false)");
+            _Db.Sql("INSERT INTO kabk VALUES (1, 10, 3, 1, 6, false); INSERT INTO kabz VALUES (1, 10, 3, 1, 6, CURRENT_DATE - 1 + TIME '10:00')");
+            _Bon(10, 4, 7, 9.00m, "CURRENT_DATE - 1 + TIME '10:00'");
             var alt = DatumsHelper.Jetzt;
             try
             {

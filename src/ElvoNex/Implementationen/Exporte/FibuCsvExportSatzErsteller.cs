@@ -40,10 +40,10 @@ namespace ElvoNex.Implementationen.Exporte
                 exportCsv = new FibuCsvExport();
             }
 
-            // Dates use the short date format of the current culture. The VAT amount uses its
-            // default ToString and is left empty when it has no value.
+            // Dates use the short date format of the current culture. The amounts use the
+            // configured number format; the VAT amount is left empty when it has no value.
             string zeile = string.Format(_CsvZeile,
-                exportCsv.UmsatzBrutto.ToString("n2"),
+                exportCsv.UmsatzBrutto.ToString("n2", _NumberFormat),
                 string.Empty,
                 exportCsv.Konto,
                 exportCsv.Datum1.ToShortDateString(),
@@ -55,7 +55,7 @@ namespace ElvoNex.Implementationen.Exporte
                 exportCsv.Filiale + "_" + exportCsv.Kasse,
                 exportCsv.Buchungstext,
                 exportCsv.MwstSatz ?? string.Empty,
-                !exportCsv.Mwst.HasValue ? string.Empty : exportCsv.Mwst.ToString(),
+                !exportCsv.Mwst.HasValue ? string.Empty : exportCsv.Mwst.Value.ToString(_NumberFormat),
                 exportCsv.Waehrung);
 
             return zeile;

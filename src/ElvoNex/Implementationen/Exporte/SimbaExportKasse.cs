@@ -103,9 +103,8 @@ namespace ElvoNex.Implementationen.Exporte
                 hashCode = (hashCode * 397) ^ Mandant.GetHashCode();
                 hashCode = (hashCode * 397) ^ KeyFili;
                 hashCode = (hashCode * 397) ^ Kasse.GetHashCode();
-                // This hashes the list reference, while Equals compares list contents. Two equal
-                // objects with separate Tage lists can therefore get different hash codes.
-                hashCode = (hashCode * 397) ^ (Tage != null ? Tage.GetHashCode() : 0);
+                // Equals compares the days in order, so equal lists have the same count.
+                hashCode = (hashCode * 397) ^ (Tage != null ? Tage.Count : 0);
                 hashCode = (hashCode * 397) ^ LetzteAusfuehrung.GetHashCode();
                 hashCode = (hashCode * 397) ^ LetzteLfdNr;
                 hashCode = (hashCode * 397) ^ (Dateiname != null ? Dateiname.GetHashCode() : 0);

@@ -20,14 +20,14 @@ namespace ElvoNex.Implementationen.Exporte
             _SqlSelectAlle = @"
 SELECT kabp_mandant, kabp_key_fili, kabp_kasse, DATEADD(dd, DATEDIFF(dd, 0, kabp_editdat), 0) tag 
   FROM dbo.kabp
-  JOIN kass on kass_key_fili = kabp_key_fili AND kass_aktiv = 1 AND kass_schnittstelle = 1
+  JOIN kass on kass_mandant = kabp_mandant AND kass_key_fili = kabp_key_fili AND kass_kasse = kabp_kasse AND kass_aktiv = 1 AND kass_schnittstelle = 1
   JOIN kabk on kabk_mandant = kabp_mandant and kabk_key_fili = kabp_key_fili and kabk_kasse = kabp_kasse AND kabk_key_kast = kabp_key_kast and kabk_bonnr = kabp_bonnr AND kabk_schulungsmodus = 0
 WHERE kabp_mandant  = @Mandant
    AND kabp_editdat >= ISNULL((SELECT max(exps_exportdatum) FROM dbo.exps WHERE exps_mandant = kabp_mandant AND exps_key_fili = kabp_key_fili AND exps_kasse = kabp_kasse), @dStartDatum)
 GROUP BY kabp_mandant, kabp_key_fili, kabp_kasse, DATEADD(dd, DATEDIFF(dd, 0, kabp_editdat), 0) 
 UNION
 SELECT kabz_mandant, kabz_key_fili, kabz_kasse, DATEADD(dd, DATEDIFF(dd, 0, kabz_editdat), 0) tag  FROM dbo.kabz
-  JOIN kass on kass_key_fili = kabz_key_fili AND kass_aktiv = 1 AND kass_schnittstelle = 1
+  JOIN kass on kass_mandant = kabz_mandant AND kass_key_fili = kabz_key_fili AND kass_kasse = kabz_kasse AND kass_aktiv = 1 AND kass_schnittstelle = 1
   JOIN kabk on kabk_mandant = kabz_mandant and kabk_key_fili = kabz_key_fili and kabk_kasse = kabz_kasse AND kabk_key_kast = kabz_key_kast and kabk_bonnr = kabz_bonnr AND kabk_schulungsmodus = 0
 WHERE kabz_mandant  = @Mandant
    AND kabz_editdat >= ISNULL((SELECT max(exps_exportdatum) FROM dbo.exps WHERE exps_mandant = kabz_mandant AND exps_key_fili = kabz_key_fili AND exps_kasse = kabz_kasse), @dStartDatum)

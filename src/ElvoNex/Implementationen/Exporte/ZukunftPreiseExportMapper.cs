@@ -59,8 +59,8 @@ namespace ElvoNex.Implementationen.Exporte
       // EAN/IPOS is '01' + six-digit group key + '01' + two-digit position, e.g. group 42,
       // position 3 gives 0100004201 03 without the space. BisDatum is the next later start date of
       // the same article, variant, position and branch, or empty if none. Only prices starting
-      // within the last 35 days or later are exported. The @Mandant and @ExportDatum parameters
-      // are passed but not referenced in the statement.
+      // within the last 35 days or later are exported, for the client of @Mandant. The
+      // @ExportDatum parameter is passed but not referenced in the statement.
       _SqlSelectAlle =
           @"
 SELECT DISTINCT '01' + RIGHT('000000' + LTRIM(RTRIM(CONVERT(VARCHAR(6), v.arvk_key_agru))), 6) + '01' + RIGHT('00' + LTRIM(RTRIM(CONVERT(VARCHAR(2), v.arvk_pos_ref))), 2) AS EANIPOS,
@@ -71,7 +71,8 @@ SELECT DISTINCT '01' + RIGHT('000000' + LTRIM(RTRIM(CONVERT(VARCHAR(6), v.arvk_k
        CONVERT(VARCHAR(20),v.arvk_ab, 120) AS AbDatum,
        ISNULL ((SELECT CONVERT(VARCHAR(20),MIN(b.arvk_ab), 120)
                    FROM dbo.arvk b 
-                 WHERE v.arvk_key_agru = b.arvk_key_agru
+                 WHERE v.arvk_mandant = b.arvk_mandant
+                   AND v.arvk_key_agru = b.arvk_key_agru
                    AND v.arvk_key_aaus = b.arvk_key_aaus
                    AND v.arvk_pos_ref = b.arvk_pos_ref
                    AND v.arvk_key_fili = b.arvk_key_fili
@@ -86,6 +87,7 @@ SELECT DISTINCT '01' + RIGHT('000000' + LTRIM(RTRIM(CONVERT(VARCHAR(6), v.arvk_k
                             AND aaus_key_agru = v.arvk_key_agru
                             AND aaus_key_aaus = v.arvk_key_aaus
  WHERE v.arvk_ab > CONVERT(DATE,DATEADD(DAY, -35, GETDATE()))
+   AND v.arvk_mandant = @Mandant
  ORDER BY 1,2,6
 ";
     }
