@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using ElvoNex.Datenzugriff;
 using ElvoNex.Implementationen.Edifact;
 using GlobaleDefinitionen;
-using static GlobaleDefinitionen.Fabriken;
 using Implementationen;
 
 namespace ElvoNex.Implementationen.Exporte

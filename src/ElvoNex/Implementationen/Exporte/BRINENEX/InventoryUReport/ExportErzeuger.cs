@@ -13,7 +13,7 @@ namespace ElvoNex.Implementationen.Exporte.BRINENEX.InventoryUReport
         public ExportErzeuger()
             : base(
                 new MansImplementation(), new ExloImplementation(),
-                GlobaleDefinitionen.Fabriken.BasisFabrik.Invoke().Erzeuge<IDateiSchreiber>(), new Report(),
+                Fabriken.BasisFabrik().Erzeuge<IDateiSchreiber>(), new Report(),
                 new ExportNummernErmittler(), new DateinamenErsteller())
         {
         }

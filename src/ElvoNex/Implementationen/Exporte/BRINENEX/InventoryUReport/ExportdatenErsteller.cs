@@ -16,7 +16,7 @@ namespace ElvoNex.Implementationen.Exporte.BRINENEX.InventoryUReport
 
         public ExportdatenErsteller() 
             : this(new ExportAuswertungsdatenErmittler(),
-             GlobaleDefinitionen.Fabriken.ExportFabrik.Invoke().Erzeuge<IExportdatenFilterErsteller<ExportAuswertungsdaten>>("ECCINVURPT"))
+             Fabriken.ExportFabrik().Erzeuge<IExportdatenFilterErsteller<ExportAuswertungsdaten>>("ECCINVURPT"))
         {
         }
 

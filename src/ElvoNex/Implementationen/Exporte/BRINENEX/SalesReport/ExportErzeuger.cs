@@ -1,6 +1,5 @@
 using ElvoNex.Implementationen.Edifact;
 using GlobaleDefinitionen;
-using static GlobaleDefinitionen.Fabriken;
 using Implementationen;
 
 namespace ElvoNex.Implementationen.Exporte.BRINENEX.SalesReport
@@ -19,7 +18,7 @@ namespace ElvoNex.Implementationen.Exporte.BRINENEX.SalesReport
             base(
                 new MansImplementation(), 
                 new ExloImplementation(), 
-                BasisFabrik.Invoke().Erzeuge<IDateiSchreiber>(), 
+                Fabriken.BasisFabrik().Erzeuge<IDateiSchreiber>(), 
                 new Report(),
                 new ExportNummernErmittler(), 
                 new DateinamenErsteller())

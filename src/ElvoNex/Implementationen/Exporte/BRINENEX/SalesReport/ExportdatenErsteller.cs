@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using ElvoNex.Datenzugriff;
 using GlobaleDefinitionen;
-using static GlobaleDefinitionen.Fabriken;
 
 namespace ElvoNex.Implementationen.Exporte.BRINENEX.SalesReport
 {

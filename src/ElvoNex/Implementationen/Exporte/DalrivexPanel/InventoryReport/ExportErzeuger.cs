@@ -1,6 +1,5 @@
 using ElvoNex.Implementationen.Exporte.Implementationen.DalrivexPanel;
 using GlobaleDefinitionen;
-using static GlobaleDefinitionen.Fabriken;
 using ElvoNex.Implementationen.Edifact;
 using global::Implementationen;
 

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using ElvoNex.Implementationen.Exporte.Implementationen;
 using GlobaleDefinitionen;
-using static GlobaleDefinitionen.Fabriken;
 
 namespace ElvoNex.Implementationen.Exporte.DalrivexPanel.InventoryReport
 {

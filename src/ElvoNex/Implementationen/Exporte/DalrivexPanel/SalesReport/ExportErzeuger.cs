@@ -1,6 +1,5 @@
 using ElvoNex.Implementationen.Exporte.Implementationen.DalrivexPanel;
 using GlobaleDefinitionen;
-using static GlobaleDefinitionen.Fabriken;
 using Implementationen;
 using ElvoNex.Implementationen.Edifact;
 
@@ -14,12 +13,12 @@ namespace ElvoNex.Implementationen.Exporte.DalrivexPanel.SalesReport
     public ExportErzeuger()
       : this(new MansImplementation(),
              new ExloImplementation(),
-             BasisFabrik.Invoke().Erzeuge<IDateiSchreiber>(),
+             Fabriken.BasisFabrik().Erzeuge<IDateiSchreiber>(),
              new DalrivexPanelExportWandler(),
              Fabriken.ExportFabrik().Erzeuge<ICsvDateiErsteller<DalrivexPanelArtikelCsv>>(),
              new ExportNummernErmittler(),
              new DateinamenErsteller(),
-             BasisFabrik.Invoke().Erzeuge<IDateiZipper>())
+             Fabriken.BasisFabrik().Erzeuge<IDateiZipper>())
     {
     }
 

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using ElvoNex.Tools;
 using GlobaleDefinitionen;
-using static GlobaleDefinitionen.Fabriken;
 using Implementationen;
 using OptiImplementation = Implementationen.OptiImplementation;
 
