@@ -25,17 +25,17 @@ namespace ElvoNex.Implementationen.Edifact
         public Exlo ErmittleExportStartwerte(ServerParameter parameter, string exporttyp, string exportgruppe, string lieferantenGln = null)
         {
             var zeilen = _HoleFuer(parameter, "exlo_exporttyp", exporttyp, exportgruppe).Where(x => lieferantenGln == null || x.exlo_lieferant == lieferantenGln).ToList();
-            return _Fasse(zeilen) ?? new Exlo { exlo_exporttyp = exporttyp, exlo_exportgruppe = exportgruppe };
+            return _FasseZusammen(zeilen) ?? new Exlo { exlo_exporttyp = exporttyp, exlo_exportgruppe = exportgruppe };
         }
 
         public Exlo ErmittleDateiUndNachrichtenNrFuerExportTyp(ServerParameter parameter, string exporttyp, string exportgruppe)
         {
-            return _Fasse(_HoleFuer(parameter, "exlo_exporttyp", exporttyp, exportgruppe));
+            return _FasseZusammen(_HoleFuer(parameter, "exlo_exporttyp", exporttyp, exportgruppe));
         }
 
         public Exlo ErmittleDateiUndNachrichtenNrFuerGlnUndGruppe(ServerParameter parameter, string lieferantenGln, string exportgruppe)
         {
-            return _Fasse(_HoleFuer(parameter, "exlo_lieferant", lieferantenGln, exportgruppe));
+            return _FasseZusammen(_HoleFuer(parameter, "exlo_lieferant", lieferantenGln, exportgruppe));
         }
 
         public new FehlerObjekt Speichere(ServerParameter parameter, Exlo exlo)
@@ -52,7 +52,7 @@ namespace ElvoNex.Implementationen.Edifact
             return HoleAlleFuerFilter(parameter, filter);
         }
 
-        private static Exlo _Fasse(IList<Exlo> zeilen)
+        private static Exlo _FasseZusammen(IList<Exlo> zeilen)
         {
             if (zeilen.Count == 0)
                 return null;

@@ -76,7 +76,7 @@ namespace ElvoNex.Implementationen.Exporte
         /// Base class hook for the inventory report. Errors are logged and rethrown, the same as in
         /// the sales report.
         /// </summary>
-        protected override IList<ExportAuswertungsdaten> _ErmittleInventroryReportDaten(ServerParameter parameter, IList<Filterkriterium> filter, Exli export)
+        protected override IList<ExportAuswertungsdaten> _ErmittleInventoryReportDaten(ServerParameter parameter, IList<Filterkriterium> filter, Exli export)
         {
             try
             {
@@ -94,7 +94,7 @@ namespace ElvoNex.Implementationen.Exporte
         /// Base class hook for the inventory transfer report. It follows the same error rule as the
         /// other hooks: log and rethrow.
         /// </summary>
-        protected override IList<ExportAuswertungsdaten> _ErmittleInventroryUmlagerungReportDaten(ServerParameter parameter, IList<Filterkriterium> filter, Exli export)
+        protected override IList<ExportAuswertungsdaten> _ErmittleInventoryUmlagerungReportDaten(ServerParameter parameter, IList<Filterkriterium> filter, Exli export)
         {
             try
             {

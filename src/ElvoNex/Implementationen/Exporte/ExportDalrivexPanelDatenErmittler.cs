@@ -71,13 +71,13 @@ namespace ElvoNex.Implementationen.Exporte
         /// The inventory data lookups of the base class yield an empty list here, because this
         /// class gathers and writes report data through the data service in one step.
         /// </summary>
-        protected override IList<DalrivexPanelDaten> _ErmittleInventroryReportDaten(ServerParameter parameter, IList<Filterkriterium> filter,
+        protected override IList<DalrivexPanelDaten> _ErmittleInventoryReportDaten(ServerParameter parameter, IList<Filterkriterium> filter,
                                                                                 Exli export)
         {
             return new List<DalrivexPanelDaten>();
         }
 
-        protected override IList<DalrivexPanelDaten> _ErmittleInventroryUmlagerungReportDaten(ServerParameter parameter, IList<Filterkriterium> filter,
+        protected override IList<DalrivexPanelDaten> _ErmittleInventoryUmlagerungReportDaten(ServerParameter parameter, IList<Filterkriterium> filter,
                                                                                 Exli export)
         {
             return new List<DalrivexPanelDaten>();
@@ -215,9 +215,9 @@ namespace ElvoNex.Implementationen.Exporte
         /// Only the first client is used. With no client the client number stays empty and is
         /// passed to the file name creator as it is.
         /// </summary>
-        private void _ErmittleMandanten(ServerParameter serverPparameter)
+        private void _ErmittleMandanten(ServerParameter serverParameter)
         {
-            var alleMandanten = _MansService.HoleAlle(serverPparameter);
+            var alleMandanten = _MansService.HoleAlle(serverParameter);
 
             // Old Code, aber mehr als ein Mandant in den Winken macht sowieso kein Sinn
             var mandant = alleMandanten.FirstOrDefault();

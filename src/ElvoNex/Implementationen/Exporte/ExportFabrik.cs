@@ -70,7 +70,7 @@ namespace ElvoNex.Implementationen.Exporte
         {
             // The enum check comes first, so a Tasks value never reaches the string switch below.
             if (parameter is Tasks)
-                return _ErzeugeTaskAusfueherFuer<T>(parameter);
+                return _ErzeugeTaskAusfuehrerFuer<T>(parameter);
 
             T Ergebnis = null;
             // Non-string parameters, including null, become an empty key, match no case and return
@@ -127,7 +127,7 @@ namespace ElvoNex.Implementationen.Exporte
         /// The "as T" casts return null when the runner does not implement the requested T, as they
         /// do for an unlisted task.
         /// </summary>
-        private T _ErzeugeTaskAusfueherFuer<T>(object parameter) where T : class
+        private T _ErzeugeTaskAusfuehrerFuer<T>(object parameter) where T : class
         {
             Tasks Task = (Tasks)parameter;
 

@@ -14,13 +14,13 @@ namespace ElvoNex.Implementationen.Exporte
             IList<Filterkriterium> filter, Exli export)
         {
             _PruefeParameter(serverParameter, filter, export);
-            return _ErmittleInventroryReportDaten(serverParameter, filter, export);
+            return _ErmittleInventoryReportDaten(serverParameter, filter, export);
         }
 
         public IList<T> ErmittleInventoryUmlagerungReportDatenFuer(ServerParameter serverParameter, IList<Filterkriterium> filter, Exli export)
         {
             _PruefeParameter(serverParameter, filter, export);
-            return _ErmittleInventroryUmlagerungReportDaten(serverParameter, filter, export);
+            return _ErmittleInventoryUmlagerungReportDaten(serverParameter, filter, export);
         }
 
         protected void _PruefeParameter(ServerParameter serverParameter, IList<Filterkriterium> filter, Exli export)
@@ -39,8 +39,8 @@ namespace ElvoNex.Implementationen.Exporte
             }
         }
 
-        protected abstract IList<T> _ErmittleInventroryReportDaten(ServerParameter parameter, IList<Filterkriterium> filter, Exli export);
+        protected abstract IList<T> _ErmittleInventoryReportDaten(ServerParameter parameter, IList<Filterkriterium> filter, Exli export);
 
-        protected abstract IList<T> _ErmittleInventroryUmlagerungReportDaten(ServerParameter parameter, IList<Filterkriterium> filter, Exli export);
+        protected abstract IList<T> _ErmittleInventoryUmlagerungReportDaten(ServerParameter parameter, IList<Filterkriterium> filter, Exli export);
     }
 }

@@ -5,17 +5,17 @@ namespace ElvoNex.Implementationen.Exporte
 	/// </summary>
 	public class LocSegment : Segment
 	{
-		private readonly string _FilialGlN;
+		private readonly string _FilialGln;
 
 		public LocSegment(string filialeGln)
 		{
-			_FilialGlN = filialeGln;
+			_FilialGln = filialeGln;
 		}
 
 		public override string ToString()
 		{
 			// The branch GLN goes out unchecked; qualifier 162 and the trailing "::9" are fixed.
-			return string.Format("LOC+162+{0}::9'", _FilialGlN);
+			return string.Format("LOC+162+{0}::9'", _FilialGln);
 		}
 	}
 }

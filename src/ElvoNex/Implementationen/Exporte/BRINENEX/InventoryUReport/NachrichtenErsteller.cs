@@ -20,7 +20,7 @@ namespace ElvoNex.Implementationen.Exporte.BRINENEX.InventoryUReport
             _Segmente.Add(new NadSegment(Partnertyp.Haendler, mandantengln));
             _Segmente.Add(new NadSegment(Partnertyp.Hersteller, _ErmitteleHerstellerGln(auswertungsdaten)));
             _Segmente.Add(new NadSegment(Partnertyp.AbgebendeFiliale, _ErmitteleFilialGln(auswertungsdaten)));
-            _Segmente.Add(new NadSegment(Partnertyp.AnnehmendeFiliale, _ErmittleAnnehmendeFilialeGLn(auswertungsdaten)));
+            _Segmente.Add(new NadSegment(Partnertyp.AnnehmendeFiliale, _ErmittleAnnehmendeFilialeGln(auswertungsdaten)));
         }
 
         protected override void _ErstelleVorgang(ExportAuswertungsdaten buchung, int zaehler)
@@ -30,7 +30,7 @@ namespace ElvoNex.Implementationen.Exporte.BRINENEX.InventoryUReport
             _Segmente.Add(new QtySegment(buchung));
         }
 
-        private string _ErmittleAnnehmendeFilialeGLn(IEnumerable<ExportAuswertungsdaten> auswertungsdaten)
+        private string _ErmittleAnnehmendeFilialeGln(IEnumerable<ExportAuswertungsdaten> auswertungsdaten)
         {
             // First() throws on an empty sequence. Callers pass one group, and every group has at
             // least one record.
