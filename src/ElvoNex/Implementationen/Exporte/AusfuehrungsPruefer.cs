@@ -23,7 +23,7 @@ namespace ElvoNex.Implementationen.Exporte
             switch (export.exli_frequenz)
             {
                 case 2:
-                    return ((int)jetzt.DayOfWeek == 0 ? 7 : (int)jetzt.DayOfWeek) == export.exli_tag;
+                    return (jetzt.DayOfWeek == DayOfWeek.Sunday ? 7 : (int)jetzt.DayOfWeek) == export.exli_tag;
                 case 3:
                     return jetzt.Day == export.exli_tag;
                 default:

@@ -72,8 +72,7 @@ namespace ElvoNex.Implementationen.Exporte
 
         private bool _IstErsterInventoryExport(Exlo startwerte)
         {
-            var bisDatum = startwerte.exlo_sendedatum;
-            return bisDatum.Equals(default(DateTime));
+            return startwerte.exlo_sendedatum.Equals(default(DateTime));
         }
 
         private bool _IstDalrivexPanelSalesReport(Exli export)

@@ -166,7 +166,7 @@ namespace ElvoNex.Implementationen.Exporte
         /// </summary>
         private string _ErmittleTransferpfad(ServerParameter parameter)
         {
-            return _OptiService.HoleStringWertMitDefault(parameter, 5002, string.Empty);
+            return _OptiService.HoleStringWertMitDefault(parameter, OptiParameter.Allg_Transferpfad, string.Empty);
         }
     }
 }

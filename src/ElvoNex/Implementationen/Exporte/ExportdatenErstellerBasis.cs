@@ -26,9 +26,7 @@ namespace ElvoNex.Implementationen.Exporte
     {
       List<Filterkriterium> filter = _ErstelleFilterFuer(parameter, startwerte);
 
-      IList<T> daten = _ErmittleDatenFuer(parameter, filter, export.exli_exportgruppe);
-
-      return daten;
+      return _ErmittleDatenFuer(parameter, filter, export.exli_exportgruppe);
     }
 
     protected virtual List<Filterkriterium> _ErstelleFilterFuer(ServerParameter parameter, Exlo startwerte)

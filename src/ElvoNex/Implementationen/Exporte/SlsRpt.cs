@@ -73,13 +73,11 @@ namespace ElvoNex.Implementationen.Exporte
 
         private IEnumerable<DateTime> _ErmittleGesendeteTage()
         {
-            var gesendeteTage = _ReportParameter.Exportdaten
+            return _ReportParameter.Exportdaten
                 .Where(x => x.BuchungsDatum.Date <= _ReportParameter.ExportLog.exlo_zeitraum_bis.Date)
                 .Select(y => y.BuchungsDatum.Date)
                 .Distinct()
                 .OrderBy(x => x.Date);
-
-            return gesendeteTage;
         }
 
         private void _ErstelleFuss()

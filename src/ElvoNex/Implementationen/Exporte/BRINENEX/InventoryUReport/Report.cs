@@ -36,7 +36,7 @@ namespace ElvoNex.Implementationen.Exporte.BRINENEX.InventoryUReport
             // message. The count is stored for UNZ, which requires _ErstelleFuss to run after this
             // method.
             var gruppierteDaten = (from c in _ReportParameter.Exportdaten group c by new {c.GlnFiliale, c.GlnFiliale2, c.BuchungsDatum} into x select x.First());
-            _NachrichtenAnzahl = gruppierteDaten.ToList().Count();
+            _NachrichtenAnzahl = gruppierteDaten.Count();
             return gruppierteDaten;
         }
 

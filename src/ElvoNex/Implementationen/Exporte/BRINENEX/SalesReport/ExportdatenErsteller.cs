@@ -30,8 +30,7 @@ namespace ElvoNex.Implementationen.Exporte.BRINENEX.SalesReport
 			List<Filterkriterium> filter = _ErstelleFilterFuer(parameter, startwerte);
 			// The export group passed here is ignored by the override below, which reads _Export
 			// and _Startwerte instead. ErstelleFuer must always run first.
-			IList<ExportAuswertungsdaten> exportdaten = _ErmittleDatenFuer(parameter, filter, export.exli_exportgruppe);
-			return exportdaten;
+			return _ErmittleDatenFuer(parameter, filter, export.exli_exportgruppe);
 		}
 
 		protected override IList<ExportAuswertungsdaten> _ErmittleDatenFuer(ServerParameter parameter, List<Filterkriterium> filter, string exliExportgruppe)

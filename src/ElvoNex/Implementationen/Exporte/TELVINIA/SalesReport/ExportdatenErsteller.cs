@@ -33,8 +33,7 @@ namespace ElvoNex.Implementationen.Exporte.TELVINIA.SalesReport
             _Export = export;
             _Startwerte = startwerte;
             var filter = this._ErstelleFilterFuer(parameter, startwerte);
-            var exportdaten = this._ErmittleDatenFuer(parameter, filter, export.exli_exportgruppe);
-            return exportdaten;
+            return this._ErmittleDatenFuer(parameter, filter, export.exli_exportgruppe);
         }
 
         protected override IList<ExportAuswertungsdaten> _ErmittleDatenFuer(
