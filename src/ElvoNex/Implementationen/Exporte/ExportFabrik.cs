@@ -72,55 +72,55 @@ namespace ElvoNex.Implementationen.Exporte
             if (parameter is Tasks)
                 return _ErzeugeTaskAusfuehrerFuer<T>(parameter);
 
-            T Ergebnis = null;
+            T ergebnis = null;
             // Non-string parameters, including null, become an empty key, match no case and return
             // null.
-            string Paramwert = (parameter is string) ? (string)parameter : string.Empty;
+            string paramwert = parameter as string ?? string.Empty;
 
             // ToUpper makes the key case-insensitive, so "slsrpt" and "SLSRPT" both work. It uses
             // the current culture, so any new key should stay plain ASCII.
-            switch(Paramwert.ToUpper())
+            switch(paramwert.ToUpper())
             {
                 case "ECCSLSRPT":
-                    Ergebnis = _ErzeugeFuerBrinenexSlsRpt<T>();
+                    ergebnis = _ErzeugeFuerBrinenexSlsRpt<T>();
                     break;
                 case "ECCINVRPT":
-                    Ergebnis = _ErzeugeFuerBrinenexInvRpt<T>();
+                    ergebnis = _ErzeugeFuerBrinenexInvRpt<T>();
                     break;
                 case "DCCSLSRPT":
-                    Ergebnis = _ErzeugeFuerTelviniaSlsRpt<T>();
+                    ergebnis = _ErzeugeFuerTelviniaSlsRpt<T>();
                     break;
                 case "DCCINVRPT":
-                    Ergebnis = _ErzeugeFuerTelviniaInvRpt<T>();
+                    ergebnis = _ErzeugeFuerTelviniaInvRpt<T>();
                     break;
                 case "INVRPT":
-                    Ergebnis = _ErzeugeFuerInvRpt<T>();
+                    ergebnis = _ErzeugeFuerInvRpt<T>();
                     break;
                 case "SLSRPT":
-                    Ergebnis = _ErzeugeFuerSlsRpt<T>();
+                    ergebnis = _ErzeugeFuerSlsRpt<T>();
                     break;
                 case "ANWRINVRPT":
-                    Ergebnis = _ErzeugeFuerDalrivexInvRpt<T>();
+                    ergebnis = _ErzeugeFuerDalrivexInvRpt<T>();
                     break;
                 case "ANWRSLSRPT":
-                    Ergebnis = _ErzeugeFuerDalrivexSlsRpt<T>();
+                    ergebnis = _ErzeugeFuerDalrivexSlsRpt<T>();
                     break;
                 case "ECCINVURPT":
-                    Ergebnis = _ErzeugeFuerBrinenexInvURpt<T>();
+                    ergebnis = _ErzeugeFuerBrinenexInvURpt<T>();
                     break;
                 case "BTEINVRPT":
-                    Ergebnis = _ErzeugeFuerBteInvRpt<T>();
+                    ergebnis = _ErzeugeFuerBteInvRpt<T>();
                     break;
                 case "BTESLSRPT":
-                    Ergebnis = _ErzeugeFuerBteSlsRpt<T>();
+                    ergebnis = _ErzeugeFuerBteSlsRpt<T>();
                     break;
                 case "BTEINVURPT":
-                    Ergebnis = _ErzeugeFuerBteInvURpt<T>();
+                    ergebnis = _ErzeugeFuerBteInvURpt<T>();
                     break;
             }
 
             // Stays null for an unknown key or for a type that key's builder does not offer.
-            return Ergebnis;
+            return ergebnis;
         }
 
         /// <summary>
@@ -129,9 +129,7 @@ namespace ElvoNex.Implementationen.Exporte
         /// </summary>
         private T _ErzeugeTaskAusfuehrerFuer<T>(object parameter) where T : class
         {
-            Tasks Task = (Tasks)parameter;
-
-            switch (Task)
+            switch ((Tasks)parameter)
             {
                 case Tasks.SimbaExport:
                     return new SimbaExportTaskAusfuehrer() as T;

@@ -46,7 +46,7 @@ namespace ElvoNex.Implementationen.Exporte
             var filterAnd = new List<Filterkriterium>();
             // Reduces the data to one entry per branch, supplier and calendar day. Bookings after
             // the end of the period are dropped first, with only the date part compared.
-            var collection = daten.Where(x => x.BuchungsDatum.Date <= exloZeitraumBis.Date)
+            var buchungstage = daten.Where(x => x.BuchungsDatum.Date <= exloZeitraumBis.Date)
                 .GroupBy(x => new
                 {
                     x.GlnFiliale,
@@ -55,17 +55,17 @@ namespace ElvoNex.Implementationen.Exporte
                 }).Select(x => x.First()).ToList();
             // Takes the distinct branch and supplier pairs from the per-day set, so each pair gets
             // exactly one group.
-            var filialHerstellerGroupBy = collection
+            var filialHerstellerPaare = buchungstage
                 .GroupBy(x => new
                 {
                     x.GlnFiliale,
                     x.GlnHersteller
                 }).Select(x => x.First()).ToList();
 
-            foreach (var z in filialHerstellerGroupBy)
+            foreach (var paar in filialHerstellerPaare)
             {
-                var glnFiliale = z.GlnFiliale;
-                var glnHersteller = z.GlnHersteller;
+                var glnFiliale = paar.GlnFiliale;
+                var glnHersteller = paar.GlnHersteller;
                 var filterFilialHersteller = new List<Filterkriterium>
                     {
                         new Filterkriterium
@@ -93,8 +93,8 @@ namespace ElvoNex.Implementationen.Exporte
                 var filterOrTage = new List<Filterkriterium>();
                 // Selects this pair's booking days out of the per-day set. Equals is called on
                 // GlnFiliale, so an entry with a null branch GLN throws here.
-                bool Ist(ExportAuswertungsdaten x) => x.GlnFiliale.Equals(glnFiliale) && x.GlnHersteller.Equals(glnHersteller);
-                foreach (var y in collection.Where(Ist))
+                bool GehoertZumPaar(ExportAuswertungsdaten x) => x.GlnFiliale.Equals(glnFiliale) && x.GlnHersteller.Equals(glnHersteller);
+                foreach (var buchungstag in buchungstage.Where(GehoertZumPaar))
                 {
                     // Covers one whole day as a half-open range. For example, a booking on 14
                     // March gives bkor_budat >= 14 March 00:00 and < 15 March 00:00.
@@ -105,14 +105,14 @@ namespace ElvoNex.Implementationen.Exporte
                             Filtertyp = Filtertyp.Datenbank,
                             Operator = Operator.GroesserGleich,
                             Tabellenfeld = "bkor_budat",
-                            Wert = y.BuchungsDatum.Date
+                            Wert = buchungstag.BuchungsDatum.Date
                         },
                         new Filterkriterium
                         {
                             Filtertyp = Filtertyp.Datenbank,
                             Operator = Operator.KleinerAls,
                             Tabellenfeld = "bkor_budat",
-                            Wert = y.BuchungsDatum.Date.AddDays(1)
+                            Wert = buchungstag.BuchungsDatum.Date.AddDays(1)
                         }
                     };
                     filterOrTage.Add(new Filterkriterium
