@@ -1,16 +1,6 @@
 using System.Collections.Generic;
 using System.Globalization;
-
-using ElvoNex.Datenzugriff;
-using ElvoNex.Implementationen.Edifact;
-
-using Implementationen;
-
 using GlobaleDefinitionen;
-
-using GlobaleDefinitionen.Extensions;
-
-
 
 namespace ElvoNex.Implementationen.Exporte.BRINENEX.InventoryReport
 {
@@ -48,54 +38,5 @@ namespace ElvoNex.Implementationen.Exporte.BRINENEX.InventoryReport
             _Segmente.Add(new PriSegment(Preistyp.HaendlerEkOhneMwSt,buchung));
         }
 
-    }
-
-
-    /// <summary>
-    /// Builds BRINENEX file names for inventory reports; the four placeholders are filled by the base
-    /// class.
-    /// </summary>
-    public class DateinamenErsteller 
-        : DateinamenErstellerBrinenexBasis
-    {
-        public DateinamenErsteller()
-            : this(new EcclImplementation())
-        {
-        }
-
-        protected DateinamenErsteller(IEcclService ecclService)
-            : base(ecclService)
-        {
-            _Format = "{0}_{1}_{2}_INVRPT_{3}.EDI";
-        }
-    }
-
-
-    /// <summary>
-    /// Default wiring for the inventory report export; the second constructor allows injecting each
-    /// dependency.
-    /// </summary>
-    public class ExportErzeuger
-      : ExportAuswertungsdatenErzeugerBasis
-    {
-        public ExportErzeuger()
-            : base(new MansImplementation(),
-                   new ExloImplementation(),
-                   Fabriken.BasisFabrik().Erzeuge<IDateiSchreiber>(),
-                   new Report(),
-                   new ExportNummernErmittler(),
-                   new DateinamenErsteller())
-        {
-        }
-
-        public ExportErzeuger(IMansService mansService, 
-                              IExloService exloService, 
-                              IDateiSchreiber dateiSchreiber, 
-                              IReport report,
-                              IExportNummernErmittler exportNummernErmittler,
-                              IDateinamenErsteller dateinamenErsteller) 
-            : base(mansService, exloService, dateiSchreiber, report, exportNummernErmittler, dateinamenErsteller)
-        {
-        }
     }
 }
