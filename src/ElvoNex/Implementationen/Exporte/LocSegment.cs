@@ -1,7 +1,7 @@
 namespace ElvoNex.Implementationen.Exporte
 {
 	/// <summary>
-	/// Enthält die GLN der kaufsendenden Haltestelle und wird später in der RSM auf den verschiedenen Berichts-Ebenen verwendet
+	/// Enthält die GLN der verkaufenden Filiale und wird später in der RSM auf den verschiedenen Berichts-Ebenen verwendet
 	/// </summary>
 	public class LocSegment : Segment
 	{
