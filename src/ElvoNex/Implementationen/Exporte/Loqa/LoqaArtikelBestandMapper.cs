@@ -106,9 +106,9 @@ order by agru_matchcode, fili_fili, abes_pos_ref";
         /// A barcode that cannot be parsed as a number, or a null value if the conversion throws,
         /// becomes 0 instead of aborting the export.
         /// </summary>
-        private long _HoleLongwertFuerIposBarcode(IDataRecord datensatz, string tabelenfeld)
+        private long _HoleLongwertFuerIposBarcode(IDataRecord datensatz, string tabellenfeld)
         {
-            var barcode = _ErmittleWert<string>(datensatz, tabelenfeld);
+            var barcode = _ErmittleWert<string>(datensatz, tabellenfeld);
             try
             {
                 return Convert.ToInt64(barcode);

@@ -172,11 +172,11 @@ WHERE agru_mandant = @Mandant
       /// <summary>
       /// Returns 0 for null, empty, non-integer or unreadable values, so this never throws.
       /// </summary>
-      private int _HoleIntegerwertFuerString(IDataRecord datensatz, string tabelenfeld)
+      private int _HoleIntegerwertFuerString(IDataRecord datensatz, string tabellenfeld)
       {
          try
          {
-            var integerString = _ErmittleWert<string>(datensatz, tabelenfeld);
+            var integerString = _ErmittleWert<string>(datensatz, tabellenfeld);
             if (string.IsNullOrEmpty(integerString))
             {
                return 0;
@@ -195,9 +195,9 @@ WHERE agru_mandant = @Mandant
       /// A value that cannot be converted gives 0. The read itself sits outside the try block, so
       /// errors while reading the field are not caught here.
       /// </summary>
-      private long _HoleLongwertFuerIposBarcode(IDataRecord datensatz, string tabelenfeld)
+      private long _HoleLongwertFuerIposBarcode(IDataRecord datensatz, string tabellenfeld)
       {
-         var iposBarcodeWert = _ErmittleWert<string>(datensatz, tabelenfeld);
+         var iposBarcodeWert = _ErmittleWert<string>(datensatz, tabellenfeld);
 
          try
          {

@@ -95,7 +95,7 @@ ORDER BY agru_matchcode, fili_fili, PosRef";
                     customerSizeId = _HoleLongwertFuerIposBarcode(datensatz, "IposBarcode"),
                     retailPrice = _ErmittleWert<decimal>(datensatz, "arvk_vk_akt"),
                     targetPrice = _ErmittleWert<decimal>(datensatz, "arvk_vk_soll"),
-                    recommendedRetailPrice = _ErmilttleEmpfPreis(datensatz)
+                    recommendedRetailPrice = _ErmittleEmpfPreis(datensatz)
                 }
             };
 
@@ -121,7 +121,7 @@ ORDER BY agru_matchcode, fili_fili, PosRef";
         /// A missing recommended price, or one below 0.001, falls back to the target price so the
         /// export never sends 0 for it.
         /// </summary>
-        private decimal _ErmilttleEmpfPreis(IDataRecord datensatz)
+        private decimal _ErmittleEmpfPreis(IDataRecord datensatz)
         {
             var empfVkPreis = _ErmittleWert<decimal?>(datensatz, "arvk_mond");
             if (!empfVkPreis.HasValue || empfVkPreis < 0.001m)
@@ -134,9 +134,9 @@ ORDER BY agru_matchcode, fili_fili, PosRef";
         /// <summary>
         /// Unparsable barcodes become 0 rather than stopping the export.
         /// </summary>
-        private long _HoleLongwertFuerIposBarcode(IDataRecord datensatz, string tabelenfeld)
+        private long _HoleLongwertFuerIposBarcode(IDataRecord datensatz, string tabellenfeld)
         {
-            var barcode = _ErmittleWert<string>(datensatz, tabelenfeld);
+            var barcode = _ErmittleWert<string>(datensatz, tabellenfeld);
             try
             {
                 return Convert.ToInt64(barcode);

@@ -60,7 +60,7 @@ namespace ElvoNex.Implementationen.Exporte.Loqa
             // on the stored list.
             _FormatiereArtikelnummer(serverparameter, _ArtikelstammdatenListe);
 
-            var loqaArtikelJsonListe = _WandleArtikellisteinJson(_ArtikelstammdatenListe);
+            var loqaArtikelJsonListe = _WandleArtikellisteInJson(_ArtikelstammdatenListe);
             return Ergebnis<IList<string>>.Erfolg(loqaArtikelJsonListe);
          }
          catch (Exception e)
@@ -95,7 +95,7 @@ namespace ElvoNex.Implementationen.Exporte.Loqa
          return loqaDatenErmittler == typeof(LoqaArtikelStammdatenErmittler);
       }
 
-      private List<string> _WandleArtikellisteinJson(IList<LoqaArtikel> artikelstammdatenListe)
+      private List<string> _WandleArtikellisteInJson(IList<LoqaArtikel> artikelstammdatenListe)
       {
          // An empty input gives a list holding one empty string instead of an empty list. The
          // export path above never reaches this branch, because it returns a failure on empty data

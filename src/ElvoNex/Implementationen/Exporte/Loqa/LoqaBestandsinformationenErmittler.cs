@@ -41,7 +41,7 @@ namespace ElvoNex.Implementationen.Exporte.Loqa
                             FehlerNummer.Keine_Daten_gefunden_fuer_Abfrageparameter));
                 }
 
-                var daten = _WandleArtikellisteinJson(_ArtikelBestand);
+                var daten = _WandleArtikellisteInJson(_ArtikelBestand);
 
                 return Ergebnis<IList<string>>.Erfolg(daten);
             }
@@ -57,12 +57,12 @@ namespace ElvoNex.Implementationen.Exporte.Loqa
             return loqaDatenErmittler == typeof (LoqaBestandsinformationenErmittler);
         }
 
-        private List<string> _WandleArtikellisteinJson(IList<LoqaArtikelBestand> beastandsinformationenListe)
+        private List<string> _WandleArtikellisteInJson(IList<LoqaArtikelBestand> bestandsinformationenListe)
         {
             // Not reached from the export path because the empty case was already rejected; other
             // callers would get one empty string.
-            if(beastandsinformationenListe == null || !beastandsinformationenListe.Any()) return new List<string> {string.Empty};
-            var jsonDatenAlsChunkListe = _WandleObjectListeInJsonChunkListe(beastandsinformationenListe.ToList());
+            if(bestandsinformationenListe == null || !bestandsinformationenListe.Any()) return new List<string> {string.Empty};
+            var jsonDatenAlsChunkListe = _WandleObjectListeInJsonChunkListe(bestandsinformationenListe.ToList());
             return jsonDatenAlsChunkListe;
         }
 

@@ -44,8 +44,8 @@ namespace ElvoNex.Implementationen.Exporte.Loqa
             // The table name cannot be passed as a parameter, so it is put into the text after
             // escaping.
             String sqlStatement = String.Format(_SqlStatementErmittleLoqaLieferantStammdatenListe, _MaskiereTabellenname(tabellenname));
-		    IDataParameter[] sqlParameterRay = _ErstelleParameter(parameter, letzteAusfuehrung);
-	        var result = _HoleElementeFuer(parameter, sqlStatement, sqlParameterRay);
+		    IDataParameter[] sqlParameter = _ErstelleParameter(parameter, letzteAusfuehrung);
+	        var result = _HoleElementeFuer(parameter, sqlStatement, sqlParameter);
 	        return result ?? new List<LoqaLieferant>();
 	    }
 
@@ -91,9 +91,9 @@ namespace ElvoNex.Implementationen.Exporte.Loqa
         /// Turns a text column into an int. An empty value, a null or text that is not a number
         /// gives 0, for example "12a" gives 0.
         /// </summary>
-        private int _HoleZahlenwertAusString(IDataRecord datensatz, string tabelenfeld)
+        private int _HoleZahlenwertAusString(IDataRecord datensatz, string tabellenfeld)
         {
-            string wert = _ErmittleWert<string>(datensatz, tabelenfeld);
+            string wert = _ErmittleWert<string>(datensatz, tabellenfeld);
             
             if (string.IsNullOrEmpty(wert))
             {

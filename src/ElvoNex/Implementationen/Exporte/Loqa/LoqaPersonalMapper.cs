@@ -51,12 +51,12 @@ namespace ElvoNex.Implementationen.Exporte.Loqa
             };
         }
 
-        protected IDataParameter[] _ErstelleParameter(ServerParameter serverParameter, DateTime letzteAusfuerung)
+        protected IDataParameter[] _ErstelleParameter(ServerParameter serverParameter, DateTime letzteAusfuehrung)
         {
             return new IDataParameter[]
             {
                 Abfragen.ErzeugeParameter("@Mandant", serverParameter.Mandant), 
-                Abfragen.ErzeugeParameter("@DatumLetzteAusfuehrung", letzteAusfuerung), 
+                Abfragen.ErzeugeParameter("@DatumLetzteAusfuehrung", letzteAusfuehrung), 
             };
         }
 

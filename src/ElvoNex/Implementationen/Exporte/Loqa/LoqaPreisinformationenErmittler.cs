@@ -47,7 +47,7 @@ namespace ElvoNex.Implementationen.Exporte.Loqa
                     return Ergebnis<IList<string>>.Fehlschlag(new FehlerObjekt(fehlermeldung, fehlermeldung, FehlerNummer.Keine_Daten_gefunden_fuer_Abfrageparameter));
                 }
 
-                var daten = _WandleArtikellisteinJson(_Preisinformationen);
+                var daten = _WandleArtikellisteInJson(_Preisinformationen);
                 return Ergebnis<IList<string>>.Erfolg(daten);
             }
             catch (Exception e)
@@ -62,7 +62,7 @@ namespace ElvoNex.Implementationen.Exporte.Loqa
             return loqaDatenErmittler == typeof (LoqaPreisinformationenErmittler);
         }
 
-        private List<string> _WandleArtikellisteinJson(IList<LoqaArtikelPreis> preisinformationenListe)
+        private List<string> _WandleArtikellisteInJson(IList<LoqaArtikelPreis> preisinformationenListe)
         {
             // Not reached from the export path because the empty case was already rejected; other
             // callers would get one empty string.
