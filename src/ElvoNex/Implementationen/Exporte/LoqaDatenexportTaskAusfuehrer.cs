@@ -33,15 +33,15 @@ namespace ElvoNex.Implementationen.Exporte
             {
                 LogSchreiber.SchreibeLogEintrag(LogLevel.Debug,"Der LoqaDatenexportTaskAusfuehrer wird gestartet.",userId,"LoqaDatenexportTaskAusfuehrer");
 
-                FehlerObjekt didFehlerObjekt = _LoqaServiceAufrufer.RufeDatenexportAuf(parameter, task.task_letzteausfuehrung);
-                if (didFehlerObjekt != null && didFehlerObjekt.HatFehler())
+                FehlerObjekt fehlerObjekt = _LoqaServiceAufrufer.RufeDatenexportAuf(parameter, task.task_letzteausfuehrung);
+                if (fehlerObjekt != null && fehlerObjekt.HatFehler())
                 {
-                    LogSchreiber.SchreibeLogEintrag(LogLevel.Error, didFehlerObjekt.Anzeigetext(), userId, "LoqaDatenexportTaskAusfuehrer");
+                    LogSchreiber.SchreibeLogEintrag(LogLevel.Error, fehlerObjekt.Anzeigetext(), userId, "LoqaDatenexportTaskAusfuehrer");
                 }
 
                 // Success also when the only errors are "no data exported"; a null result counts
                 // as failure.
-                _ExportErfolgreich = didFehlerObjekt != null && (!didFehlerObjekt.HatFehler() || didFehlerObjekt.Fehlermeldungen.All(f => f.Fehlernummer == FehlerNummer.KeineDatenExportiert));
+                _ExportErfolgreich = fehlerObjekt != null && (!fehlerObjekt.HatFehler() || fehlerObjekt.Fehlermeldungen.All(f => f.Fehlernummer == FehlerNummer.KeineDatenExportiert));
                 LogSchreiber.SchreibeLogEintrag(LogLevel.Debug, "Der LoqaDatenexportTaskAusfuehrer wird beendet.", userId, "LoqaDatenexportTaskAusfuehrer");
             }
             catch (Exception ausnahme)

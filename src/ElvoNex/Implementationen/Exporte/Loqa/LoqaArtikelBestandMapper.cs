@@ -93,13 +93,11 @@ order by agru_matchcode, fili_fili, abes_pos_ref";
                 }
             };
 
-            var artikelBestand = new LoqaArtikelBestand
+            return new LoqaArtikelBestand
             {
                 customerArticleId = _ErmittleWert<int>(datensatz, "agru_matchcode"),
                 stores = stores
             };
-
-            return artikelBestand;
         }
 
         /// <summary>
@@ -129,9 +127,7 @@ order by agru_matchcode, fili_fili, abes_pos_ref";
             while (reader.Read())
             {
                 var datenObjekt = ErzeugeUndAktualisiereDatenObjektAus(reader);
-                // ToList copies the list on every row, so the lookup costs grow with the number of
-                // articles already collected.
-                var ergebnisElement = ergebnisliste.ToList().FirstOrDefault(x => x.customerArticleId == datenObjekt.customerArticleId);
+                var ergebnisElement = ergebnisliste.FirstOrDefault(x => x.customerArticleId == datenObjekt.customerArticleId);
                 if (ergebnisElement == null)
                 {
                     ergebnisliste.Add(datenObjekt);
@@ -141,8 +137,7 @@ order by agru_matchcode, fili_fili, abes_pos_ref";
                     // Relies on ErzeugeDatenObjektAus always building exactly one store with
                     // exactly one item.
                     var datenObjektStore = datenObjekt.stores.First();
-                    var ergebnisElementFinalStores = ergebnisElement.stores;
-                    var ergebnisElementStore = ergebnisElementFinalStores.FirstOrDefault(x => x.customerStoreId == datenObjektStore.customerStoreId);
+                    var ergebnisElementStore = ergebnisElement.stores.FirstOrDefault(x => x.customerStoreId == datenObjektStore.customerStoreId);
                     if (ergebnisElementStore == null)
                     {
                         ergebnisElement.stores.Add(datenObjektStore);

@@ -82,8 +82,7 @@ WHERE agru_mandant = @Mandant
          var parameter = _ErstelleParameter(serverparameter.Mandant, letzteAusfuehrung);
 
          var artikelLoeschListe = _HoleElementeFuer(serverparameter, _SqlStatementErmittleLoqaGeloeschteArtikelListe, parameter);
-         var artikelIds = _WandleArtikelIdsInString(artikelLoeschListe);
-         return artikelIds;
+         return _WandleArtikelIdsInString(artikelLoeschListe);
       }
 
       private IList<string> _WandleArtikelIdsInString(IEnumerable<LoqaArtikel> artikelListe)
@@ -182,8 +181,7 @@ WHERE agru_mandant = @Mandant
                return 0;
             }
 
-            var istInteger = int.TryParse(integerString, out var integerWert);
-            return istInteger ? integerWert : 0;
+            return int.TryParse(integerString, out var integerWert) ? integerWert : 0;
          }
          catch 
          {
@@ -201,8 +199,7 @@ WHERE agru_mandant = @Mandant
 
          try
          {
-            var longWert = Convert.ToInt64(iposBarcodeWert);
-            return longWert;
+            return Convert.ToInt64(iposBarcodeWert);
          }
          catch 
          {
@@ -212,12 +209,11 @@ WHERE agru_mandant = @Mandant
 
       protected IDataParameter[] _ErstelleParameter(byte mandant, DateTime letzteAusfuehrung)
       {
-         var parameter = new[]
+         return new[]
             {
                  Abfragen.ErzeugeParameter("@Mandant", mandant),
                  Abfragen.ErzeugeParameter("@DatumLetzteAusfuehrung", letzteAusfuehrung), 
             };
-         return parameter;
       }
 
       /// <summary>
@@ -232,7 +228,7 @@ WHERE agru_mandant = @Mandant
             var datenObjekt = ErzeugeUndAktualisiereDatenObjektAus(reader);
             // This searches the results collected so far, so the cost grows with the number of
             // distinct articles.
-            var artikel = ergebnisliste.ToList().FirstOrDefault(x => x.articleId == datenObjekt.articleId);
+            var artikel = ergebnisliste.FirstOrDefault(x => x.articleId == datenObjekt.articleId);
 
             if (artikel == null)
             {
@@ -263,8 +259,7 @@ WHERE agru_mandant = @Mandant
          }
 
          var listeDerVorhandenenIds = sizes.Select(size => size.sortId);
-         var maximalerWert = listeDerVorhandenenIds.Concat(new[] { 0 }).Max();
-         return ++maximalerWert;
+         return listeDerVorhandenenIds.Concat(new[] { 0 }).Max() + 1;
       }
 
       protected override void _PruefeSchluesselFelder(LoqaArtikel element)

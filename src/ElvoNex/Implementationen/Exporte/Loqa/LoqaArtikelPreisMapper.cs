@@ -108,13 +108,11 @@ ORDER BY agru_matchcode, fili_fili, PosRef";
                 }
             };
 
-            var artikelPreis = new LoqaArtikelPreis
+            return new LoqaArtikelPreis
             {
                 customerArticleId = _ErmittleWert<int>(datensatz, "agru_matchcode"),
                 stores = stores
             };
-
-            return artikelPreis;
         }
 
         /// <summary>
@@ -156,7 +154,7 @@ ORDER BY agru_matchcode, fili_fili, PosRef";
             while (reader.Read())
             {
                 var datenObjekt = ErzeugeUndAktualisiereDatenObjektAus(reader);
-                var ergebnisElement = ergebnisliste.ToList().FirstOrDefault(x => x.customerArticleId == datenObjekt.customerArticleId);
+                var ergebnisElement = ergebnisliste.FirstOrDefault(x => x.customerArticleId == datenObjekt.customerArticleId);
                 if (ergebnisElement == null)
                 {
                     ergebnisliste.Add(datenObjekt);
@@ -165,8 +163,7 @@ ORDER BY agru_matchcode, fili_fili, PosRef";
                 {
                     // Relies on each built object holding exactly one store with exactly one item.
                     var datenObjektStore = datenObjekt.stores.First();
-                    var ergebnisElementFinalStores = ergebnisElement.stores;
-                    var ergebnisElementStore = ergebnisElementFinalStores.FirstOrDefault(x => x.customerStoreId == datenObjektStore.customerStoreId);
+                    var ergebnisElementStore = ergebnisElement.stores.FirstOrDefault(x => x.customerStoreId == datenObjektStore.customerStoreId);
                     if (ergebnisElementStore == null)
                     {
                         ergebnisElement.stores.Add(datenObjektStore);

@@ -49,7 +49,7 @@ namespace ElvoNex.Implementationen.Exporte.Loqa
             _ArtikelstammdatenListe = _LoqaArtikelMapper.ErmittleArtikelstammdaten(serverparameter, tabellenname);
             // Both a null and an empty mapper result are reported as a failure with
             // DatenNichtGefunden, not as an empty success.
-            if (_ArtikelstammdatenListe == null || _ArtikelstammdatenListe.Any() == false)
+            if (_ArtikelstammdatenListe == null || !_ArtikelstammdatenListe.Any())
             {
                var fehlermeldung = $"Loqa Artikelstammdaten Ermittler: {FehlerNummer.DatenNichtGefunden}";
                return Ergebnis<IList<string>>.Fehlschlag(new FehlerObjekt(fehlermeldung, fehlermeldung, 

@@ -62,8 +62,7 @@ namespace ElvoNex.Implementationen.Exporte.Loqa
             // Not reached from the export path because the empty case was already rejected; other
             // callers would get one empty string.
             if(bestandsinformationenListe == null || !bestandsinformationenListe.Any()) return new List<string> {string.Empty};
-            var jsonDatenAlsChunkListe = _WandleObjectListeInJsonChunkListe(bestandsinformationenListe.ToList());
-            return jsonDatenAlsChunkListe;
+            return _WandleObjectListeInJsonChunkListe(bestandsinformationenListe.ToList());
         }
 
         /// <summary>

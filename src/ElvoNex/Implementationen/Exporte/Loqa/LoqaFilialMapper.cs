@@ -35,13 +35,12 @@ namespace ElvoNex.Implementationen.Exporte.Loqa
 
         public IList<LoqaFiliale> ErmittleFilialDaten(ServerParameter parameter)
         {
-            var serverparameter = new IDataParameter[]
+            var sqlParameter = new IDataParameter[]
             {
                 Abfragen.ErzeugeParameter("@Mandant", parameter.Mandant),
             };
 
-            IList<LoqaFiliale> loqaFilialDaten = _HoleElementeFuer(parameter, _SqlStatementErmittleLoqaFilialDaten, serverparameter);
-            return loqaFilialDaten;
+            return _HoleElementeFuer(parameter, _SqlStatementErmittleLoqaFilialDaten, sqlParameter);
         }
 
         public IList<LoqaFiliale> ErmittleGeloeschteFilialDaten(ServerParameter serverparameter, DateTime letzteAusfuehrung)

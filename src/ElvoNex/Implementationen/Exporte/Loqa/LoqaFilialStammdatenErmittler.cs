@@ -42,7 +42,7 @@ namespace ElvoNex.Implementationen.Exporte.Loqa
             _FiliStammdatenListe = _LoqaFilialMapper.ErmittleFilialDaten(serverParameter);
             // A null or empty result is a failure with DatenNichtGefunden, the same as for
             // articles.
-            if (_FiliStammdatenListe == null || _FiliStammdatenListe.Any() == false)
+            if (_FiliStammdatenListe == null || !_FiliStammdatenListe.Any())
             {
                var fehlermeldung = $"LoqaFilialStammdatenErmittler: {FehlerNummer.DatenNichtGefunden}";
                return Ergebnis<IList<string>>.Fehlschlag(new FehlerObjekt(fehlermeldung,fehlermeldung,
@@ -64,13 +64,12 @@ namespace ElvoNex.Implementationen.Exporte.Loqa
       {
          try
          {
-            var loqaIdListe = _LoqaFilialMapper.ErmittleGeloeschteFilialDaten(serverParameter, letzteAusfuehrung); 
+            var geloeschteFilialen = _LoqaFilialMapper.ErmittleGeloeschteFilialDaten(serverParameter, letzteAusfuehrung); 
             // Store ids are formatted with the invariant culture, so the output does not depend on
             // server settings. Distinct removes duplicate ids while keeping the first order in
             // which they appear.
-            var loqaIds = loqaIdListe.Select(f => f.storeId.ToString(CultureInfo.InvariantCulture)).Distinct().ToList();
-            var ergebnis = Ergebnis<IList<string>>.Erfolg(loqaIds);
-            return ergebnis;
+            var loqaIds = geloeschteFilialen.Select(f => f.storeId.ToString(CultureInfo.InvariantCulture)).Distinct().ToList();
+            return Ergebnis<IList<string>>.Erfolg(loqaIds);
          }
          catch (Exception e)
          {

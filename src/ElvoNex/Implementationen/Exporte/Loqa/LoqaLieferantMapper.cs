@@ -58,12 +58,11 @@ namespace ElvoNex.Implementationen.Exporte.Loqa
 
 	    protected IDataParameter[] _ErstelleParameter(ServerParameter serverParameter, DateTime letzteAusfuehrung)
 	    {
-	        var result = new[]
+	        return new[]
 	            {
 	                Abfragen.ErzeugeParameter("@Mandant", serverParameter.Mandant),
 	                Abfragen.ErzeugeParameter("@DatumLetzteAusfuehrung", letzteAusfuehrung),
 	            };
-	        return result;
 	    }
 
 	    #endregion
@@ -71,7 +70,7 @@ namespace ElvoNex.Implementationen.Exporte.Loqa
 
         public override LoqaLieferant ErzeugeDatenObjektAus(IDataRecord datensatz)
         {
-            var result = new LoqaLieferant
+            return new LoqaLieferant
                              {
                                customerSupplierId = (int)_ErmittleWert<decimal>(datensatz, "lief_lief"),
                                customerSupplierBrinenexId = _HoleZahlenwertAusString(datensatz, "eccl_id"),
@@ -83,8 +82,6 @@ namespace ElvoNex.Implementationen.Exporte.Loqa
                                customerSupplierStreet = _ErmittleWert<string>(datensatz, "adre_strasse"),
                                customerSupplierHouseNo = _ErmittleWert<string>(datensatz, "adre_Hausnummer")
                              };
-            return result;
-            
         }
 
         /// <summary>
@@ -100,15 +97,7 @@ namespace ElvoNex.Implementationen.Exporte.Loqa
                 return 0;
             }
             
-            int wandlungswert;
-            bool wandlungsErgebnis = Int32.TryParse(wert, out wandlungswert);
-
-            if (wandlungsErgebnis)
-            {
-                return wandlungswert;
-            }
-            
-            return 0;
+            return Int32.TryParse(wert, out var wandlungswert) ? wandlungswert : 0;
         }
 
         protected override void _PruefeSchluesselFelder(LoqaLieferant element)

@@ -68,8 +68,7 @@ namespace ElvoNex.Implementationen.Exporte.Loqa
             // callers would get one empty string.
             if(preisinformationenListe == null || !preisinformationenListe.Any()) return new List<string> {string.Empty};
 
-            var jsonDatenAlsChunkListe = _WandleObjectListeInJsonChunkListe(preisinformationenListe.ToList());
-            return jsonDatenAlsChunkListe;
+            return _WandleObjectListeInJsonChunkListe(preisinformationenListe.ToList());
         }
 
         /// <summary>
@@ -78,13 +77,13 @@ namespace ElvoNex.Implementationen.Exporte.Loqa
         /// </summary>
         protected override string _WandleObjectListeInJsonChunk<T>(IList<T> objectListe)
         {
-            var bestandInformation = new LoqaPreisInformation
+            var preisInformation = new LoqaPreisInformation
             {
                 priceUpdateInfo = new LoqaArtikelUpdateInformation { articleReset = true, storeReset = true },
                 pricedata = objectListe.Select(x => (LoqaArtikelPreis) (object) x).ToList()
             };
 
-            return _JsonSerialisierer.Serialisiere(bestandInformation);
+            return _JsonSerialisierer.Serialisiere(preisInformation);
         }
     }
 }

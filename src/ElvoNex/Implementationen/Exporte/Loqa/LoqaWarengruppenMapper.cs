@@ -36,11 +36,10 @@ WHERE wgru_mandant = @Mandant";
 
         protected IDataParameter[] _ErstelleParameter(byte mandant)
         {
-            var parameterlist = new[]
+            return new[]
             {
                 Abfragen.ErzeugeParameter("@Mandant", mandant)
             };
-            return parameterlist;
         }
 
         /// <summary>
