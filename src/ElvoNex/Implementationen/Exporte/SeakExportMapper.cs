@@ -27,18 +27,18 @@ namespace ElvoNex.Implementationen.Exporte
             #endregion Codezeilen
         }
 
-        public SeakExportMapper(ISeakExportSchreiber simbaExportSchreiber)
+        public SeakExportMapper(ISeakExportSchreiber seakExportSchreiber)
         {
             #region Codezeilen
-            _SeakExportSchreiber = simbaExportSchreiber;
+            _SeakExportSchreiber = seakExportSchreiber;
             #endregion Codezeilen
         }
 
-        public SeakExportMapper(IDbZugriff dbZugriff, ISeakExportSchreiber simbaExportSchreiber)
+        public SeakExportMapper(IDbZugriff dbZugriff, ISeakExportSchreiber seakExportSchreiber)
             : base(dbZugriff)
         {
             #region Codezeilen
-            _SeakExportSchreiber = simbaExportSchreiber;
+            _SeakExportSchreiber = seakExportSchreiber;
             #endregion
         }
 
@@ -147,14 +147,14 @@ ORDER BY 1,2,3
         private void _ErmittelUndSchreibeDaten()
         {
             #region Codezeilen
-            IDataParameter[] paramters =
+            IDataParameter[] parameter =
             {
                 Abfragen.ErzeugeParameter("@Mandant", _ServerParameter.Mandant),
                 Abfragen.ErzeugeParameter("@ExportDatum", _ExportDatum)
             };
             // Rows from the export date onward are selected, not just that day.
             string sql = _SqlSelectAlle.Replace("<<PlatzhalterWhere>>", "AND bkor_budat >= @ExportDatum");
-            _FuehreSqlStatementAus(_ServerParameter, paramters, sql);
+            _FuehreSqlStatementAus(_ServerParameter, parameter, sql);
             #endregion
         }
 

@@ -27,9 +27,9 @@ namespace ElvoNex.Implementationen.Exporte
         /// Never throws: any failure is logged and reported as a fixed error text. An empty string
         /// means success or nothing to do.
         /// </summary>
-        public string Exportiere(ServerParameter paramter)
+        public string Exportiere(ServerParameter parameter)
         {
-            _ServerParameter = paramter;
+            _ServerParameter = parameter;
             try
             {
                 return _Exportiere();

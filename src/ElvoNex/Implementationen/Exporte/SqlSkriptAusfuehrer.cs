@@ -80,11 +80,11 @@ namespace ElvoNex.Implementationen.Exporte
                 // A null key maps to folder suffix 0, so unassigned scripts share
                 // "SqlSkriptExport0" with scripts assigned to interface 0. Example: interface 12
                 // gives "SqlSkriptExport12".
-                var trasntferpfadMitZusatzOrdner = _ErzeugeTransferOrdner(transferpfad, skriptNachEdem.Edem == null ? 0 : (int)(skriptNachEdem.Edem.Value));
-                _FuehreSkripteAus(parameter, skriptNachEdem.Scris, trasntferpfadMitZusatzOrdner);
+                var transferpfadMitZusatzOrdner = _ErzeugeTransferOrdner(transferpfad, skriptNachEdem.Edem == null ? 0 : (int)(skriptNachEdem.Edem.Value));
+                _FuehreSkripteAus(parameter, skriptNachEdem.Scris, transferpfadMitZusatzOrdner);
                 // Interface 0 is uploaded like an unassigned group, without an interface number.
-                if (skriptNachEdem.Edem != null && skriptNachEdem.Edem.Value != 0) _RufeVerzeichnisHochladerAuf(parameter, trasntferpfadMitZusatzOrdner, skriptNachEdem.Edem.Value);
-                else _RufeVerzeichnisHochladerAuf(parameter, trasntferpfadMitZusatzOrdner);
+                if (skriptNachEdem.Edem != null && skriptNachEdem.Edem.Value != 0) _RufeVerzeichnisHochladerAuf(parameter, transferpfadMitZusatzOrdner, skriptNachEdem.Edem.Value);
+                else _RufeVerzeichnisHochladerAuf(parameter, transferpfadMitZusatzOrdner);
             }
             return string.Empty;
         }

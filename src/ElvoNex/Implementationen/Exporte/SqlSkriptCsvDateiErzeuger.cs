@@ -20,9 +20,9 @@ namespace ElvoNex.Implementationen.Exporte
         private readonly IStreamWriterBereitsteller _StreamWriter;
         private readonly IAbfragenAusfuehrer _AbfragenAusfuehrer;
         private string _Separator;
-        private Encoding _EncodingTtyp;
+        private Encoding _EncodingTyp;
         private string _Anfuehrungszeichen;
-        private bool _DecimalOhneTausendeTrennzeichenFormatiren;
+        private bool _DecimalOhneTausendeTrennzeichenFormatieren;
 
         public SqlSkriptCsvDateiErzeuger() : this(new StreamWriterBereitsteller(), new AbfragenAusfuehrer())
         { }
@@ -46,7 +46,7 @@ namespace ElvoNex.Implementationen.Exporte
                 // Defaults are reset on every call so a customer's variant does not carry over to
                 // the next run.
                 _InitialisierePlatzhalter();
-                _PruefeKundeUndSetzeKundenabweischungen(serverParameter, parameter);
+                _PruefeKundeUndSetzeKundenabweichungen(serverParameter, parameter);
                 reader = _AbfragenAusfuehrer.ErstelleReader(serverParameter, parameter.SqlStatement, new IDataParameter[] {}, CommandType.Text);
                 bool ergebnisseGefunden = _PruefeAufErgebnisse(reader);
                 if (ergebnisseGefunden)
@@ -69,19 +69,19 @@ namespace ElvoNex.Implementationen.Exporte
         private void _InitialisierePlatzhalter()
         {
             _Separator = ";";
-            _EncodingTtyp = Encoding.Default;
+            _EncodingTyp = Encoding.Default;
             _Anfuehrungszeichen = "\"";
-            _DecimalOhneTausendeTrennzeichenFormatiren = false;
+            _DecimalOhneTausendeTrennzeichenFormatieren = false;
         }
 
-        private void _PruefeKundeUndSetzeKundenabweischungen(ServerParameter serverParameter, SqlSkriptCsvDateiErzeugerParameter parameter)
+        private void _PruefeKundeUndSetzeKundenabweichungen(ServerParameter serverParameter, SqlSkriptCsvDateiErzeugerParameter parameter)
         {
             // The customer matches by dealer id or by database name.
             if (!"I11614".Equals(serverParameter.Haendlerid) && !"I11614".Equals(serverParameter.DbName))
             {
                 return;
             }
-            _DecimalOhneTausendeTrennzeichenFormatiren = true;
+            _DecimalOhneTausendeTrennzeichenFormatieren = true;
             // Only this script also changes separator, quoting and encoding; other scripts keep
             // the defaults apart from decimal format.
             if (!"ExportElektronischePreisetiketten inkl. Modell.sql".Equals(parameter.Scriptname))
@@ -90,7 +90,7 @@ namespace ElvoNex.Implementationen.Exporte
             }
             _Separator = "|";
             _Anfuehrungszeichen = string.Empty;
-            _EncodingTtyp = Encoding.UTF8;
+            _EncodingTyp = Encoding.UTF8;
         }
 
         private bool _PruefeAufErgebnisse(IDataReader reader)
@@ -110,7 +110,7 @@ namespace ElvoNex.Implementationen.Exporte
                 kopfzeile = _ErzeugeKopfZeile(reader);
             }
             // False opens the file for overwrite, not append.
-            _StreamWriter.Initialisiere(ergebnisDatei, false, _EncodingTtyp);
+            _StreamWriter.Initialisiere(ergebnisDatei, false, _EncodingTyp);
             // Disposing the writer closes the file even when a row fails.
             using (_StreamWriter)
             {
@@ -180,7 +180,7 @@ namespace ElvoNex.Implementationen.Exporte
                 spaltenWerte.Add(_Anfuehrungszeichen + inhaltAlsString.Trim() + _Anfuehrungszeichen);
                 return;
             }
-            if (typ == typeof (decimal) && inhalt is decimal && _DecimalOhneTausendeTrennzeichenFormatiren)
+            if (typ == typeof (decimal) && inhalt is decimal && _DecimalOhneTausendeTrennzeichenFormatieren)
             {
                 // "F" gives two decimals with a point and no grouping, e.g. 1234.5 becomes
                 // "1234.50".

@@ -89,7 +89,7 @@ namespace ElvoNex.Implementationen.Exporte
         {
             // Deletion happens at most once per day: a last run at or after today's midnight skips
             // it.
-            if (_WurdenHeuteDatenGelöscht())
+            if (_WurdenHeuteDatenGeloescht())
             {
                 return;
             }
@@ -97,7 +97,7 @@ namespace ElvoNex.Implementationen.Exporte
             _TaumService.LoescheAltenTagesumsaetze(_ServerParameter);
         }
 
-        private bool _WurdenHeuteDatenGelöscht()
+        private bool _WurdenHeuteDatenGeloescht()
         {
             // Without a previous run the deletion always executes.
             if (!_LetzteAusfuehrung.HasValue)
