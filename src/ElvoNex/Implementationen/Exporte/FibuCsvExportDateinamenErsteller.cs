@@ -50,8 +50,7 @@ namespace ElvoNex.Implementationen.Exporte
             catch (System.Exception ex)
             {
                 LogSchreiber.SchreibeException(LogLevel.Error, ex, parameter.UserId, "FibuCsvExportDateinamenErsteller");
-                // ReSharper disable once RedundantStringFormatCall
-                return string.Format(string.Empty);
+                return string.Empty;
             }
         }
 
@@ -76,11 +75,9 @@ namespace ElvoNex.Implementationen.Exporte
 
         private string _ErmittleDenExportPfad(ServerParameter parameter)
         {
-            const int OptiTransferpfad = 5002;
-
             // Option 5002 holds the transfer path. An empty value is treated as missing and raised
             // as an error.
-            string transferpfad = _OptiService.HoleStringWertMitDefault(parameter, OptiTransferpfad, string.Empty);
+            string transferpfad = _OptiService.HoleStringWertMitDefault(parameter, OptiParameter.Allg_Transferpfad, string.Empty);
             if (string.IsNullOrEmpty(transferpfad))
             {
                 throw new InvalidDataException("Der Transferpfad konnte nicht ermittelt werden.");

@@ -65,8 +65,8 @@ namespace ElvoNex.Implementationen.Exporte
         {
             // Runs one stored procedure call per branch and till pair. For example, reports for
             // till 1 and till 2 of the same branch lead to two calls.
-            var gruppierteTages = listeTagesberichte.GroupBy(p => new { KeyFili = p.kasb_key_fili, Kasse = p.kasb_kasse }).Select(x => x).ToList();
-            foreach (var tagesberichte in gruppierteTages)
+            var gruppierteTagesberichte = listeTagesberichte.GroupBy(p => new { KeyFili = p.kasb_key_fili, Kasse = p.kasb_kasse }).ToList();
+            foreach (var tagesberichte in gruppierteTagesberichte)
             {
                 var keyFili = tagesberichte.Key.KeyFili;
                 var kasse = tagesberichte.Key.Kasse;

@@ -23,7 +23,7 @@ namespace ElvoNex.Implementationen.Exporte
         public SeakExportDateinamenErsteller(IOptiService optiService)
         {
             _OptiService = optiService;
-            _Format = _Format = "SEAK_{0}.csv";
+            _Format = "SEAK_{0}.csv";
         }
 
         /// <summary>
@@ -46,9 +46,9 @@ namespace ElvoNex.Implementationen.Exporte
 
         private string _Erstelle(ServerParameter parameter)
         {
-            string ExportPfad = _ErmittleDenExportPfad(parameter);
-            string Dateiname = _ErstelleDateiname();
-            return System.IO.Path.Combine(ExportPfad, Dateiname);
+            string exportPfad = _ErmittleDenExportPfad(parameter);
+            string dateiname = _ErstelleDateiname();
+            return System.IO.Path.Combine(exportPfad, dateiname);
         }
 
         private string _ErstelleDateiname()
@@ -62,12 +62,12 @@ namespace ElvoNex.Implementationen.Exporte
         {
             // An empty default turns a missing option into the exception below instead of a
             // relative path.
-            string Transfer = _OptiService.HoleStringWertMitDefault(parameter,
-                5002, string.Empty);
-            if (string.IsNullOrEmpty(Transfer))
+            string transfer = _OptiService.HoleStringWertMitDefault(parameter,
+                OptiParameter.Allg_Transferpfad, string.Empty);
+            if (string.IsNullOrEmpty(transfer))
                 throw new System.IO.InvalidDataException("Der Transferpfad konnte nicht ermittelt werden.");
 
-            return System.IO.Path.Combine(Transfer, "Seak");
+            return System.IO.Path.Combine(transfer, "Seak");
         }
     }
 }

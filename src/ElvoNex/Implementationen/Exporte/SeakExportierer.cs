@@ -50,9 +50,9 @@ namespace ElvoNex.Implementationen.Exporte
             {
                 return _Exportiere();
             }
-            catch (Exception vEx)
+            catch (Exception ex)
             {
-                LogSchreiber.SchreibeException(vEx, _ServerParameter.UserId, "IPOS");
+                LogSchreiber.SchreibeException(ex, _ServerParameter.UserId, "IPOS");
                 return "Fehler beim SEAK-Export!";
             }
         }

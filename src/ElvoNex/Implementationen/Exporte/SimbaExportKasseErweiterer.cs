@@ -48,7 +48,7 @@ namespace ElvoNex.Implementationen.Exporte
             _TransferPfad = string.Empty;
             // Option 5002 holds the base transfer folder. An empty value aborts the whole run,
             // because no file name could be built.
-            string transferPfad = _OptiImplementation.HoleStringWertMitDefault(_ServerParameter, _OptionsNummerFuerTransferPfad, string.Empty);
+            string transferPfad = _OptiImplementation.HoleStringWertMitDefault(_ServerParameter, OptiParameter.Allg_Transferpfad, string.Empty);
 
             if (string.IsNullOrEmpty(transferPfad))
             {
@@ -96,8 +96,6 @@ namespace ElvoNex.Implementationen.Exporte
             var datei = _SimbaExportDateinamenErsteller.Erstelle(kasse, _FiliFili);
             kasse.Dateiname = Path.Combine(_TransferPfad, datei);
         }
-
-        private const int _OptionsNummerFuerTransferPfad = 5002;
 
         private readonly ISimbaExportDateinamenErsteller _SimbaExportDateinamenErsteller;
         private readonly IFkfiService _FkfiImplementation;

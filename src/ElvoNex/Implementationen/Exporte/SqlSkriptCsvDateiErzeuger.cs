@@ -159,13 +159,10 @@ namespace ElvoNex.Implementationen.Exporte
             _SchreibeZeileInDatei(werte);            
         }
 
-        /// <summary>
-        /// The index counts columns, despite the parameter name.
-        /// </summary>
-        private void _TrageWerteEin(IDataReader reader, int zeilenNr, IList<string> spaltenWerte)
+        private void _TrageWerteEin(IDataReader reader, int spaltenNr, IList<string> spaltenWerte)
         {
-            Type typ = reader.GetFieldType(zeilenNr);
-            object inhalt = reader.GetValue(zeilenNr);
+            Type typ = reader.GetFieldType(spaltenNr);
+            object inhalt = reader.GetValue(spaltenNr);
             if(inhalt == null)
             {
                 // DBNull is not null here, so DB nulls fall through to the string branches below.

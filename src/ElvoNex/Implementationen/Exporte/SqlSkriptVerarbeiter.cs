@@ -82,7 +82,7 @@ namespace ElvoNex.Implementationen.Exporte
         /// Frequency 2 means weekly on scri_wochentag, at most once per day. Any other value is
         /// logged and skipped.
         /// </summary>
-        private static bool _DarfDieseSkriptHeuteAusgefuehrtWerden(string id, Scri skript)
+        private static bool _DarfDieseSkriptHeuteAusgefuehrtWerden(string userId, Scri skript)
         {
             var frequenz = skript.scri_frequenz;
             var letzteAusfuehrung = skript.scri_letzteausfuehrung;
@@ -92,7 +92,7 @@ namespace ElvoNex.Implementationen.Exporte
                 LogSchreiber.SchreibeLogEintrag(
                     LogLevel.ERROR,
                     $"Es wurde Keine gültige Ausführungsfrequenz für Skript {skript.scri_script} eingetragen! (Gültig sind 1 oder 2)",
-                    id ?? string.Empty,
+                    userId ?? string.Empty,
                     "TaskAusfuehrer");
                 return false;
             }
@@ -107,7 +107,7 @@ namespace ElvoNex.Implementationen.Exporte
                     LogSchreiber.SchreibeLogEintrag(
                         LogLevel.ERROR,
                         $"Es wurde Kein Wochentag für die wöchentliche Ausführung von Skript {skript.scri_script} festgelegt!",
-                        id ?? string.Empty,
+                        userId ?? string.Empty,
                         "TaskAusfuehrer");
                     return false;
                 }
@@ -118,7 +118,7 @@ namespace ElvoNex.Implementationen.Exporte
                     LogSchreiber.SchreibeLogEintrag(
                         LogLevel.ERROR,
                         $"Es wurde Keine gültige Wochentag für die wöchentliche Ausführung von Skript {skript.scri_script} eingetragen! (Gültig sind 0 bis 6)",
-                        id ?? string.Empty,
+                        userId ?? string.Empty,
                         "TaskAusfuehrer");
                     return false;
                 }

@@ -20,7 +20,7 @@ namespace ElvoNex.Implementationen.Exporte
         public TagesumsatzExportDateinamenErsteller(IOptiService optiService)
         {
             _OptiService = optiService;
-            _Format = _Format = "Umsatz_{0}.csv";
+            _Format = "Umsatz_{0}.csv";
         }
 
         /// <summary>
@@ -58,7 +58,7 @@ namespace ElvoNex.Implementationen.Exporte
         {
             // Option 5002 holds the transfer root. If it is missing or empty, Erstelle returns an
             // empty string.
-            var transferpfad = _OptiService.HoleStringWertMitDefault(parameter, 5002, string.Empty);
+            var transferpfad = _OptiService.HoleStringWertMitDefault(parameter, OptiParameter.Allg_Transferpfad, string.Empty);
             if (string.IsNullOrEmpty(transferpfad))
             {
                 throw new InvalidDataException("Der Transferpfad konnte nicht ermittelt werden.");

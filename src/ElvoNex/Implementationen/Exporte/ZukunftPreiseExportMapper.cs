@@ -204,11 +204,11 @@ SELECT DISTINCT '01' + RIGHT('000000' + LTRIM(RTRIM(CONVERT(VARCHAR(6), v.arvk_k
     {
       _BereiteFuerDenExportVorUndSchreibeDateikopf();
 
-      ZukunftPreiseExport zukunftRegelungenCsvObjekt = null;
+      ZukunftPreiseExport zukunftPreiseExport = null;
 
       try
       {
-        zukunftRegelungenCsvObjekt = new ZukunftPreiseExport
+        zukunftPreiseExport = new ZukunftPreiseExport
                                                        {
                                                          Mandant = _ServerParameter.Mandant,
                                                          EanIpos = _ErmittleWert<string>(datensatz, "EANIPOS"),
@@ -221,14 +221,14 @@ SELECT DISTINCT '01' + RIGHT('000000' + LTRIM(RTRIM(CONVERT(VARCHAR(6), v.arvk_k
                                                          Identnummer = _ErmittleWert<string>(datensatz, "Ident")
                                                        };
 
-        _ExportSchreiber.SchreibeCsvZeile(zukunftRegelungenCsvObjekt);
+        _ExportSchreiber.SchreibeCsvZeile(zukunftPreiseExport);
       }
       catch (Exception ex)
       {
         AktuelleFehlermeldungen.Add(ex.Message);
       }
 
-      return zukunftRegelungenCsvObjekt;
+      return zukunftPreiseExport;
     }
   }
 }

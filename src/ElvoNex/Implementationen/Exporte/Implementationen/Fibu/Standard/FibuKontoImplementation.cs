@@ -17,10 +17,6 @@ namespace ElvoNex.Implementationen.Exporte.Implementationen.Fibu.Standard
 		public FibuKontoImplementation(IFibuKontoMapper mapper) : base(mapper) { }
 		public FibuKontoImplementation(IFibuKontoMapper mapper, IDbSessionFactory sessionFactory) : base(mapper, sessionFactory) { }
 
-		#region Konstanten 
-
-		#endregion
-
 		#region Felder
 		private ServerParameter _ServerParameter;
 		private IList<Tagesabschluss> _AusgewaehlteTagesberichte;
@@ -169,7 +165,7 @@ namespace ElvoNex.Implementationen.Exporte.Implementationen.Fibu.Standard
 			// Closings are grouped by branch and register so each pair yields one sub-filter. For
 			// example, three closings on branch 1 register 2 give one sub-filter with "keyA, keyB,
 			// keyC" for the closing keys.
-			var allegruppierungen = (from p in _AusgewaehlteTagesberichte
+			var alleGruppierungen = (from p in _AusgewaehlteTagesberichte
 				group p by new { p.Keyfili, p.Kasse }
 				into g
 				select g)
@@ -180,17 +176,17 @@ namespace ElvoNex.Implementationen.Exporte.Implementationen.Fibu.Standard
 			var hauptFilter = Filterkriterium.FilterkriteriumFuer<Kasb>(Filtertyp.Alle, Operator.Gleich, kasb => kasb.kasb_mandant, _ServerParameter.Mandant);
 			hauptFilter.FilterListe = new List<Filterkriterium>();
 
-			foreach (var gruppierung in allegruppierungen)
+			foreach (var gruppierung in alleGruppierungen)
 			{
-				var file = Filterkriterium.FilterkriteriumFuer<Kasb>(Filtertyp.Einzeln, Operator.Gleich, kasb => kasb.kasb_mandant, _ServerParameter.Mandant);
-				file.FilterListe = new List<Filterkriterium>
+				var filialKassenFilter = Filterkriterium.FilterkriteriumFuer<Kasb>(Filtertyp.Einzeln, Operator.Gleich, kasb => kasb.kasb_mandant, _ServerParameter.Mandant);
+				filialKassenFilter.FilterListe = new List<Filterkriterium>
 				{
 					Filterkriterium.FilterkriteriumFuer<Kasb>(Filtertyp.Alle, Operator.Gleich, kasb => kasb.kasb_key_fili, gruppierung.Key.Keyfili),
 					Filterkriterium.FilterkriteriumFuer<Kasb>(Filtertyp.Alle, Operator.Gleich, kasb => kasb.kasb_kasse, gruppierung.Key.Kasse),
 					Filterkriterium.FilterkriteriumFuer<Kasb>(Filtertyp.Alle, Operator.SelectIn, kasb => kasb.kasb_key_kast, string.Join(", ", gruppierung.Select(x => x.KeyKast)))
 				};
 
-				hauptFilter.FilterListe.Add(file);
+				hauptFilter.FilterListe.Add(filialKassenFilter);
 			}
 
 			return new List<Filterkriterium> { hauptFilter };
