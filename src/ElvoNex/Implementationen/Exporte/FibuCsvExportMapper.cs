@@ -54,11 +54,9 @@ namespace ElvoNex.Implementationen.Exporte
             _Initialisiere(serverParameter, listeTagesberichte);
             _HoleDaten(serverParameter, listeTagesberichte);
             _VerschiebeExport();
-            var result = !AktuelleFehlermeldungen.HatFehler()
+            return !AktuelleFehlermeldungen.HatFehler()
                 ? Ergebnis<string>.Erfolg(_ExportSchreiber.ExportDateiname)
                 : Ergebnis<string>.Fehlschlag(_ResourcenManager["VorgangFehlgeschlagen"]);
-
-            return result;
         }
 
         private void _HoleDaten(ServerParameter serverParameter, IEnumerable<Tagesbericht> listeTagesberichte)
@@ -81,14 +79,13 @@ namespace ElvoNex.Implementationen.Exporte
 
         private IDataParameter[] _ErstelleParameterFuerTagesberichtExport(ServerParameter serverParameter, int keyFili, int kasse, String listeKeyKast)
         {
-            var result = new []
+            return new []
             {
                 Abfragen.ErzeugeParameter("@Mandant", serverParameter.Mandant),
                 Abfragen.ErzeugeParameter("@KeyFili", keyFili),
                 Abfragen.ErzeugeParameter("@Kasse", kasse),
                 Abfragen.ErzeugeParameter("@ListeKeyKast", listeKeyKast),
             };
-            return result;
         }
 
         /// <summary>

@@ -42,7 +42,7 @@ namespace ElvoNex.Implementationen.Exporte
 
             // Dates use the short date format of the current culture. The amounts use the
             // configured number format; the VAT amount is left empty when it has no value.
-            string zeile = string.Format(_CsvZeile,
+            return string.Format(_CsvZeile,
                 exportCsv.UmsatzBrutto.ToString("n2", _NumberFormat),
                 string.Empty,
                 exportCsv.Konto,
@@ -57,8 +57,6 @@ namespace ElvoNex.Implementationen.Exporte
                 exportCsv.MwstSatz ?? string.Empty,
                 !exportCsv.Mwst.HasValue ? string.Empty : exportCsv.Mwst.Value.ToString(_NumberFormat),
                 exportCsv.Waehrung);
-
-            return zeile;
         }
 
         #endregion Public Methoden

@@ -108,11 +108,10 @@ namespace ElvoNex.Implementationen.Exporte
 
             // Each heading is quoted and the headings are joined with semicolons, so the header
             // becomes one single line.
-            var kopfzeile = new List<string>
+            return new List<string>
             {
                 $"\"{string.Join("\";\"", felder)}\""
             };
-            return kopfzeile;
         }
 
         #endregion private Methoden

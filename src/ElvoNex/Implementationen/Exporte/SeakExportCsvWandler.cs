@@ -10,7 +10,7 @@ namespace ElvoNex.Implementationen.Exporte
     {
         protected override SeakExportCsv _Wandle(SeakExport export)
         {
-            SeakExportCsv Csv = new SeakExportCsv()
+            return new SeakExportCsv()
             {
                 BuchungsDatum = export.BuchungsDatum,
                 Krit1 = export.FilialNr,
@@ -21,7 +21,6 @@ namespace ElvoNex.Implementationen.Exporte
                 RohErtrag = export.RohErtrag,
                 ArtikelAnzahl = export.ArtikelAnzahl
             };
-            return Csv;
         }
     }
 }

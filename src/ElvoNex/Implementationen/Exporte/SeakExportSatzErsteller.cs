@@ -25,7 +25,7 @@ namespace ElvoNex.Implementationen.Exporte
         {
             // A null record still yields a line with default values.
             if (exportCsv == null) exportCsv = new SeakExportCsv();
-            string csvZeile = string.Format(_CsvZeile,
+            return string.Format(_CsvZeile,
                                             _FormatiereDateTimeAsString(exportCsv.BuchungsDatum, _Datumsformat),
                                             _FormatiereDateTimeAsString(exportCsv.BuchungsDatum, _Uhrzeitsformat),
                                             _FormatiereIntAsString(exportCsv.Krit1),
@@ -39,7 +39,6 @@ namespace ElvoNex.Implementationen.Exporte
                                             _FormatiereDecimalAsString(exportCsv.RohErtrag),
                                             _FormatiereDecimalAsString(exportCsv.ArtikelAnzahl)
                                         );
-            return csvZeile;
         }
     }
 }

@@ -47,11 +47,10 @@ namespace ElvoNex.Implementationen.Exporte
         private List<string> _ErstelleDateikopfFuer()
         {
             #region Codezeilen
-            var csvZeilen = new List<string>
+            return new List<string>
             {
                 "\"WWSDTM\";\"WWSUZ\";\"WWSZK1\";\"WWSZK2\";\"WWSZK3\";\"WWSZK4\";\"WWSZK5\";\"WWSBELID\";\"WWSVKID\";\"WWSFQUMS\";\"WWSFQROH\";\"WWSFQAAR\"",
             };
-            return csvZeilen;
             #endregion
         }
     }

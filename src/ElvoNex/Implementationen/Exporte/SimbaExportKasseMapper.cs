@@ -43,8 +43,7 @@ ORDER BY kabp_mandant, kabp_key_fili, kabp_kasse, tag";
                           Abfragen.ErzeugeParameter("@dStartDatum", startDatum)
                       };
 
-            var ergebnisliste = _FuehreSqlStatementAus(parameter, parameters, _SqlSelectAlle);
-            return ergebnisliste;
+            return _FuehreSqlStatementAus(parameter, parameters, _SqlSelectAlle);
         }
 
         protected override void _LiesDatenInListeAus(IDataReader reader, IList<SimbaExportKasse> ergebnisliste)

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using ElvoNex.Datenzugriff;
 using GlobaleDefinitionen;
@@ -112,17 +113,14 @@ namespace ElvoNex.Implementationen.Exporte
         /// Selects only scripts of the given Mandant that are flagged for automatic execution. Both
         /// criteria are combined with AND.
         /// </summary>
-        private static System.Collections.Generic.List<GlobaleDefinitionen.Filterkriterium> _Filterkriterien(byte mandant)
+        private static List<Filterkriterium> _Filterkriterien(byte mandant)
         {
             return
-                new System.Collections.Generic.List
-                    <GlobaleDefinitionen.
-                        Filterkriterium>
+                new List<Filterkriterium>
                     {
                         Filterkriterium.FilterkriteriumFuer<Scri>(
-                            GlobaleDefinitionen.Filtertyp.Und,
-                            GlobaleDefinitionen.Operator
-                                .Gleich,
+                            Filtertyp.Und,
+                            Operator.Gleich,
                             s => s.scri_mandant,
                             mandant),
                         Filterkriterium.FilterkriteriumFuer<Scri>(
@@ -133,7 +131,7 @@ namespace ElvoNex.Implementationen.Exporte
                     };
         }
 
-        private void _FuehreSkripteAus(ServerParameter parameter, System.Collections.Generic.IList<Scri> skriptListeZumAusfuehren, string transferpfad)
+        private void _FuehreSkripteAus(ServerParameter parameter, IList<Scri> skriptListeZumAusfuehren, string transferpfad)
         {
             _SkriptVerarbeiter.Verarbeite(parameter, skriptListeZumAusfuehren, transferpfad);
         }

@@ -137,8 +137,7 @@ namespace ElvoNex.Implementationen.Exporte
                 spalten.Add(reader.GetName(i));
             }
             // Header names are not quoted, unlike string values.
-            string kopfzeile = string.Join(_Separator, spalten);
-            return kopfzeile;
+            return string.Join(_Separator, spalten);
         }
 
         private void _LeseUndSchreibeDaten(IDataReader reader)

@@ -64,9 +64,7 @@ namespace ElvoNex.Implementationen.Exporte
 
       string dateiname = _ErstelleDateiname();
 
-      string exportdatei = Path.Combine(exportPfad, dateiname);
-
-      return exportdatei;
+      return Path.Combine(exportPfad, dateiname);
     }
 
     private string _ErstelleDateiname()

@@ -39,7 +39,7 @@ namespace ElvoNex.Implementationen.Exporte
         exportCsv = new ZukunftPreiseExport();
       }
 
-      string csvZeile = string.Format(_CsvZeile, 
+      return string.Format(_CsvZeile, 
         exportCsv.EanIpos, 
         exportCsv.FilialNr, 
         exportCsv.VkSoll,
@@ -48,8 +48,6 @@ namespace ElvoNex.Implementationen.Exporte
         exportCsv.AbDatum,
         exportCsv.BisDatum,
         exportCsv.Identnummer);
-
-      return csvZeile;
     }
 
   }

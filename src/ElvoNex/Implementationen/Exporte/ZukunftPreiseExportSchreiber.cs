@@ -69,9 +69,7 @@ namespace ElvoNex.Implementationen.Exporte
     /// </summary>
     private List<string> _ErstelleDateikopfFuer()
     {
-      var zeilen = new List<string>();
-
-      return zeilen;
+      return new List<string>();
     }
   }
 }

@@ -288,7 +288,7 @@ SELECT DISTINCT null AS filiale_nr, '' AS filiale, null AS kasse_nr, '' AS kasse
     private Fifk _ErstelleKostenstelle(ServerParameter serverParameter, FibuKonto fibuKonto)
     {
       var jetzt = DatumsBereitsteller.Jetzt();
-      var kostenstelle = new Fifk
+      return new Fifk
       {
         Mandant = serverParameter.Mandant,
         fifk_mandant = serverParameter.Mandant,
@@ -301,7 +301,6 @@ SELECT DISTINCT null AS filiale_nr, '' AS filiale, null AS kasse_nr, '' AS kasse
         fifk_anlagedatum = jetzt,
         Status = fibuKonto.Status,
       };
-      return kostenstelle;
     }
 
     /// <summary>
@@ -320,7 +319,7 @@ SELECT DISTINCT null AS filiale_nr, '' AS filiale, null AS kasse_nr, '' AS kasse
       // Unlike the cost centre, no creation date is set here. A missing posart, MwSt type or
       // percentage becomes 0.
       var jetzt = DatumsBereitsteller.Jetzt();
-      var konto = new Fiko
+      return new Fiko
       {
         Mandant = serverParameter.Mandant,
         fiko_mandant = serverParameter.Mandant,
@@ -335,7 +334,6 @@ SELECT DISTINCT null AS filiale_nr, '' AS filiale, null AS kasse_nr, '' AS kasse
         fiko_editdat = jetzt,
         Status = fibuKonto.Status,
       };
-      return konto;
     }
 
     /// <summary>

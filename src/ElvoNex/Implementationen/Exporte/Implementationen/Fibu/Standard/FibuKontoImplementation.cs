@@ -99,14 +99,12 @@ namespace ElvoNex.Implementationen.Exporte.Implementationen.Fibu.Standard
 			// Union removes duplicates by FibuKonto's own equality, not by _SindDieKontenGleich.
 			// The result is sorted by position type, type, VAT type and booking text so the list
 			// has a stable display order.
-			var result = kostenstellen.Union(alleKonten)
+			return kostenstellen.Union(alleKonten)
 			.OrderBy(f => f.PosArt)
 			.ThenBy(f => f.Art)
 			.ThenBy(f => f.MwstTyp)
 			.ThenBy(f => f.Buchungstext)
 			.ToList();
-
-			return result;
 		}
 
 		private IEnumerable<FibuKonto> _ErmittleKostenstellenFuerTagesberichte()
@@ -125,7 +123,7 @@ namespace ElvoNex.Implementationen.Exporte.Implementationen.Fibu.Standard
 
 			// Nulls are filtered out after the union because the mapper may return null items. The
 			// first ToList materialises the union before sorting.
-			var result = kontenAusUmsatzsteuer
+			return kontenAusUmsatzsteuer
 				.Union(kontenAusUmsatz)
 				.Union(kontenAusFreienZahlungsarten)
 				.Where(x => x != null)
@@ -135,8 +133,6 @@ namespace ElvoNex.Implementationen.Exporte.Implementationen.Fibu.Standard
 				.ThenBy(x => x.MwstTyp)
 				.ThenBy(x => x.Buchungstext)
 				.ToList();
-
-			return result;
 		}
 
 		private IEnumerable<FibuKonto> _ErmittleKontenAusFreienZahlungsarten()
@@ -279,8 +275,7 @@ namespace ElvoNex.Implementationen.Exporte.Implementationen.Fibu.Standard
 
         private IList<FibuKonto> _ErmittleFehlendeFibuKonten(IEnumerable<FibuKonto> fibuKonten)
         {
-            var result = fibuKonten.Where(_KontoIstNichtVollstaendigEingetragen).ToList();
-            return result;
+            return fibuKonten.Where(_KontoIstNichtVollstaendigEingetragen).ToList();
         }
 
         private bool _KontoIstNichtVollstaendigEingetragen(FibuKonto fibuKonto)
