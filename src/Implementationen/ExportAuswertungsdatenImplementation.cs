@@ -30,12 +30,12 @@ namespace Implementationen
 
 		public IList<ExportAuswertungsdaten> HoleDatenFuerInventoryReport(ServerParameter parameter, IList<Filterkriterium> filter, Exli export)
 		{
-			return _HoleDatenFuerInventroyReport(parameter, filter, export);
+			return _HoleDatenFuerInventoryReport(parameter, filter, export);
 		}
 
 		public IList<ExportAuswertungsdaten> HoleDatenFuerInventoryUmlagerungReport(ServerParameter parameter, IList<Filterkriterium> filter, Exli export)
 		{
-			return _HoleDatenFuerInventroyUmlagerungReport(parameter, filter, export);
+			return _HoleDatenFuerInventoryUmlagerungReport(parameter, filter, export);
 		}
 
 		/// <summary>
@@ -58,7 +58,7 @@ namespace Implementationen
 		/// <summary>
 		/// Same rule as the sales report: errors are logged and rethrown.
 		/// </summary>
-		private IList<ExportAuswertungsdaten> _HoleDatenFuerInventroyReport(ServerParameter parameter, IList<Filterkriterium> filter, Exli export)
+		private IList<ExportAuswertungsdaten> _HoleDatenFuerInventoryReport(ServerParameter parameter, IList<Filterkriterium> filter, Exli export)
 		{
 			try
 			{
@@ -74,7 +74,7 @@ namespace Implementationen
 		/// <summary>
 		/// Same rule for transfer data: errors are logged and reach the caller.
 		/// </summary>
-		private IList<ExportAuswertungsdaten> _HoleDatenFuerInventroyUmlagerungReport(ServerParameter parameter, IList<Filterkriterium> filter, Exli export)
+		private IList<ExportAuswertungsdaten> _HoleDatenFuerInventoryUmlagerungReport(ServerParameter parameter, IList<Filterkriterium> filter, Exli export)
 		{
 			try
 			{

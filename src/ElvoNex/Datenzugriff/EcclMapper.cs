@@ -47,16 +47,13 @@ namespace ElvoNex.Datenzugriff
         {
             // Records read from the database start as unchanged, so they are not saved again
             // unless modified.
-            var element = new Eccl
-
+            return new Eccl
             {
                 eccl_gln = _ErmittleWert<string>(datensatz, "eccl_gln"),
                 eccl_id = _ErmittleWert<string>(datensatz, "eccl_id"),
                 eccl_bez = _ErmittleWert<string>(datensatz, "eccl_bez"),
                 Status = ElementStatus.Unveraendert
             };
-
-            return element;
         }
         #endregion
 
@@ -65,22 +62,18 @@ namespace ElvoNex.Datenzugriff
         protected override IDataParameter[] _ErstelleParameterListeFuerSpeicherung(Eccl element)
         {
             // The parameter names must match the placeholders in the insert and update statements.
-            var parameterliste = new[]
+            return new[]
             {
                 Abfragen.ErzeugeParameter("@EcclGln", element.eccl_gln),
                 Abfragen.ErzeugeParameter("@EcclId", element.eccl_id),
                 Abfragen.ErzeugeParameter("@EcclBez", element.eccl_bez)
             };
-
-            return parameterliste;
         }
 
         protected override IDataParameter[] _ErstelleParameterListeFuerLoeschung(Eccl element)
         {
             // Only the key is bound, matching the single placeholder in the delete statement.
-            var parameterliste = new[] { Abfragen.ErzeugeParameter("@EcclGln", element.eccl_gln) };
-
-            return parameterliste;
+            return new[] { Abfragen.ErzeugeParameter("@EcclGln", element.eccl_gln) };
         }
 
         protected override void _SetzeAktuelleFehlermeldungenFuer(Eccl element)

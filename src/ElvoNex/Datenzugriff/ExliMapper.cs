@@ -52,8 +52,7 @@ namespace ElvoNex.Datenzugriff
 
         public override Exli ErzeugeDatenObjektAus(IDataRecord datensatz)
         {
-            var element = new Exli
-
+            return new Exli
             {
                 exli_key_exli = _ErmittleWert<int>(datensatz, "exli_key_exli"),
                 exli_mandant = _ErmittleWert<byte>(datensatz, "exli_mandant"),
@@ -68,8 +67,6 @@ namespace ElvoNex.Datenzugriff
                 exli_tag = _ErmittleWert<byte>(datensatz, "exli_tag"),
                 Status = ElementStatus.Unveraendert
             };
-
-            return element;
         }
 
         #endregion Methodengerüste
@@ -80,7 +77,7 @@ namespace ElvoNex.Datenzugriff
         {
             // This list serves both insert and update, so it contains every column, including the
             // key pair in the WHERE clause.
-            var parameterliste = new[]
+            return new[]
             {
                 Abfragen.ErzeugeParameter("@ExliKeyExli", element.exli_key_exli),
                 Abfragen.ErzeugeParameter("@ExliMandant", element.exli_mandant),
@@ -94,20 +91,16 @@ namespace ElvoNex.Datenzugriff
                 Abfragen.ErzeugeParameter("@ExliZeitraum", element.exli_zeitraum),
                 Abfragen.ErzeugeParameter("@ExliTag", element.exli_tag)
             };
-
-            return parameterliste;
         }
 
         protected override IDataParameter[] _ErstelleParameterListeFuerLoeschung(Exli element)
         {
             // Both key columns are bound because the delete statement matches on key and client.
-            var parameterliste = new[]
+            return new[]
             {
                 Abfragen.ErzeugeParameter("@ExliKeyExli", element.exli_key_exli),
                 Abfragen.ErzeugeParameter("@ExliMandant", element.exli_mandant)
             };
-
-            return parameterliste;
         }
 
         protected override void _SetzeAktuelleFehlermeldungenFuer(Exli element)

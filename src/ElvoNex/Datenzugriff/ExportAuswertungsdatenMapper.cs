@@ -66,13 +66,13 @@ namespace ElvoNex.Datenzugriff
 
         private IList<ExportAuswertungsdaten> _HoleDatenFuerInventoryUmlagerungReport(ServerParameter serverParameter, IList<Filterkriterium> filter, string gruppe)
         {
-            _InitialisiereFuerDirekschreiben();
+            _InitialisiereFuerDirektschreiben();
             return _HoleAlleFuerGruppe(serverParameter, filter, gruppe, _SqlSelectInventoryUmlagerungReport);
         }
 
         private IList<ExportAuswertungsdaten> _HoleDatenFuerInventoryReport(ServerParameter serverParameter, IList<Filterkriterium> filter, string gruppe)
         {
-            _InitialisiereFuerDirekschreiben();
+            _InitialisiereFuerDirektschreiben();
             return _HoleAlleFuerGruppe(serverParameter, filter, gruppe, _SqlSelectInventoryReport);
         }
 
@@ -99,7 +99,7 @@ namespace ElvoNex.Datenzugriff
 
         private IList<ExportAuswertungsdaten> _HoleDatenFuerSalesReport(ServerParameter serverParameter, IList<Filterkriterium> auswertungsfilter)
         {
-            _InitialisiereFuerDirekschreiben();
+            _InitialisiereFuerDirektschreiben();
             return _HoleAlleFuerFilter(serverParameter, auswertungsfilter, _SqlSelectSalesReport);
         }
 
@@ -107,7 +107,7 @@ namespace ElvoNex.Datenzugriff
         /// Must run before each report query. It clears the current manufacturer, enables direct
         /// writing and reads the transfer directory.
         /// </summary>
-        private void _InitialisiereFuerDirekschreiben()
+        private void _InitialisiereFuerDirektschreiben()
         {
             _GlnHersteller = null;
             _SchreibeExportdateiDirekt = true;
@@ -118,7 +118,7 @@ namespace ElvoNex.Datenzugriff
         {
             // Option 5002 gives the transfer directory, and an empty string is used when it is not
             // set.
-            return _OptiService.HoleStringWertMitDefault(parameter, 5002, string.Empty);
+            return _OptiService.HoleStringWertMitDefault(parameter, OptiParameter.Allg_Transferpfad, string.Empty);
         }
 
         private IList<Filterkriterium> _ErstelleAuswertungsfilterFuerSalesReport(ServerParameter serverParameter, IList<Filterkriterium> filter)
@@ -142,7 +142,7 @@ namespace ElvoNex.Datenzugriff
             }
             _ErweitereFilterUmGruppenFilter(filterFuerZurueckliegendeTage, _Export.exli_exportgruppe);
 
-            var erweiterterFilter = new List<Filterkriterium>
+            return new List<Filterkriterium>
                                         { 
                                             new Filterkriterium
                                             {
@@ -160,11 +160,8 @@ namespace ElvoNex.Datenzugriff
                                                                       FilterListe = filterFuerZurueckliegendeTage
                                                                   }
                                                               }
-
-
                                             }
                                         };
-            return erweiterterFilter;
         }
 
         private bool _ZurueckliegendeTageSollenVervollstaendigtWerden()
@@ -492,7 +489,7 @@ ORDER BY exzl_lieferant, fili_ilnummer, BuchungsDatum";
             {
                 var auswertungsdaten = ErzeugeUndAktualisiereDatenObjektAus(reader);
                 // An empty _GlnHersteller marks the first row of a run, because
-                // _InitialisiereFuerDirekschreiben resets it to null.
+                // _InitialisiereFuerDirektschreiben resets it to null.
                 if (string.IsNullOrEmpty(_GlnHersteller))
                 {
                     _GlnHersteller = auswertungsdaten.GlnHersteller;
@@ -521,7 +518,7 @@ ORDER BY exzl_lieferant, fili_ilnummer, BuchungsDatum";
 
             // Resets direct-write mode so that later queries through this mapper fill their result
             // list again. Every report method has to switch it back on through
-            // _InitialisiereFuerDirekschreiben.
+            // _InitialisiereFuerDirektschreiben.
             _SchreibeExportdateiDirekt = false;
         }
 

@@ -24,13 +24,13 @@ namespace ElvoNex.Datenzugriff
         public ExportDalrivexPanelDatenMapper()
             : this(DatenzugriffFabrik.Erzeuge<IDbZugriff>(), new DalrivexPanelExportSchreiber()) { }
 
-        public ExportDalrivexPanelDatenMapper(IDbZugriff dbZugriff, IDalrivexPanelExportSchreiber anwrnwrPanelExportSchreiber)
+        public ExportDalrivexPanelDatenMapper(IDbZugriff dbZugriff, IDalrivexPanelExportSchreiber dalrivexPanelExportSchreiber)
             : base(dbZugriff)
         {
             // The timeout is set on the shared access object before any statement runs. It applies
             // to all three statements of a run.
             dbZugriff.SetzeCommandTimeout(_CommandTimeout);
-            _DalrivexPanelExportSchreiber = anwrnwrPanelExportSchreiber;
+            _DalrivexPanelExportSchreiber = dalrivexPanelExportSchreiber;
         }
 
         /// <summary>

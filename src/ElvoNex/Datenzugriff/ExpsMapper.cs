@@ -10,7 +10,7 @@ namespace ElvoNex.Datenzugriff
     /// </summary>
     public class ExpsMapper : DatenMapper<Exps>, IExpsMapper
     {
-        private string _SqlSelectletztenExport;
+        private string _SqlSelectLetztenExport;
 
         protected override void _DefiniereZusaetzlicheSqlStatements()
         {
@@ -19,7 +19,7 @@ namespace ElvoNex.Datenzugriff
             // Returns one row per branch and till with the highest run number for the client; the
             // other columns are not selected, so objects built from these rows lack date and file
             // name.
-            _SqlSelectletztenExport = @"SELECT MAX(exps_lfdnr) AS exps_lfdnr, exps_key_fili, exps_kasse 
+            _SqlSelectLetztenExport = @"SELECT MAX(exps_lfdnr) AS exps_lfdnr, exps_key_fili, exps_kasse 
                                           FROM dbo.exps 
                                          WHERE exps_mandant = @Mandant 
                                       GROUP BY exps_key_fili, exps_kasse";
@@ -31,7 +31,7 @@ namespace ElvoNex.Datenzugriff
         /// </summary>
         public ObservableCollection<Exps> HoleLetzteExporte(ServerParameter serverParameter, System.Collections.Generic.IList<Filterkriterium> filter)
         {
-            return new ObservableCollection<Exps>(_HoleAlleFuerFilter(serverParameter, new System.Collections.Generic.List<Filterkriterium>(), _SqlSelectletztenExport));
+            return new ObservableCollection<Exps>(_HoleAlleFuerFilter(serverParameter, new System.Collections.Generic.List<Filterkriterium>(), _SqlSelectLetztenExport));
         }
 
         protected override void _DefiniereGenerierteSqlStatements()

@@ -136,7 +136,7 @@ namespace ElvoNex.Datenzugriff
         {
             // Column names must match the table exactly. The generic type has to match the
             // column's database type, for example byte for fifk_mandant and fifk_kasse.
-            var result = new Fifk
+            return new Fifk
                              {
                                  fifk_mandant = _ErmittleWert<byte>(datensatz, "fifk_mandant"),
                                  fifk_key_fili = _ErmittleWert<int>(datensatz, "fifk_key_fili"),
@@ -148,7 +148,6 @@ namespace ElvoNex.Datenzugriff
                                  fifk_anlagedatum = _ErmittleWert<DateTime>(datensatz, "fifk_anlagedatum"),
                                  Status = ElementStatus.Unveraendert
                              };
-            return result;
         }
 
         #endregion
@@ -161,7 +160,7 @@ namespace ElvoNex.Datenzugriff
         /// </summary>
         protected override IDataParameter[] _ErstelleParameterListeFuerSpeicherung(Fifk element)
         {
-            var result = new[]
+            return new[]
                              {
                                  Abfragen.ErzeugeParameter("@FifkMandant", element.fifk_mandant),
                                  Abfragen.ErzeugeParameter("@FifkKeyFili", element.fifk_key_fili),
@@ -172,7 +171,6 @@ namespace ElvoNex.Datenzugriff
                                  Abfragen.ErzeugeParameter("@FifkEditdat", element.fifk_editdat),
                                  Abfragen.ErzeugeParameter("@FifkAnlagedatum", element.fifk_anlagedatum)
                              };
-            return result;
         }
 
         #endregion
@@ -184,13 +182,12 @@ namespace ElvoNex.Datenzugriff
         /// </summary>
         protected override IDataParameter[] _ErstelleParameterListeFuerLoeschung(Fifk element)
         {
-            var result = new[]
+            return new[]
                              {
                                  Abfragen.ErzeugeParameter("@FifkMandant", element.fifk_mandant),
                                  Abfragen.ErzeugeParameter("@FifkKeyFili", element.fifk_key_fili),
                                  Abfragen.ErzeugeParameter("@FifkKasse", element.fifk_kasse)
                              };
-            return result;
         }
 
         #endregion

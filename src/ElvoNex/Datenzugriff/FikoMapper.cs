@@ -126,7 +126,7 @@ namespace ElvoNex.Datenzugriff
 
 		public override Fiko ErzeugeDatenObjektAus(IDataRecord datensatz)
         {
-            var result = new Fiko
+            return new Fiko
                              {
                                  fiko_mandant = _ErmittleWert<byte>(datensatz, "fiko_mandant"),
                                  fiko_posart = _ErmittleWert<int>(datensatz, "fiko_posart"),
@@ -140,7 +140,6 @@ namespace ElvoNex.Datenzugriff
                                  fiko_editdat = _ErmittleWert<DateTime>(datensatz, "fiko_editdat"),
                                  Status = ElementStatus.Unveraendert
                              };
-            return result;
         }
 
         #endregion
@@ -149,7 +148,7 @@ namespace ElvoNex.Datenzugriff
 
         protected override IDataParameter[] _ErstelleParameterListeFuerSpeicherung(Fiko element)
         {
-            var result = new[]
+            return new[]
                              {
                                  Abfragen.ErzeugeParameter("@FikoMandant", element.fiko_mandant),
                                  Abfragen.ErzeugeParameter("@FikoPosart", element.fiko_posart),
@@ -162,7 +161,6 @@ namespace ElvoNex.Datenzugriff
                                  Abfragen.ErzeugeParameter("@FikoEditor", element.fiko_editor),
                                  Abfragen.ErzeugeParameter("@FikoEditdat", element.fiko_editdat)
                              };
-            return result;
         }
 
         #endregion
@@ -175,7 +173,7 @@ namespace ElvoNex.Datenzugriff
         /// </summary>
         protected override IDataParameter[] _ErstelleParameterListeFuerLoeschung(Fiko element)
         {
-            var result = new[]
+            return new[]
                              {
                                  Abfragen.ErzeugeParameter("@FikoMandant", element.fiko_mandant),
                                  Abfragen.ErzeugeParameter("@FikoPosart", element.fiko_posart),
@@ -184,7 +182,6 @@ namespace ElvoNex.Datenzugriff
                                  Abfragen.ErzeugeParameter("@FikoMwstProzent", element.fiko_mwst_prozent),
                                  Abfragen.ErzeugeParameter("@FikoBezeichnung", element.fiko_bezeichnung)
                              };
-            return result;
         }
 
         #endregion

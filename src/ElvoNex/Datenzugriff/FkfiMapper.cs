@@ -155,7 +155,7 @@ SELECT fkfi.*, fili_fili, mans_hauswaer
 
         public override Fkfi ErzeugeDatenObjektAus(IDataRecord datensatz)
         {
-            var result = new Fkfi
+            return new Fkfi
                              {
                                  fkfi_mandant = _ErmittleWert<byte>(datensatz, "fkfi_mandant"),
                                  fkfi_key_fili = _ErmittleWert<int>(datensatz, "fkfi_key_fili"),
@@ -166,7 +166,6 @@ SELECT fkfi.*, fili_fili, mans_hauswaer
                                  fkfi_editdat = _ErmittleWert<DateTime>(datensatz, "fkfi_editdat"),
                                  Status = ElementStatus.Unveraendert
                              };
-            return result;
         }
 
         #endregion
@@ -175,7 +174,7 @@ SELECT fkfi.*, fili_fili, mans_hauswaer
 
         protected override IDataParameter[] _ErstelleParameterListeFuerSpeicherung(Fkfi element)
         {
-            var result = new[]
+            return new[]
                              {
                                  Abfragen.ErzeugeParameter("@FkfiMandant", element.fkfi_mandant),
                                  Abfragen.ErzeugeParameter("@FkfiKeyFili", element.fkfi_key_fili),
@@ -185,7 +184,6 @@ SELECT fkfi.*, fili_fili, mans_hauswaer
                                  Abfragen.ErzeugeParameter("@FkfiEditor", element.fkfi_editor),
                                  Abfragen.ErzeugeParameter("@FkfiEditdat", element.fkfi_editdat)
                              };
-            return result;
         }
 
         #endregion
@@ -194,12 +192,11 @@ SELECT fkfi.*, fili_fili, mans_hauswaer
 
         protected override IDataParameter[] _ErstelleParameterListeFuerLoeschung(Fkfi element)
         {
-            var result = new[]
+            return new[]
                              {
                                  Abfragen.ErzeugeParameter("@FkfiMandant", element.fkfi_mandant),
                                  Abfragen.ErzeugeParameter("@FkfiKeyFili", element.fkfi_key_fili)
                              };
-            return result;
         }
 
         #endregion
