@@ -7,9 +7,7 @@ namespace GlobaleDefinitionen
         /// </summary>
         public override FehlerObjekt FuehrePruefungenDurch(Exli element, string propertyName)
         {
-            var x = new FehlerObjekt();
-
-            return x;
+            return new FehlerObjekt();
         }
     }
 }

@@ -7,9 +7,7 @@ namespace GlobaleDefinitionen
         /// </summary>
         public override FehlerObjekt FuehrePruefungenDurch(Fifk element, string propertyName)
         {
-            var x = new FehlerObjekt();
-
-            return x;
+            return new FehlerObjekt();
         }
     }
 }
