@@ -74,7 +74,7 @@ namespace ElvoNex.Implementationen.Exporte.Loqa
             var bestandInformation = new LoqaBestandInformation
             {
                 stockUpdateInfo = new LoqaArtikelUpdateInformation {articleReset = true, storeReset = true},
-                stockdata = objectListe.Select(x => (LoqaArtikelBestand)(object)x).ToList()
+                stockdata = objectListe.Cast<LoqaArtikelBestand>().ToList()
             };
 
             return _JsonSerialisierer.Serialisiere(bestandInformation);

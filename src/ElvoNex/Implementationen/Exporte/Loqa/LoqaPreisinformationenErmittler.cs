@@ -80,7 +80,7 @@ namespace ElvoNex.Implementationen.Exporte.Loqa
             var preisInformation = new LoqaPreisInformation
             {
                 priceUpdateInfo = new LoqaArtikelUpdateInformation { articleReset = true, storeReset = true },
-                pricedata = objectListe.Select(x => (LoqaArtikelPreis) (object) x).ToList()
+                pricedata = objectListe.Cast<LoqaArtikelPreis>().ToList()
             };
 
             return _JsonSerialisierer.Serialisiere(preisInformation);
