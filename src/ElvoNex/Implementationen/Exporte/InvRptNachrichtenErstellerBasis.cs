@@ -46,12 +46,12 @@ namespace ElvoNex.Implementationen.Exporte
             return auswertungsdaten.Min(x => x.BuchungsDatum);
         }
 
-        protected string _ErmitteleHerstellerGln(IEnumerable<ExportAuswertungsdaten> auswertungsdaten)
+        protected string _ErmittleHerstellerGln(IEnumerable<ExportAuswertungsdaten> auswertungsdaten)
         {
             return auswertungsdaten.First().GlnHersteller;
         }
 
-        protected string _ErmitteleFilialGln(IEnumerable<ExportAuswertungsdaten> auswertungsdaten)
+        protected string _ErmittleFilialGln(IEnumerable<ExportAuswertungsdaten> auswertungsdaten)
         {
             return auswertungsdaten.First().GlnFiliale;
         }

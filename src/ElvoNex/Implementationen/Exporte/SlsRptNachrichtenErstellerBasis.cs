@@ -57,7 +57,7 @@ namespace ElvoNex.Implementationen.Exporte
             return auswertungsdaten.Max(x => x.BuchungsDatum);
         }
 
-        protected string _ErmitteleHerstellerGln(IEnumerable<ExportAuswertungsdaten> auswertungsdaten)
+        protected string _ErmittleHerstellerGln(IEnumerable<ExportAuswertungsdaten> auswertungsdaten)
         {
             // Throws on empty input; ErstelleFuer only calls it once data has been checked as
             // present.

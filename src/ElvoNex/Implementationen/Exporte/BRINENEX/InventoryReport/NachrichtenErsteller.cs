@@ -23,8 +23,8 @@ namespace ElvoNex.Implementationen.Exporte.BRINENEX.InventoryReport
             // The stock date is taken from the report data, not the current date.
             _Segmente.Add(new DtmSegment(Datumstyp.Bestand, _ErmittleReportStartDatum(auswertungsdaten)));
             _Segmente.Add(new NadSegment(Partnertyp.Haendler, mandantengln));
-            _Segmente.Add(new NadSegment(Partnertyp.Hersteller, _ErmitteleHerstellerGln(auswertungsdaten)));
-            _Segmente.Add(new NadSegment(Partnertyp.Filiale, _ErmitteleFilialGln(auswertungsdaten)));
+            _Segmente.Add(new NadSegment(Partnertyp.Hersteller, _ErmittleHerstellerGln(auswertungsdaten)));
+            _Segmente.Add(new NadSegment(Partnertyp.Filiale, _ErmittleFilialGln(auswertungsdaten)));
            }
 
         protected override void _ErstelleVorgang(ExportAuswertungsdaten buchung, int zaehler)

@@ -18,8 +18,8 @@ namespace ElvoNex.Implementationen.Exporte.BRINENEX.InventoryUReport
             _Segmente.Add(new DtmSegment(Datumstyp.ErstellungDesExportsLang, AktuellesDatum()));
             _Segmente.Add(new DtmSegment(Datumstyp.Umlagerung, _ErmittleReportStartDatum(auswertungsdaten)));
             _Segmente.Add(new NadSegment(Partnertyp.Haendler, mandantengln));
-            _Segmente.Add(new NadSegment(Partnertyp.Hersteller, _ErmitteleHerstellerGln(auswertungsdaten)));
-            _Segmente.Add(new NadSegment(Partnertyp.AbgebendeFiliale, _ErmitteleFilialGln(auswertungsdaten)));
+            _Segmente.Add(new NadSegment(Partnertyp.Hersteller, _ErmittleHerstellerGln(auswertungsdaten)));
+            _Segmente.Add(new NadSegment(Partnertyp.AbgebendeFiliale, _ErmittleFilialGln(auswertungsdaten)));
             _Segmente.Add(new NadSegment(Partnertyp.AnnehmendeFiliale, _ErmittleAnnehmendeFilialeGln(auswertungsdaten)));
         }
 

@@ -25,7 +25,7 @@ namespace ElvoNex.Implementationen.Exporte.BRINENEX.SalesReport
             _Segmente.Add(new DtmSegment(Datumstyp.ReportStart, _ErmittleReportStartDatum(auswertungsdaten)));
             _Segmente.Add(new DtmSegment(Datumstyp.ReportEnde, _ErmittleReportEndeDatum(auswertungsdaten)));
             _Segmente.Add(new NadSegment(Partnertyp.Haendler, mandantengln));
-            _Segmente.Add(new NadSegment(Partnertyp.Hersteller, _ErmitteleHerstellerGln(auswertungsdaten)));
+            _Segmente.Add(new NadSegment(Partnertyp.Hersteller, _ErmittleHerstellerGln(auswertungsdaten)));
             _Segmente.Add(new CuxSegment(hauswaehrung));
         }
 

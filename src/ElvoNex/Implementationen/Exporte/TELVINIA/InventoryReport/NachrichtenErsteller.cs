@@ -27,8 +27,8 @@ namespace ElvoNex.Implementationen.Exporte.TELVINIA.InventoryReport
             this._Segmente.Add(new DtmSegment(Datumstyp.Bestand, _ErmittleReportStartDatum(auswertungsdaten)));
 
             this._Segmente.Add(new NadSegment(Partnertyp.Haendler, mandantengln));
-            this._Segmente.Add(new NadSegment(Partnertyp.Hersteller, _ErmitteleHerstellerGln(auswertungsdaten)));
-            this._Segmente.Add(new NadSegment(Partnertyp.Filiale, _ErmitteleFilialGln(auswertungsdaten)));
+            this._Segmente.Add(new NadSegment(Partnertyp.Hersteller, _ErmittleHerstellerGln(auswertungsdaten)));
+            this._Segmente.Add(new NadSegment(Partnertyp.Filiale, _ErmittleFilialGln(auswertungsdaten)));
         }
         protected override void _ErstelleVorgang(ExportAuswertungsdaten buchung, Int32 zaehler)
         {

@@ -19,7 +19,7 @@ namespace ElvoNex.Implementationen.Exporte.TELVINIA.SalesReport
             _Segmente.Add(new NadSegment(Partnertyp.Haendler, mandantengln));
             // The manufacturer GLN is taken from the first booking only, assuming every booking
             // shares it.
-            _Segmente.Add(new NadSegment(Partnertyp.Hersteller, _ErmitteleHerstellerGln(auswertungsdaten)));
+            _Segmente.Add(new NadSegment(Partnertyp.Hersteller, _ErmittleHerstellerGln(auswertungsdaten)));
             _Segmente.Add(new CuxSegment(hauswaehrung));
         }
 
