@@ -5,7 +5,7 @@ namespace ElvoNex.Datenzugriff
 {
     public class EcclMapper : DatenMapper<Eccl>, IEcclMapper
     {
-        #region SQlStatements
+        #region SqlStatements
 
         protected override void _DefiniereZusaetzlicheSqlStatements()
         {

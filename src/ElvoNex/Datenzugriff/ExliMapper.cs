@@ -5,7 +5,7 @@ namespace ElvoNex.Datenzugriff
 {
     public class ExliMapper : DatenMapper<Exli>, IExliMapper
     {
-        #region SQlStatements
+        #region SqlStatements
 
         protected override void _DefiniereZusaetzlicheSqlStatements()
         {
@@ -37,7 +37,7 @@ namespace ElvoNex.Datenzugriff
             _SqlDeleteFuerFilter = @"DELETE FROM dbo.exli WHERE exli_mandant = @Mandant";
         }
 
-        #endregion SQlStatements
+        #endregion SqlStatements
 
         #region Methodengerüste
 
